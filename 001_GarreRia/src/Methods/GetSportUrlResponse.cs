@@ -1,0 +1,10 @@
+namespace GarreRia.Methods
+{
+    using Newtonsoft.Json;
+
+    public class GetSportUrlResponse : ResponseBase
+    {
+        [JsonProperty("location")]
+        public string LocationUrl { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GarreRia.Models
+{
+	public interface IOddsUpdater
+	{
+		/// <summary>
+		/// Tells whether an odds value went up, down, or did not move.
+		/// </summary>
+		OddsFloatState StateForOddsId(string id);
+	}
+}

@@ -1,0 +1,12 @@
+namespace GarreRia.Models
+{
+	public enum OddsFloatState
+	{
+		/// <summary>
+		/// Zero means no change, so an unset state shows no movement.
+		/// </summary>
+		OddsStateNone = 0,
+		OddsStateUp = 1,
+		OddsStateDown = 2,
+	}
+}

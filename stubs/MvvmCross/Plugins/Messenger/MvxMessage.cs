@@ -1,0 +1,13 @@
+// Working replacement of MvvmCross 5.1's messenger message base for building and running GarreRia off-device.
+namespace MvvmCross.Plugins.Messenger
+{
+    public abstract class MvxMessage
+    {
+        protected MvxMessage(object sender)
+        {
+            Sender = sender;
+        }
+
+        public object Sender { get; private set; }
+    }
+}

@@ -1,0 +1,144 @@
+// Stand-in of Android's Android.Graphics for building GarreRia off-device: plain, members that the project calls only; nothing is drawn or decoded.
+using System;
+using System.Globalization;
+using Android.Content.Res;
+
+namespace Android.Graphics
+{
+    /// <summary>
+    /// A colour as one ARGB integer.
+    /// </summary>
+    public struct Color
+    {
+        private readonly int _Argb;
+
+        public Color(int argb)
+        {
+            _Argb = argb;
+        }
+
+        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
+
+        public static Color Red => new Color(unchecked((int)0xFFFF0000));
+
+        public static Color Rgb(int red, int green, int blue)
+        {
+            return new Color(unchecked((int)0xFF000000) | (red & 0xFF) << 16 | (green & 0xFF) << 8 | blue & 0xFF);
+        }
+
+        /// <summary>
+        /// Reads "#RRGGBB" or "#AARRGGBB", as Android does for hexadecimal colours.
+        /// </summary>
+        public static Color ParseColor(string colorString)
+        {
+            if (colorString == null || colorString.Length < 7 || colorString[0] != '#')
+            {
+                throw new ArgumentException("Unknown color: " + colorString);
+            }
+            var value = uint.Parse(colorString.Substring(1), NumberStyles.HexNumber);
+            if (colorString.Length == 7)
+            {
+                value |= 0xFF000000;
+            }
+            return new Color(unchecked((int)value));
+        }
+
+        public static int GetRedComponent(int color) => (color >> 16) & 0xFF;
+
+        public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
+
+        public static int GetBlueComponent(int color) => color & 0xFF;
+
+        public static implicit operator int(Color color) => color._Argb;
+    }
+
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        internal Bitmap()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Images are not decoded off-device: every call gives an empty bitmap.
+    /// </summary>
+    public static class BitmapFactory
+    {
+        public static Bitmap DecodeResource(Resources res, int id)
+        {
+            return new Bitmap();
+        }
+
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            return new Bitmap();
+        }
+    }
+
+    public class Canvas : Java.Lang.Object
+    {
+        public void DrawCircle(float cx, float cy, float radius, Paint paint)
+        {
+        }
+
+        public void DrawPath(Path path, Paint paint)
+        {
+        }
+
+        public int Save()
+        {
+            return 1;
+        }
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        private Style _Style;
+
+        public bool AntiAlias { get; set; }
+
+        public Color Color { get; set; }
+
+        public float StrokeWidth { get; set; }
+
+        public void SetStyle(Style style)
+        {
+            _Style = style;
+        }
+
+        public sealed class Style : Java.Lang.Object
+        {
+            private Style()
+            {
+            }
+
+            public static Style Stroke { get; } = new Style();
+        }
+    }
+
+    public class Path : Java.Lang.Object
+    {
+        public void MoveTo(float x, float y)
+        {
+        }
+
+        public void LineTo(float x, float y)
+        {
+        }
+
+        public void SetLastPoint(float dx, float dy)
+        {
+        }
+
+        public void Reset()
+        {
+        }
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+    }
+}

@@ -18,6 +18,7 @@ namespace GarreRia.Messages
 		FIND_PASSWORD_SUCCESS,
         SEND_MESSAGE_SUCCESS,
         UPDATE_TODAY_MENUITEMS,
-        WILL_ENTER_FOREGROUND
+        WILL_ENTER_FOREGROUND,
+        REQUEST_LOGIN
     }
 }

@@ -41,4 +41,12 @@ namespace GarreRia.Models
     {
         public SportraderMatches Matches { get; set; }
     }
+
+    /// <summary>
+    /// Answer of GetSportraderMatchesMethod; LMTMatchSourceJoinData binds by property name.
+    /// </summary>
+    public class LMTMatchSourceJoin
+    {
+        public LMTMatchSourceJoinData LMTMatchSourceJoinData { get; set; }
+    }
 }

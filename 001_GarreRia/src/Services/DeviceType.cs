@@ -6,6 +6,7 @@ namespace GarreRia.Services
 	public enum DeviceType
 	{
 		Android,
-		Ios
+		Ios,
+		WindowsPhone
 	}
 }

@@ -129,7 +129,7 @@ namespace GarreRia.Services
         {
             if (method is NetMethodBaseWithClientType<T>)
             {
-                ((NetMethodBaseWithClientType<T>)method).ClientType = _DeviceService.DeviceType == DeviceType.iPhone ? 5 : 6;
+                ((NetMethodBaseWithClientType<T>)method).ClientType = _DeviceService.DeviceType == DeviceType.Ios ? 5 : 6;
             }
 
             if (method is NetMethodBaseWithToken<T>)
@@ -164,7 +164,7 @@ namespace GarreRia.Services
         {
             try
             {
-                string apiUrl = method.UseMineURL ? ParameterHelper.BuildUrl(method, method.Module) : ParameterHelper.BuildUrl(method, GetUrl(method));
+                string apiUrl = HostSetting.Apply(method.UseMineURL ? ParameterHelper.BuildUrl(method, method.Module) : ParameterHelper.BuildUrl(method, GetUrl(method)));
                 Mvx.Trace("url:" + apiUrl);
                 bool isMain = false;
                 NativeMessageHandler handlerToUse = null;
@@ -389,7 +389,7 @@ namespace GarreRia.Services
                 using (HttpClient hc = new HttpClient(handlerToUse))
                 {
                     hc.Timeout = TimeSpan.FromSeconds(120);
-                    return await hc.GetStringAsync(url);
+                    return await hc.GetStringAsync(HostSetting.Apply(url));
                 }
             }
             catch (Exception e)
@@ -411,7 +411,7 @@ namespace GarreRia.Services
                     using (HttpClient hc = new HttpClient(handlerToUse))
                     {
                         hc.Timeout = TimeSpan.FromSeconds(120);
-                        HttpResponseMessage urlResponseMessage = await hc.GetAsync($"{strUrl}/api/vsesion.ashx");
+                        HttpResponseMessage urlResponseMessage = await hc.GetAsync(HostSetting.Apply($"{strUrl}/api/vsesion.ashx"));
                         if ((int)urlResponseMessage.StatusCode == 200)
                         {
                             Mvx.Trace("Success Url:" + strUrl);

@@ -1,4 +1,3 @@
-using GarreRia.COMMON;
 using GarreRia.Methods;
 using GarreRia.Models;
 using GarreRia.Services;

@@ -532,8 +532,10 @@ namespace GarreRia.ViewModels
 
 		async Task ExecuteLoginH5SportCommand()
 		{
-			var method = new OpenProductMethod()
+			var method = new GetSportUrlMethod()
 			{
+				Token = _DataService.Token,
+				UserName = _DataService.UserName,
 				ProductId = "2",
 			};
 
@@ -546,7 +548,7 @@ namespace GarreRia.ViewModels
 			if (openProductData != null)
 			{
                 //跳转到体育H5
-                _DeviceService.OpenUrl(openProductData.Location);
+                _DeviceService.OpenUrl(openProductData.LocationUrl);
             }
 		}
 

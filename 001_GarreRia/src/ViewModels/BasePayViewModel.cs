@@ -181,7 +181,7 @@ namespace GarreRia.ViewModels
 				// With no payment URL, a valid amount does nothing.
 				if (!string.IsNullOrEmpty (_PayUrl)) {
 					// The Client query value is 5 on iOS and 6 on every other device type.
-					var client = _DeviceService.DeviceType == DeviceType.IOS ? 5 : 6;
+					var client = _DeviceService.DeviceType == DeviceType.Ios ? 5 : 6;
 
 					// The raw _Amount text is sent, not the parsed float, so the page receives
 					// exactly what the user typed.

@@ -97,7 +97,7 @@ namespace GarreRia.ViewModels
                     var dict = GarreRia.Helpers.StringHelper.ParseString(testStr, true);
 
                     var token = dict["q"];
-                    _DataService.QueryToken = HttpUtility.UrlDecode(token);
+                    _DataService.QueryToken = System.Net.WebUtility.UrlDecode(token);
                 }
                 catch (System.Exception e)
                 {

@@ -517,8 +517,8 @@ namespace GarreRia.ViewModels
 
                     // Accepted but not yet confirmed still counts as betted, so OrderNo gets set
                     // and the status poll has an order number to query.
-                    case BetStatus.BetAccepted:
-                    case BetStatus.BetAcceptedFuture:
+                    case BetStatus.BetConfirming:
+                    case BetStatus.BetConfirming2:
 
                         IsBetted = true;
 

@@ -6,7 +6,6 @@ using GarreRia.Methods;
 using GarreRia.Services;
 using Newtonsoft.Json.Linq;
 using MvvmCross.Plugins.Messenger;
-using GarreRia.Messenger;
 
 namespace GarreRia.ViewModels
 {

@@ -1,7 +1,6 @@
 using GarreRia.Models;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using GarreRia.Database;
 using GarreRia.Methods;
 using GarreRia.Services;
 

@@ -1,4 +1,3 @@
-using GarreRia.COMMON;
 using GarreRia.Helpers;
 using GarreRia.Messages;
 using GarreRia.Methods;

@@ -1,4 +1,3 @@
-using GarreRia.COMMON;
 using GarreRia.Messages;
 using GarreRia.Methods;
 using GarreRia.Services;

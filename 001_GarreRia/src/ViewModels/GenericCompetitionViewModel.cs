@@ -134,9 +134,9 @@ namespace GarreRia.ViewModels
             foreach (var viewModel in _EventViewModels)
             {
                 var found = false;
-                foreach (var model in _CompetitionModel.AllEvents)
+                foreach (var eventItem in _CompetitionModel.AllEvents)
                 {
-                    if(viewModel.EventModel == model)
+                    if(viewModel.EventModel == eventItem)
                     {
                         found = true;
                         break;

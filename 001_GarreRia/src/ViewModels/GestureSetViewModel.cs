@@ -8,7 +8,6 @@ using MvvmCross.Plugins.Color;
 using GarreRia.Services;
 using GarreRia.Messages;
 using GarreRia.Models;
-using GarreRia.Services.Fingerprint;
 
 namespace GarreRia.ViewModels
 {

@@ -1,4 +1,3 @@
-using GarreRia.Services.Fingerprint;
 using MvvmCross.Plugins.Messenger;
 using MvvmCross.Core.ViewModels;
 using GarreRia.Services;

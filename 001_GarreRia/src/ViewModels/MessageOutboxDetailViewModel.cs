@@ -4,7 +4,6 @@ using System.Windows.Input;
 using GarreRia.Methods;
 using GarreRia.Models;
 using GarreRia.Services;
-using GarreRia.Utilities;
 using MvvmCross.Core.ViewModels;
 
 namespace GarreRia.ViewModels

@@ -12,6 +12,7 @@ using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 using System.Threading;
 using GarreRia.Extensions;
+using Timer = GarreRia.Helpers.Timer;
 
 namespace GarreRia.ViewModels
 {

@@ -1,4 +1,3 @@
-using GarreRia.Adapters;
 using GarreRia.Methods;
 using GarreRia.Models;
 using GarreRia.Services;
@@ -405,7 +404,7 @@ namespace GarreRia.ViewModels
 
                 // Only Windows Phone preselects the first entry; other platforms leave the choice
                 // to the user. First throws on an empty list.
-                if (_DeviceService.DeviceType==DevicesEnum.WINDOWS_PHONE)
+                if (_DeviceService.DeviceType==DeviceType.WindowsPhone)
                     SelectedBankItem = BankItems?.First();
             }
             
@@ -431,7 +430,7 @@ namespace GarreRia.ViewModels
                 }
                 ProvinceItems = thingItems;
 
-                if (_DeviceService.DeviceType == DevicesEnum.WINDOWS_PHONE)
+                if (_DeviceService.DeviceType == DeviceType.WindowsPhone)
                     SelectedProvinceItem = thingItems?.First();
             }
         }
@@ -458,7 +457,7 @@ namespace GarreRia.ViewModels
                 CityItems = thingItems;
                 // Clearing the city on non-Windows platforms keeps a previous province's city from
                 // being submitted.
-                if (_DeviceService.DeviceType == DevicesEnum.WINDOWS_PHONE)
+                if (_DeviceService.DeviceType == DeviceType.WindowsPhone)
                     SelectedCityItem = CityItems.Count>0?CityItems.First():null;
                 else
                     SelectedCityItem = null;
@@ -485,7 +484,7 @@ namespace GarreRia.ViewModels
                     thingItems.Add(new Thing(item.Id.ToString(), item.Name));
                 }
                 AreaItems = thingItems;
-                if (_DeviceService.DeviceType == DevicesEnum.WINDOWS_PHONE)
+                if (_DeviceService.DeviceType == DeviceType.WindowsPhone)
                     SelectedAreaItem = AreaItems.Count > 0 ? AreaItems.First() : null;
                 else
                     SelectedAreaItem = null;

@@ -2,7 +2,6 @@ using MvvmCross.Platform;
 using MvvmCross.Core.ViewModels;
 using GarreRia.Models;
 using GarreRia.Methods;
-using GarreRia.Database;
 using Newtonsoft.Json.Linq;
 using GarreRia.Services;
 using GarreRia.Helpers;

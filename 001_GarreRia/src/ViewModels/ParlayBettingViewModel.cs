@@ -9,7 +9,6 @@ using MvvmCross.Platform;
 using GarreRia.Models;
 using GarreRia.Methods;
 using Newtonsoft.Json.Linq;
-using GarreRia.Exceptions;
 using GarreRia.Services;
 using GarreRia.Helpers;
 

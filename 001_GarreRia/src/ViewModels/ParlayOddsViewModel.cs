@@ -7,7 +7,6 @@ using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using Newtonsoft.Json.Linq;
 
-using GarreRia.Core;
 using GarreRia.Models;
 using GarreRia.Helpers;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using GarreRia.Methods;
 using Newtonsoft.Json.Linq;
 using MvvmCross.Platform;
-using GarreRia.Database;
 using GarreRia.Models;
 
 namespace GarreRia.ViewModels

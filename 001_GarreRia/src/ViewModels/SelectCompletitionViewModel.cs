@@ -164,8 +164,8 @@ namespace GarreRia.ViewModels
 				}
 				
 				SectionItems = newCompletitions;
-				// A reply with no groups gives NoResult, not Error.
-				Status = SectionItems != null && SectionItems.Count > 0 ? StatusEnum.OK : StatusEnum.NoResult;
+				// A reply with no groups gives Empty, not Error.
+				Status = SectionItems != null && SectionItems.Count > 0 ? StatusEnum.Normal : StatusEnum.Empty;
 			}
 			else
 			{

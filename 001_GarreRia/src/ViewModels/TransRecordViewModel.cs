@@ -1,8 +1,6 @@
 using MvvmCross.Core.ViewModels;
 using Newtonsoft.Json;
 using GarreRia.Methods;
-using GarreRia.Methods.Converters;
-using GarreRia.Methods.Utils;
 using GarreRia.Helpers;
 using GarreRia.Models;
 using GarreRia.Services;

@@ -75,7 +75,7 @@ namespace GarreRia.ViewModels
                     string url = matches[0].Value.Substring(0, matches[0].Value.Length - 3);
                     var dict = StringHelper.ParseString(url, true);
                     var tmpToken = dict["q"];
-                    _DataService.QueryToken = HttpUtility.UrlDecode(tmpToken);
+                    _DataService.QueryToken = System.Net.WebUtility.UrlDecode(tmpToken);
                 }
                 catch (Exception ex)
                 {

@@ -1,4 +1,3 @@
-using GarreRia.Communication;
 using GarreRia.Methods;
 using GarreRia.Services;
 using MvvmCross.Core.ViewModels;

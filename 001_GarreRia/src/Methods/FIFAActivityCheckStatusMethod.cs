@@ -1,0 +1,7 @@
+namespace GarreRia.Methods
+{
+    public class FIFAActivityCheckStatusMethod : NetMethodBaseWithToken<FIFACheckStatusResponse>
+    {
+        public override string Module => "fifaactivitycheckstatus.ashx";
+    }
+}

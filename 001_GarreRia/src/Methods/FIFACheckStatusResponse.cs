@@ -1,0 +1,6 @@
+namespace GarreRia.Methods
+{
+    public class FIFACheckStatusResponse : ResponseBase
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace GarreRia.Methods
+{
+    using GarreRia.Attributes;
+
+    public class ReceiveMessageListMethod : NetMethodBaseWithToken<MessageListResponse>
+    {
+        public override string Module => "receivemessagelist.ashx";
+
+        /// <summary>
+        /// 记录偏移, 不是页码
+        /// </summary>
+        [URLParam("pageindex", Required = true)]
+        public int PageIndex { get; set; }
+
+        [URLParam("pagesize", Required = true)]
+        public int PageSize { get; set; } = 20;
+    }
+}

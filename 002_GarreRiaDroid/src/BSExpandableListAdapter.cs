@@ -188,7 +188,7 @@ namespace GarreRia.Droid
             if (itemView == null)
             {
                 itemView = CreateBindableView(dataContext, parent, templateId);
-                itemView.Content.Tag = itemView;
+                itemView.Content.Tag = (Java.Lang.Object)itemView;
             }
 
             // Binding runs for both reused and new views, so a recycled row always shows the

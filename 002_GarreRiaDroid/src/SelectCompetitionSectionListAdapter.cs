@@ -133,7 +133,7 @@ namespace GarreRia.Droid
             if (itemView == null)
             {
                 itemView = CreateBindableView(dataContext, parent, templateId);
-                itemView.Content.Tag = itemView;
+                itemView.Content.Tag = (Java.Lang.Object)itemView;
             }
 
             BindBindableView(dataContext, itemView);

@@ -27,6 +27,8 @@ namespace Android.App
 
         public IWindowManager WindowManager => Display.DefaultWindowManager;
 
+        public Window Window { get; } = new Window();
+
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
 
         protected virtual void OnCreate(Bundle savedInstanceState)

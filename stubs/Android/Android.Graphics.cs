@@ -52,10 +52,64 @@ namespace Android.Graphics
         public static implicit operator int(Color color) => color._Argb;
     }
 
+    /// <summary>
+    /// Keeps its size and the pixels set on it; nothing is decoded, drawn or scaled.
+    /// </summary>
     public sealed class Bitmap : Java.Lang.Object
     {
-        internal Bitmap()
+        private readonly int[] _Pixels;
+
+        internal Bitmap() : this(0, 0)
         {
+        }
+
+        private Bitmap(int width, int height)
+        {
+            Width = width;
+            Height = height;
+            _Pixels = new int[width * height];
+        }
+
+        public int Width { get; }
+
+        public int Height { get; }
+
+        public static Bitmap CreateBitmap(int width, int height, Config config)
+        {
+            return new Bitmap(width, height);
+        }
+
+        /// <summary>
+        /// A bitmap of the new size with no pixels set.
+        /// </summary>
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
+        {
+            return new Bitmap(dstWidth, dstHeight);
+        }
+
+        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (var row = 0; row < height; row++)
+            {
+                Array.Copy(_Pixels, (y + row) * Width + x, pixels, offset + row * stride, width);
+            }
+        }
+
+        public void SetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (var row = 0; row < height; row++)
+            {
+                Array.Copy(pixels, offset + row * stride, _Pixels, (y + row) * Width + x, width);
+            }
+        }
+
+        public sealed class Config : Java.Lang.Object
+        {
+            private Config()
+            {
+            }
+
+            public static Config Argb8888 { get; } = new Config();
         }
     }
 
@@ -77,6 +131,10 @@ namespace Android.Graphics
 
     public class Canvas : Java.Lang.Object
     {
+        public Canvas(Bitmap bitmap)
+        {
+        }
+
         public void DrawCircle(float cx, float cy, float radius, Paint paint)
         {
         }

@@ -167,6 +167,13 @@ namespace Android.Views
         {
         }
 
+        /// <summary>
+        /// Nothing is drawn off-device: the canvas is left as it is.
+        /// </summary>
+        public virtual void Draw(Canvas canvas)
+        {
+        }
+
         public void Invalidate()
         {
         }
@@ -451,7 +458,31 @@ namespace Android.Views
         {
         }
 
+        private Color _StatusBarColor;
+
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
+
+        public void AddFlags(WindowManagerFlags flags)
+        {
+            Attributes.Flags |= flags;
+        }
+
+        public void ClearFlags(WindowManagerFlags flags)
+        {
+            Attributes.Flags &= ~flags;
+        }
+
+        public void SetStatusBarColor(Color color)
+        {
+            _StatusBarColor = color;
+        }
+    }
+
+    [Flags]
+    public enum WindowManagerFlags
+    {
+        TranslucentStatus = 0x04000000,
+        DrawsSystemBarBackgrounds = unchecked((int)0x80000000),
     }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
@@ -461,6 +492,8 @@ namespace Android.Views
         }
 
         public GravityFlags Gravity { get; set; }
+
+        public WindowManagerFlags Flags { get; set; }
     }
 
     public interface IWindowManager

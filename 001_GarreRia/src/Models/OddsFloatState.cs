@@ -8,5 +8,8 @@ namespace GarreRia.Models
 		OddsStateNone = 0,
 		OddsStateUp = 1,
 		OddsStateDown = 2,
+		// The names the Android cells use for the same states.
+		None = OddsStateNone,
+		Up = OddsStateUp,
 	}
 }

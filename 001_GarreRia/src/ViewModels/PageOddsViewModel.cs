@@ -101,6 +101,10 @@ namespace GarreRia.ViewModels
         public virtual OddsPageType PageType => OddsPageType.NotFound;
         public virtual List<int> Versions => null;
 
+        // Built on each read, so the pickers open on the current choice.
+        public SelectOddsTypeViewModel SelectOddsTypeViewModel => new SelectOddsTypeViewModel(_OddsType, HandleSelectOddsType);
+        public SelectOddsSortTypeViewModel SelectOddsSortTypeViewModel => new SelectOddsSortTypeViewModel(_SortOddsType, HandleSelectOddsSortType);
+
         public PageOddsViewModel(IDataService dataService,IDeviceService deviceService, INetworkResetService resetService):base(dataService,resetService)
         {
             _DeviceService = deviceService;

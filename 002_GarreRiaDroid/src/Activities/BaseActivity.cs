@@ -24,7 +24,7 @@ namespace GarreRia.Droid.Activities
         {
 			base.OnCreate(bundle);
 
-			StatusBarUtil.SetColor(this, UtilTools.GetColorFromInteger(Android.Support.V4.Content.ContextCompat.GetColor(this, Resource.Color.primary_bg)));
+			StatusBarUtil.SetColor(this, Tools.GetColorFromInteger(Android.Support.V4.Content.ContextCompat.GetColor(this, Resource.Color.primary_bg)));
 
 			_BindableProgress = new BindableProgress();
 

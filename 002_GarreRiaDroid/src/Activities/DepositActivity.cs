@@ -73,31 +73,31 @@ namespace GarreRia.Droid.Activities
                 {
                     MvxFragment fragment = null;
 
-                    // TopSpeedAlipay, ThirdPayFast, YDAutoFixed and YDOtherPayCodeNCard each have
-                    // their own fragment; YDUnionpay and YDTransfer share OtherPayFragment.
+                    // BANK, THIRDBANK, THIRDFIX and BANKWITHNUMBER each have their own fragment;
+                    // THIRD and BIGALIPAY share OtherPayFragment.
                     switch (payItem.PayData.Type)
                     {
-                        case DepositEnum.TopSpeedAlipay:
+                        case DepositEnum.BANK:
                             fragment = new TopSpeedPayFragment();
                             break;
 
-                        case DepositEnum.YDUnionpay:
+                        case DepositEnum.THIRD:
                             fragment = new OtherPayFragment();
                             break;
 
-                        case DepositEnum.ThirdPayFast:
+                        case DepositEnum.THIRDBANK:
                             fragment = new ThirdPayFragment();
                             break;
 
-                        case DepositEnum.YDTransfer:
+                        case DepositEnum.BIGALIPAY:
                             fragment = new OtherPayFragment();
                             break;
 
-                        case DepositEnum.YDAutoFixed:
+                        case DepositEnum.THIRDFIX:
                             fragment = new FixAmountPayFragment();
                             break;
 
-                        case DepositEnum.YDOtherPayCodeNCard:
+                        case DepositEnum.BANKWITHNUMBER:
                             fragment = new OtherPayWithCardFragment();
                             break;
                     }

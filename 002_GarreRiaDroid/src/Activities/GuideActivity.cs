@@ -31,7 +31,7 @@ namespace GarreRia.Droid.Activities
 		{
 			base.OnCreate(bundle);
 
-			StatusBarUtil.SetColor(this, UtilTools.GetColorFromInteger(ContextCompat.GetColor(this, Android.Resource.Color.White)));
+			StatusBarUtil.SetColor(this, Tools.GetColorFromInteger(ContextCompat.GetColor(this, Android.Resource.Color.White)));
 
 			SetContentView(Resource.Layout.activity_guide);
 

@@ -18,7 +18,7 @@ using MvvmCross.Platform;
 
 namespace GarreRia.Droid.Activities
 {
-    [Activity(Theme = "@style/MyTheme", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
+    [Activity(Theme = "@style/MyTheme", MainLauncher = true, LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
     [IntentFilter(new[] {Android.Content.Intent.ActionView},
         Categories = new[] {Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable},
         DataScheme = "garreria")] //注册在AndroidManifest.xml里可以在外部访问, data:scheme="garreria://token={token}&membername={membername}"

@@ -115,7 +115,7 @@ namespace GarreRia.Droid.Activities
             {
                 messenger.Publish(new LocationMessage(this)
                 {
-                    MessageType = MessageEnum.LoadBetMessage
+                    MessageType = MessageEnum.WILL_ENTER_FOREGROUND
                 });
             }
         }

@@ -12,7 +12,6 @@ using GarreRia.ViewModels;
 using GarreRia.Droid.Fragments;
 using MvvmCross.Binding.BindingContext;
 using Android.Content.PM;
-using GarreRia.ViewModels.Items;
 
 namespace GarreRia.Droid.Activities
 {

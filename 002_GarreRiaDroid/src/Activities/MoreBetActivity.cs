@@ -22,17 +22,14 @@ using MvvmCross.Droid.Support.V4;
 using MvvmCross.Platform.Core;
 using GarreRia.ViewModels;
 using Android.Support.V4.Widget;
-using GarreRia.Builders;
 using MvvmCross.Droid.Views;
 using Android.Text;
 using Android.Graphics;
 using System.Dynamic;
 using SeldeDor.Droid;
 using SeldeDor.Droid.Views;
-using GarreRia.Droid.Views;
 using MvvmCross.Plugins.Messenger;
 using GarreRia.Messages;
-using GarreRia.ViewModels.Pages;
 using Javax.Security.Auth;
 
 namespace GarreRia.Droid.Activities
@@ -202,9 +199,9 @@ namespace GarreRia.Droid.Activities
             var messenger = Mvx.Resolve<IMvxMessenger>();
             if (messenger != null)
             {
-                // Returning from another activity publishes a notification-center message so
+                // Returning from another activity publishes the foreground message so
                 // subscribers can refresh.
-                messenger.Publish(new LocationMessage(this) { MessageType = MessageEnum.NotificationCenter });
+                messenger.Publish(new LocationMessage(this) { MessageType = MessageEnum.WILL_ENTER_FOREGROUND });
             }
         }
 

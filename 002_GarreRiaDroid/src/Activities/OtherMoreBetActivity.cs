@@ -135,7 +135,7 @@ namespace GarreRia.Droid.Activities
             var messenger = Mvx.Resolve<IMvxMessenger>();
             // OnRestart runs only when coming back from the stopped state, so a first launch never
             // publishes this refresh message.
-            messenger?.Publish(new LocationMessage(this) { MessageType = MessageEnum.OddsUpdated });
+            messenger?.Publish(new LocationMessage(this) { MessageType = MessageEnum.WILL_ENTER_FOREGROUND });
         }
 
         public override void HandleClickInErrorStatus()

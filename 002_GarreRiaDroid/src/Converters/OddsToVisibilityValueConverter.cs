@@ -1,6 +1,5 @@
 using System;
 using Android.Views;
-using GarreRia.XmlResourceParser;
 using MvvmCross.Platform.Converters;
 
 namespace GarreRia.Droid.Converters

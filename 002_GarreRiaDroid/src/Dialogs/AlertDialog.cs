@@ -17,9 +17,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Droid.Support.V4;
 
-using GarreRia.Droid.Constants;
 using GarreRia.Droid.Extensions;
-using GarreRia.Core.Converters;
 using MvvmCross.Platform;
 using GarreRia.ViewModels;
 

@@ -404,8 +404,8 @@ namespace GarreRia.Droid.Dialogs
 		{
 			// Only the unresolved states (confirming, pending) pulse the icon and query the wager
 			// status again. Confirmed and cancelled are final.
-			if (ViewModel.Status == BetStatus.ConfirmingStatus
-			   || ViewModel.Status == BetStatus.PendingStatus)
+			if (ViewModel.Status == BetStatus.BetConfirming
+			   || ViewModel.Status == BetStatus.BetConfirming2)
 			{
 				DisplayUpdateAnimation(true);
 				ViewModel.WagerStatusCommand.Execute();
@@ -418,7 +418,7 @@ namespace GarreRia.Droid.Dialogs
             // buttons as they are for these states.
             switch (ViewModel.Status)
             {
-                case BetStatus.ConfirmedStatus:
+                case BetStatus.BetSuccess:
                     _BtnConfirm.Visibility = ViewStates.Visible;
                     _BtnConfirm.Visibility = ViewStates.Visible;
                     _StatusImageView.SetImageResource(Resource.Mipmap.icon_Betresult_true);
@@ -426,7 +426,7 @@ namespace GarreRia.Droid.Dialogs
                     _StatusTextView.SetTextColor(Color.Rgb(0, 255, 255));
                     break;
 
-                case BetStatus.CanceledStatus:
+                case BetStatus.BetGeneralError:
                     _BtnConfirm.Visibility = ViewStates.Visible;
                     _BtnConfirm.Visibility = ViewStates.Visible;
                     _StatusImageView.SetImageResource(Resource.Mipmap.icon_betresult_false);
@@ -434,8 +434,8 @@ namespace GarreRia.Droid.Dialogs
                     _StatusTextView.SetTextColor(Color.Red);
                     break;
 
-                case BetStatus.ConfirmingStatus:
-                case BetStatus.PendingStatus:
+                case BetStatus.BetConfirming:
+                case BetStatus.BetConfirming2:
                     _StatusImageView.SetImageResource(Resource.Mipmap.icon_betresult_false);
                     _StatusTextView.Text = "注单正在确认中";
                     _StatusTextView.SetTextColor(Color.Rgb(250, 101, 32));

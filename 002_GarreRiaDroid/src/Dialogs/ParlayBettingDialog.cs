@@ -19,13 +19,10 @@ using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Platform;
 using GarreRia.Droid.Extensions;
 using GarreRia.Models;
-using GarreRia.Core.Converters;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.Droid.Target;
 using Android.Graphics.Drawables;
 using Android.Text.Method;
-using GarreRia.Core.Models;
-using GarreRia.Droid.Widgets;
 using Android.Animation;
 using Android.Views.Animations;
 

@@ -19,16 +19,12 @@ using MvvmCross.Droid.Support.V4;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Platform;
 
-using GarreRia.Droid.Constants;
 using GarreRia.Droid.Extensions;
 using GarreRia.Models;
-using GarreRia.Core.Converters;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.Droid.Target;
 using Android.Graphics.Drawables;
 using Android.Text.Method;
-using GarreRia.Core.Models;
-using GarreRia.Droid.Widgets;
 
 namespace GarreRia.Droid.Dialogs
 {

@@ -6,8 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Core.ViewModels;

@@ -5,8 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using GarreRia.Droid.Extensions;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
@@ -52,19 +50,19 @@ namespace GarreRia.Droid.Fragments
                 // Each choice passes its own TextView, whose text becomes the label shown for the
                 // selected range.
                 dialog.Selected24HourHandler += (TextView obj) => {
-                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.Start24Hour);
+                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.Hour24);
                 };
                 dialog.Selected48HourHandler += (TextView obj) => {
-                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.Start48Hour);
+                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.Hour48);
                 };
                 dialog.SelectedOneWeekHandler += (TextView obj) => {
-                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.StartOneWeek);
+                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.OneWeek);
                 };
                 dialog.SelectedCurrentMonthHandler += (TextView obj) => {
-                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.StartCurrentMonth);
+                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.CurrentMonth);
                 };
                 dialog.SelectedLastMonthHandler += (TextView obj) => {
-                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.StartLastMonth);
+                    LoadBetOrdersByDateType(obj, BetOrderRecordsViewModel.SelectDateEnum.LastMonth);
                 };
 
                 dialog.Show(Activity.SupportFragmentManager.BeginTransaction(), "SelectBetOrderDateDialog");

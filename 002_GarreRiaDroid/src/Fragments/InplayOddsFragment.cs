@@ -4,8 +4,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Widget;
 using GarreRia.Droid.Dialogs;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;

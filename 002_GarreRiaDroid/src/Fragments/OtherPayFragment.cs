@@ -5,8 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Droid.Support.V4;

@@ -1,8 +1,6 @@
 using System;
 using Android.Views;
 using Android.Widget;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;
 

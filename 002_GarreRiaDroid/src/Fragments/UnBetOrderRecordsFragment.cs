@@ -1,8 +1,6 @@
 using Android.Runtime;
 using Android.Views;
 using GarreRia.Droid.Extensions;
-using GarreRia.Mobile;
-using GarreRia.Mobile.ViewModels;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;

@@ -29,7 +29,7 @@ namespace GarreRia.Droid.Services
         {
             get
             {
-                return DeviceType.AndroidPhone;
+                return DeviceType.Android;
             }
         }
 

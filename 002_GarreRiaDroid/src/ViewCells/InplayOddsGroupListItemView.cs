@@ -10,8 +10,6 @@ using MvvmCross.Droid.Shared.Attributes;
 using MvvmCross.Platform;
 using MvvmCross.Platform.UI;
 
-using GarreRia.Droid.Constants;
-using GarreRia.Core.Converters;
 using GarreRia.ViewModels;
 
 namespace GarreRia.Droid.ViewCells

@@ -5,7 +5,6 @@ using Android.Content;
 using GarreRia.ViewModels;
 using GarreRia.Droid.Controls;
 using Android.Widget;
-using GarreRia.Utilities;
 using GarreRia.Models;
 using Android.Views;
 using MvvmCross.Binding.Droid.Views;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Widget;
 using GarreRia.Droid.Controls;
-using GarreRia.Droid.Extension;
 using GarreRia.Models;
 using GarreRia.ViewModels;
 using MvvmCross.Binding.BindingContext;

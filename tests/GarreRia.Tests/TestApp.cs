@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using GarreRia.Example;
+using GarreRia.Helpers;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Sportsbook;
+
+namespace GarreRia.Tests
+{
+    /// <summary>
+    /// The program as example/ starts it (real Setup and App), against stubs/Sportsbook on a free 127.0.0.1 port,
+    /// with the app's files in a fresh folder.
+    /// </summary>
+    public sealed class TestApp : IDisposable
+    {
+        public SportsbookServer Server { get; }
+        public ScreenPresenter Screens { get; }
+        private readonly StringWriter _Output = new StringWriter();
+        private readonly TextWriter _Console = Console.Out;
+
+        private TestApp()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Server = new SportsbookServer(Store.Load(AppContext.BaseDirectory));
+            Server.Start($"http://127.0.0.1:{port}/");
+            Environment.SetEnvironmentVariable(HostSetting.Variable, $"http://127.0.0.1:{port}");
+            var home = Path.Combine(Path.GetTempPath(), "garreria-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            Environment.SetEnvironmentVariable("HOME", home);
+            Console.SetOut(TextWriter.Synchronized(_Output));
+            Screens = Host.Start();
+        }
+
+        public static TestApp Start() => new TestApp();
+
+        /// <summary>What the app and the server printed: screens shown, messages (toasts), codes sent.</summary>
+        public string Output => _Output.ToString();
+
+        public T Resolve<T>() where T : class => Mvx.Resolve<T>();
+
+        /// <summary>The last view model of that type shown.</summary>
+        public T Shown<T>() where T : class, IMvxViewModel => Screens.Shown.OfType<T>().LastOrDefault();
+
+        /// <summary>Waits until the condition holds (the app's requests run on other threads); fails after 15 s.</summary>
+        public static void WaitFor(Func<bool> condition, string what)
+        {
+            var until = DateTime.UtcNow.AddSeconds(15);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > until)
+                    throw new TimeoutException("waited in vain for " + what);
+                Thread.Sleep(20);
+            }
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(_Console);
+            Server.Dispose();
+        }
+    }
+}

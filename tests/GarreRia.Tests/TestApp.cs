@@ -7,6 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using GarreRia.Example;
 using GarreRia.Helpers;
+using GarreRia.Services;
+using GarreRia.ViewModels;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using Sportsbook;
@@ -49,6 +51,22 @@ namespace GarreRia.Tests
 
         /// <summary>The last view model of that type shown.</summary>
         public T Shown<T>() where T : class, IMvxViewModel => Screens.Shown.OfType<T>().LastOrDefault();
+
+        /// <summary>
+        /// Does what LoginActivity does on start (the version check, which finds the main URL), then logs in with a user name and
+        /// password as a person types them; returns Home once it is shown.
+        /// </summary>
+        public HomeViewModel LogIn(string userName = "demo01", string password = "demo12345")
+        {
+            var login = Shown<LoginViewModelEx>();
+            login.VersionUpdateCommand.Execute();
+            WaitFor(() => !string.IsNullOrEmpty(Resolve<INetworkResetService>().MainUrl) && !login.IsBusy, "the version check");
+            login.UserName = userName;
+            login.Password = password;
+            login.LoginCommand.Execute();
+            WaitFor(() => Shown<HomeViewModel>() != null, "Home");
+            return Shown<HomeViewModel>();
+        }
 
         /// <summary>Waits until the condition holds (the app's requests run on other threads); fails after 15 s.</summary>
         public static void WaitFor(Func<bool> condition, string what)

@@ -872,8 +872,11 @@ namespace GarreRia.Droid
 			public const int activity_bank_card_list = 2130903101;
 			public const int activity_bind_phone = 2130903102;
 			public const int activity_change_phone = 2130903103;
+			public const int activity_customer_service = 2130903552;
 			public const int activity_deposit = 2130903104;
 			public const int activity_edit_user_info = 2130903105;
+			public const int activity_fifa_activity_detail = 2130903648;
+			public const int activity_fifa_activity_record = 2130903649;
 			public const int activity_find_password = 2130903106;
 			public const int activity_find_password_by_phone = 2130903107;
 			public const int activity_gestureset = 2130903108;
@@ -889,6 +892,9 @@ namespace GarreRia.Droid
 			public const int dialog_alert = 2130903128;
 			public const int dialog_betorder_date = 2130903129;
 			public const int dialog_betting = 2130903130;
+			public const int dialog_download_bet_app = 2130903650;
+			public const int dialog_fifa_activity_get_reward = 2130903651;
+			public const int dialog_fifa_activity_info = 2130903652;
 			public const int dialog_lastbet_order = 2130903131;
 			public const int dialog_message_inbox_detail = 2130903132;
 			public const int dialog_parlay_betting = 2130903133;
@@ -903,6 +909,7 @@ namespace GarreRia.Droid
 			public const int item_bank_card = 2130903143;
 			public const int item_betorder = 2130903144;
 			public const int item_betorder_parlay = 2130903145;
+			public const int item_fifa_activity_record = 2130903653;
 			public const int item_home_menu = 2130903146;
 			public const int item_lastbet_order = 2130903147;
 			public const int item_lastbet_parlay = 2130903148;

@@ -56,6 +56,10 @@ namespace Android.App
             Console.WriteLine("[Android] Back: " + GetType().FullName + " closes");
         }
 
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
+        {
+        }
+
         public virtual bool OnTouchEvent(MotionEvent e)
         {
             return false;

@@ -26,6 +26,8 @@ namespace Android.Content
 
         public virtual Resources Resources => _Resources;
 
+        public ContentResolver ContentResolver { get; } = new ContentResolver();
+
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             switch (name)
@@ -139,6 +141,10 @@ namespace Android.Content
     {
     }
 
+    public class ContentResolver : Java.Lang.Object
+    {
+    }
+
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
@@ -240,6 +246,12 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
+    public enum Permission
+    {
+        Denied = -1,
+        Granted = 0,
+    }
+
     public enum ScreenOrientation
     {
         Portrait = 1,

@@ -143,6 +143,21 @@ namespace Android.Provider
 {
     public sealed class MediaStore : Java.Lang.Object
     {
+        public sealed class Images : Java.Lang.Object
+        {
+            public sealed class Media : Java.Lang.Object
+            {
+                /// <summary>
+                /// Nothing is stored off-device; the image that would go into the photo album is
+                /// written to standard output, and its would-be address is returned.
+                /// </summary>
+                public static string InsertImage(Android.Content.ContentResolver cr, Android.Graphics.Bitmap source, string title, string description)
+                {
+                    Console.WriteLine("[Android] image saved to the photo album: " + title);
+                    return "content://media/external/images/media/" + title;
+                }
+            }
+        }
     }
 }
 

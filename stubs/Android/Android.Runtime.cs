@@ -186,6 +186,14 @@ namespace Android.Runtime
 
 namespace Android
 {
+    public sealed class Manifest
+    {
+        public sealed class Permission
+        {
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+        }
+    }
+
     public sealed class Resource
     {
         public sealed class Color

@@ -47,6 +47,14 @@ namespace Android.Support.V4.App
         }
     }
 
+    public static class ActivityCompat
+    {
+        public static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
+        {
+            Console.WriteLine("[Android] RequestPermissions: " + string.Join(", ", permissions));
+        }
+    }
+
     public class FragmentActivity : Activity
     {
         private FragmentManager _SupportFragmentManager;
@@ -239,6 +247,14 @@ namespace Android.Support.V4.Content
         public static int GetColor(Context context, int id)
         {
             return id == Android.Resource.Color.White ? unchecked((int)0xFFFFFFFF) : 0;
+        }
+
+        /// <summary>
+        /// Off-device every permission counts as granted.
+        /// </summary>
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission)
+        {
+            return Android.Content.PM.Permission.Granted;
         }
     }
 }

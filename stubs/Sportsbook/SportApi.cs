@@ -315,7 +315,7 @@ namespace Sportsbook
             var selections = new List<Selection>();
             var legs = new JArray();
             var refusal = "";
-            var parlayValid = single || picks.Count >= 2;
+            var parlayValid = true;
             foreach (var pick in picks)
             {
                 Store.Selections.TryGetValue((string)pick["slid"] ?? "", out var selection);

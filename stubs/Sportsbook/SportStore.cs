@@ -139,8 +139,6 @@ namespace Sportsbook
         /// <summary>Grows by one with every price move; a sport's and an event's version is its value at their last move.</summary>
         public int Version { get; private set; } = 1;
         public Dictionary<int, int> SportVersions { get; } = new Dictionary<int, int>();
-        /// <summary>Every statement query token q handed out; the statement pages accept any of them.</summary>
-        public HashSet<string> QueryTokens { get; } = new HashSet<string>();
         private int _Ticks;
         private long _NextOrderNo;
         private DateTime _SportStarted;

@@ -31,10 +31,7 @@ namespace Sportsbook
             if (member == null)
                 return Response.Html(LoginPage);
             if (member.QueryToken == null)
-            {
                 member.QueryToken = Store.NewId(32);
-                Store.QueryTokens.Add(member.QueryToken);
-            }
             return Response.Html("<html><head><title>投注记录</title></head><body>\n<iframe id=\"stmt\" src=\"" + StatementPath + page + "?q=" + member.QueryToken + "&opcode=IXDAZA&theme=ixdaza\"></iframe>\n</body></html>");
         }
 
@@ -45,7 +42,8 @@ namespace Sportsbook
         private Response Statements(Request request, bool settled)
         {
             var member = Store.BySession(request);
-            if (member == null || !Store.QueryTokens.Contains(request.Query.TryGetValue("q", out var q) ? q : ""))
+            // The token opens the statements of the member it was handed to only.
+            if (member == null || !request.Query.TryGetValue("q", out var q) || q != member.QueryToken)
                 return Response.Html(LoginPage);
             var html = new StringBuilder("<html><head><title>").Append(settled ? "已结算注单" : "未结算注单").Append("</title></head><body>\n<form method=\"post\">\n");
             var wagers = member.Wagers.AsEnumerable().Reverse();

@@ -57,6 +57,10 @@ namespace GarreRia.Helpers
 				catch (Exception e)
 				{
 					Mvx.Trace(e.Message);
+					if (--this._CycleCount < 0)
+					{
+						return false;
+					}
 				}
 			} while (!this._Stop);
 

@@ -373,6 +373,7 @@ namespace GarreRia.Services
                     break;
                 case ErrorEnum.SESSION_TIMEOUT:
                     _DialogService.ToastInNetwork("您的登录已经失效～，请重新登录。");
+                    Mvx.Resolve<IMessengerService>().PublishRequestLoginOut();
                     break;
                 default:
                     _DialogService.Toast(message);

@@ -139,6 +139,7 @@ namespace GarreRia.ViewModels
 			{
                 _Messenger.Publish(new LocationMessage(this) { MessageType = MessageEnum.LOGOUT_SUCCESS });
                 _DataService.Token = string.Empty;
+                _DataService.QueryToken = null;
 				//Ios require stop video when logout
 				if (_DeviceService.DeviceType == DeviceType.Ios)
 				{
@@ -338,6 +339,9 @@ namespace GarreRia.ViewModels
             IsBusy = true;
             var checkAccessMethod = new CheckAccessMethod();
             var checkAccessResponse = await _ResetService.ExecuteMain(checkAccessMethod);
+            //带 errcode 的回复在服务里返回 null，从原文读出 errcode
+            if (checkAccessResponse == null && checkAccessMethod.ErrorType == ErrorEnum.Unknow)
+                checkAccessResponse = _ResetService.ExecuteDeserializeObject<CheckAccessResponse>(checkAccessMethod.OriginalData);
             if (checkAccessResponse != null && checkAccessResponse.ErrorCode == 40050)
             {
                 IsBusy = false;
@@ -797,7 +801,9 @@ namespace GarreRia.ViewModels
                             IsLiveVideoEnable = _DataService.UserInfo == null ? true : _DataService.UserInfo.IsLiveVideoEnable,
                             IsSportProxyEnable = IsSportProxyEnable,
                             IsFingerPrintEnable = false,
-                            IsSavePassword = IsSavePassword
+                            IsSavePassword = IsSavePassword,
+                            GesturePassword = _DataService.UserInfo?.GesturePassword,
+                            CollectionList = _DataService.UserInfo?.CollectionList
                         };
                         _DataService.UserInfo = userInformation;
                         await _DataService.SaveUserInformation();
@@ -807,6 +813,7 @@ namespace GarreRia.ViewModels
                     case LoginEnum.FINGER:
                         break;
                     case LoginEnum.FROMEXTERNAL:
+                        _DataService.UserInfo = _DataService.UserInfo ?? new UserInformation { UserName = _DataService.UserName, IsLiveVideoEnable = true };
                         break;
                 }
 

@@ -15,6 +15,7 @@ namespace GarreRia.ViewModels
         protected INetworkResetService _ResetService;
         LastBetOrdersViewModel _LastBetOrdersViewModel;
         IMvxCommand _MenuItemSelectedCommand;
+        IMvxCommand _ShowLastBetOrdersCommand;
 
         /// <summary>
         /// The shared data service; hs is the same member under its other name.
@@ -38,6 +39,14 @@ namespace GarreRia.ViewModels
         }
 
         public SelectCompletitionViewModel SelectCompletitionViewModel { get; set; }
+
+        /// <summary>
+        /// Asks the view to show the recent bets (the toolbar's bets button).
+        /// </summary>
+        public IMvxCommand ShowLastBetOrdersCommand
+        {
+            get { return _ShowLastBetOrdersCommand ?? (_ShowLastBetOrdersCommand = new MvxCommand(() => ShowLastBetOrdersDialog?.Invoke())); }
+        }
 
         public LastBetOrdersViewModel LastBetOrdersViewModel
         {

@@ -89,11 +89,11 @@ namespace GarreRia.ViewModels
 
                 try
                 {
-                    // The first src="..."> match loses its last three characters before it is
-                    // parsed as a query string. The token is the URL-decoded value of key q. If
+                    // The first src="..."> match loses its closing "> before it is parsed as a
+                    // query string. The token is the URL-decoded value of key q. If
                     // there is no match or no q key, the catch sets Maintain, but the method still
                     // goes on to request statements with the token it has.
-                    var testStr = statementQueryResMatch[0].Value.Substring(0, statementQueryResMatch[0].Value.Length - 3);
+                    var testStr = statementQueryResMatch[0].Value.Substring(0, statementQueryResMatch[0].Value.Length - 2);
                     var dict = GarreRia.Helpers.StringHelper.ParseString(testStr, true);
 
                     var token = dict["q"];
@@ -162,7 +162,7 @@ namespace GarreRia.ViewModels
             IsBusy = true;
             var methodRes = await _ResetService.Execute(method);
             IsBusy = false;
-            if (methodRes != null)
+            if (!string.IsNullOrEmpty(methodRes))
             {
                 try
                 {
@@ -203,7 +203,7 @@ namespace GarreRia.ViewModels
                     var ts1 = DateTime.Now;
 
                     var statementValueWholeStringList = new List<StatementViewModel>();
-                    var trRegexValues = Regex.Matches(methodRes, "<tr.*(?=>)(.|\\n)*?</tr>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                    var trRegexValues = Regex.Matches(methodRes, "<tr.*(?=>)(.|\\n)*?</tr>", RegexOptions.Multiline | RegexOptions.IgnoreCase);
                     foreach (Match item in trRegexValues)
                     {
                         var trValue = item.Value;

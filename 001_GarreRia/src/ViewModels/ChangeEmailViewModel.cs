@@ -63,7 +63,7 @@ namespace GarreRia.ViewModels
 		}
 
 		public IMvxCommand CommitCommand {
-			get{ return _CommitCommand ?? (_CommitCommand = new MvxCommand (() => { })); }
+			get{ return _CommitCommand ?? (_CommitCommand = new MvxCommand (() => _NavigationService.Navigate<BindEmailViewModel> ())); }
 		}
 	}
 }

@@ -73,10 +73,12 @@ namespace GarreRia.ViewModels
         }
 
         /// <summary>
-        /// The command exists so the button can bind, but it performs no action.
+        /// Changing the number starts by unbinding the current one; the unbind screen then opens
+        /// the bind screen for the new number.
         /// </summary>
         private void ExecuteCommitCommand()
         {
+            _NavigationService.Navigate<UnBindPhoneViewModel>();
         }
 
         #endregion

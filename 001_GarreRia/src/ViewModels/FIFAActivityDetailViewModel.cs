@@ -171,7 +171,8 @@ namespace GarreRia.ViewModels
             }
         }
         /// <summary>
-        /// Sends the status check with the same IsBusy guard; the response is not read.
+        /// Sends the status check with the same IsBusy guard; the status it returns sets the state
+        /// flags as Initialize does.
         /// </summary>
         private async Task ExecuteCheckStatusCommand()
         {
@@ -183,7 +184,15 @@ namespace GarreRia.ViewModels
             IsBusy = true;
             var response = await _ResetService.Execute<FIFACheckStatusResponse>(method);
             IsBusy = false;
-
+            if (response != null)
+            {
+                IsInPrepareState = response.Actionstatus == "1";
+                IsInRunningView = response.Actionstatus != "1";
+                IsInRunningState = response.Actionstatus == "2";
+                IsInWaitingState = response.Actionstatus == "3";
+                IsInGetRewardState = response.Actionstatus == "4";
+                IsInFinishedState = response.Actionstatus == "5";
+            }
         }
         #endregion
         #region Func Methods

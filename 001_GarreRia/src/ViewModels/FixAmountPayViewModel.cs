@@ -37,8 +37,8 @@ namespace GarreRia.ViewModels
                 }
                 if (!string.IsNullOrEmpty(this._PayUrl))
                 {
-                    // Device type 0 maps to client code 5, and any other type maps to 6.
-                    var client = (int)this._DeviceService.DeviceType == 0 ? 5 : 6;
+                    // The Client query value is 5 on iOS and 6 on every other device type.
+                    var client = this._DeviceService.DeviceType == DeviceType.Ios ? 5 : 6;
                     string url = string.Format("{0}?SiteCode={1}&payType={2}&MemberName={3}" +
                                    "&Amount={4}&BankCode={5}&Client={6}",
                                    this._PayUrl, this._PaymentId, 0, this._DataService.UserName, this._Amount, "ICBC", client);

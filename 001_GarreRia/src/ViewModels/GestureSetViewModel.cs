@@ -123,17 +123,8 @@ namespace GarreRia.ViewModels
 
 		async Task ExecuteSaveGestureCommand(string gesturePwd)
 		{
-			// A new UserInformation is built that copies the current fields and replaces only the
-			// gesture. Any field not listed here is not carried over.
-			UserInformation userInfo = new UserInformation()
-			{
-				UserName = _DataService.UserInfo.UserName,
-				Password = _DataService.UserInfo.Password,
-				IsSavePassword=_DataService.UserInfo.IsSavePassword,
-				IsFingerPrintEnable=_DataService.UserInfo.IsFingerPrintEnable,
-				GesturePassword = gesturePwd
-			};
-			_DataService.UserInfo = userInfo;
+			// The saved settings are kept and only the gesture is replaced.
+			_DataService.UserInfo.GesturePassword = gesturePwd;
 			await _DataService.SaveUserInformation();
 		}
 	}

@@ -91,7 +91,7 @@ namespace GarreRia.ViewModels
 
         void OnLocationMessage(LocationMessage message)
         {
-            if (message.MessageType == MessageEnum.REQUEST_LOGIN || message.MessageType == MessageEnum.REQUEST_LOGOUT)
+            if (message.MessageType == MessageEnum.REQUEST_LOGIN || message.MessageType == MessageEnum.REQUEST_LOGOUT || message.MessageType == MessageEnum.LOGOUT_SUCCESS)
              {
                 _UpdateSportMenuCommand = null;
                 CancellationTokenSource?.Cancel();

@@ -192,6 +192,11 @@ namespace GarreRia.ViewModels
                         _SportNames.Add(string.Format("{0} {1}", sportmenu.SportName, sportmenu.SportCount));
                     }
                 }
+                // The tab may have appeared before the menu arrived; then nothing has loaded yet.
+                if (_OddsModel == null)
+                {
+                    LoadOddsCommand.Execute();
+                }
             });
         }
 

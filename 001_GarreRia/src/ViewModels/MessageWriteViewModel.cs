@@ -115,7 +115,7 @@ namespace GarreRia.ViewModels {
 						return;
 					}
 
-					// For type "1" and title "abc" the sent title is "[1]abc".
+					// For type "1" (存款) and title "abc" the sent title is "[存款]abc".
 					var request = new SendMessageMethod
 					{
 						Title = string.Format("[{0}]{1}",_SelectedTypeItem.Value,Title),

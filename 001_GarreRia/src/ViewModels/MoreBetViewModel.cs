@@ -471,8 +471,8 @@ namespace GarreRia.ViewModels
 
         /// <summary>
         /// Looks the tapped id up in the whole match. An unknown id is ignored. In a combined bet
-        /// the price is added to the shared combined slip; otherwise a new single bet is built and
-        /// the view is asked to show it.
+        /// the price is added to the shared combined slip; otherwise a new single bet is built. Either
+        /// way the view is asked to show it.
         /// </summary>
         public void DidClickOdds(string oddsId)
         {
@@ -486,6 +486,7 @@ namespace GarreRia.ViewModels
             if (IsInParlay)
             {
                 ParlayBettingViewModel.CurrentParlayBetting().AddParlayWithEvent(eventModel, oddsModel, oddsId);
+                ShowParlayBettingDialog?.Invoke();
             }
             else
             {

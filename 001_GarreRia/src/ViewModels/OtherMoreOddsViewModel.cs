@@ -415,6 +415,7 @@ namespace GarreRia.ViewModels
 					if (IsInParlay)
 					{
 						ParlayBettingViewModel.CurrentParlayBetting().AddParlayWithEvent(eventModel, odds, oddsId);
+						ShowParlayBettingDialog?.Invoke();
 					}
 					else
 					{

@@ -46,7 +46,15 @@ namespace GarreRia.ViewModels
 		/// </summary>
 		public Action ShowTutorialDialog { get; set; }
 
-		public string ImageBase64Data { get; set; }
+		//	二维码图片 (Base64)
+		private string _ImageBase64Data;
+
+		public string ImageBase64Data {
+			get { return _ImageBase64Data; }
+			set { 
+				SetProperty (ref _ImageBase64Data, value);
+			}
+		}
 
 		//	存款金额
 		private string _DepositAmount;

@@ -28,7 +28,7 @@ namespace GarreRia.ViewModels
         /// </summary>
         protected override void ExecuteCommitCommand()
         {
-            if (!VerificationHelper.IsValidateBankNumber(this.BankCardNumber))
+            if (!VerificationHelper.IsValidateBankNumber(this.BankCardNumber ?? string.Empty))
             {
                 this._DialogService.Toast("请填写正确的银行卡号!");
                 return;

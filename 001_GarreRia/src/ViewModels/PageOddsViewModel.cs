@@ -249,16 +249,15 @@ namespace GarreRia.ViewModels
             Status = StatusEnum.Loading;
             IsBusy = true;
             JObject result = await _ResetService.Execute<JObject>(method, CancellationTokenSource.Token);
+            IsBusy = false;
            
-            // A "syscode" key marks the maintenance state. This path returns before IsBusy is
-            // cleared, so IsBusy stays true and every later load is skipped until something
-            // outside this method resets it.
+            // A "syscode" key marks the maintenance state; IsBusy is already cleared, so a retry
+            // can load again.
             if (result != null && result["syscode"] != null)
             {
-            IsInMaintainStatus = true;
+            Status = StatusEnum.Maintain;
             return null;
             }
-            IsBusy = false;
             Status = result == null ? StatusEnum.Error : StatusEnum.Normal;
             return result;
         }

@@ -470,8 +470,8 @@ namespace GarreRia.ViewModels
 
         /// <summary>
         /// The logout message is published before the session is cleared, so subscribers see it
-        /// while the token and user info still exist. The local clear then runs before the
-        /// persisted clear is awaited.
+        /// while the token and user info still exist. The saved login settings (gesture,
+        /// favourites) stay on disk for the login screen to load.
         /// </summary>
         async Task ExecuteLoginOutCommand()
         {
@@ -481,8 +481,9 @@ namespace GarreRia.ViewModels
             });
 
             _DataService.Token = string.Empty;
+            _DataService.QueryToken = null;
+            ParlayBettingViewModel.ResetCurrentParlayBetting();
             _DataService.UserInfo = null;
-            await _DataService.ClearUserInfomation();
 
             // On iOS the view supplies LoginOutAction to handle the return to login. If that
             // action is unset, nothing navigates. Other platforms show the login view model

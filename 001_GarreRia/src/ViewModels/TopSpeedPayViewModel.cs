@@ -162,12 +162,12 @@ namespace GarreRia.ViewModels
             // The limits are inclusive: an amount equal to the minimum or the maximum passes.
             if (amount > _MaxAmount)
             {
-                this._DialogService.Toast($"输入金额不能超过{_MaxAmount:D}!");
+                this._DialogService.Toast($"输入金额不能超过{_MaxAmount}!");
                 return;
             }
             if (amount < _MinAmount)
             {
-                this._DialogService.Toast($"输入金额不能低于{_MinAmount:D}!");
+                this._DialogService.Toast($"输入金额不能低于{_MinAmount}!");
                 return;
             }
 

@@ -72,7 +72,7 @@ namespace GarreRia.ViewModels
                 {
                     // Cuts the trailing quote and '>' from the match. For example, src="a?q=x">
                     // becomes src="a?q=x. The "q" query value is then read from it.
-                    string url = matches[0].Value.Substring(0, matches[0].Value.Length - 3);
+                    string url = matches[0].Value.Substring(0, matches[0].Value.Length - 2);
                     var dict = StringHelper.ParseString(url, true);
                     var tmpToken = dict["q"];
                     _DataService.QueryToken = System.Net.WebUtility.UrlDecode(tmpToken);
@@ -92,7 +92,7 @@ namespace GarreRia.ViewModels
             IsBusy = true;
             var html = await _ResetService.Execute(method);
             IsBusy = false;
-            if (html != null)
+            if (!string.IsNullOrEmpty(html))
             {
                 // When the returned page contains the login text, the session is taken as expired,
                 // and the user is asked to sign in again.

@@ -441,9 +441,9 @@ namespace GarreRia.ViewModels
 				return;
 			}
 
-			// float.Parse throws if MainBalance is not numeric, for example before the balance has
-			// loaded.
-			var balance = float.Parse(MainBalance);
+			// A balance that is not numeric (maintenance text) counts as 0, so any amount is refused.
+			float balance;
+			float.TryParse(MainBalance, out balance);
 			if (amount > balance)
 			{
 				this._DialogService.Toast("钱包余额不足!");

@@ -117,9 +117,21 @@ namespace GarreRia.Droid.Activities
             };
             ViewModel.ShowSelectOddsTypeDialog += () =>
             {
+                var selectOddsTypeDialog = new Dialogs.SelectOddsTypeDialog()
+                {
+                    BlurBitmap = FastBlurUtil.CreateBlurBitmap(_ContentView),
+                    DataContext = this.ViewModel.SelectOddsTypeViewModel
+                };
+                selectOddsTypeDialog.Show(this.SupportFragmentManager.BeginTransaction(), "SelectOddsTypeDialog");
             };
             ViewModel.ShowSelectOddsSortTypeDialog += () =>
             {
+                var selectOddsSortTypeDialog = new Dialogs.SelectOddsSortTypeDialog()
+                {
+                    BlurBitmap = FastBlurUtil.CreateBlurBitmap(_ContentView),
+                    DataContext = this.ViewModel.SelectOddsSortTypeViewModel
+                };
+                selectOddsSortTypeDialog.Show(this.SupportFragmentManager.BeginTransaction(), "SelectOddsSortTypeDialog");
             };
         }
 

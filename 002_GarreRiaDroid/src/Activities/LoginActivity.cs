@@ -21,7 +21,7 @@ namespace GarreRia.Droid.Activities
     [Activity(Theme = "@style/MyTheme", MainLauncher = true, LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
     [IntentFilter(new[] {Android.Content.Intent.ActionView},
         Categories = new[] {Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable},
-        DataScheme = "garreria")] //注册在AndroidManifest.xml里可以在外部访问, data:scheme="garreria://token={token}&membername={membername}"
+        DataScheme = "garreria")] //注册在AndroidManifest.xml里可以在外部访问, data:scheme="garreria://?token={token}&membername={membername}"
     public class LoginActivity : BaseActivity<LoginViewModelEx>, MediaPlayer.IOnCompletionListener
     {
         #region 引导页

@@ -97,6 +97,14 @@ namespace GarreRia.Droid.Activities
                .To(vm => vm.ParlayCount);
 
             set.Apply();
+
+            // Assigned rather than added, so a re-created activity leaves one handler on the view
+            // model; the dialog shows the card the view model has just built.
+            ViewModel.ShowFIFAActivityInfoDialog = () =>
+            {
+                var dialog = new Dialogs.FIFAActivityInfoDialog { DataContext = ViewModel.FIFAActivityViewModel };
+                dialog.Show(SupportFragmentManager.BeginTransaction(), nameof(Dialogs.FIFAActivityInfoDialog));
+            };
         }
 
         protected override void OnStart()

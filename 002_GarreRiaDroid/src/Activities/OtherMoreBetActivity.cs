@@ -93,6 +93,7 @@ namespace GarreRia.Droid.Activities
                 _MoreBetSecionView.Visibility = Android.Views.ViewStates.Invisible;
                 ViewModel.OddsItemSelectedCommand.Execute(obj);
             });
+            ViewModel.MoveToSelectedCellAction = position => _MoreOddsListView.SetSelection(position);
 
             _MoreOddsListView.Adapter = new MoreOddsBetListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
 
@@ -118,6 +119,23 @@ namespace GarreRia.Droid.Activities
                 .To(vm => vm.CurrentParlayBetting.IsBusy);
 
             set.Apply();
+        }
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+
+            // The first odds load and the dialog handlers happen once per ViewModel, as on the
+            // football match screen.
+            if (ViewModel.IsInitialized)
+                return;
+
+            ViewModel.IsInitialized = true;
+            ViewModel.LoadOddsCommand.Execute();
+
+            ViewModel.ShowBettingOddsDialog += ShowBettingOddsDialog;
+            ViewModel.ShowLastBetOrdersDialog += ShowLastBetOrdersDialog;
+            ViewModel.ShowParlayBettingDialog += ShowParlayBettingDialog;
         }
 
         protected override void OnPause()

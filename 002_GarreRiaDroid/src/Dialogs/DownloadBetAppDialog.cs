@@ -20,10 +20,12 @@ namespace GarreRia.Droid.Dialogs
 		public override Dialog OnCreateDialog(Bundle savedInstanceState)
 		{
 			EnsureBindingContextSet(savedInstanceState);
-			// No content view is set here, so the window shows only what the theme supplies.
 			_Dialog = new Dialog(Activity, Resource.Style.TransparentFullHeightDialog);
 
+			var view = this.BindingInflate(Resource.Layout.dialog_download_bet_app, null);
+
 			_Dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
+			_Dialog.SetContentView(view);
 			_Dialog.SetCanceledOnTouchOutside(true);
 
 			var win = _Dialog.Window;

@@ -63,21 +63,21 @@ namespace GarreRia.Droid.Dialogs
 			textViewVersion.Text = string.Format("版本:v{0}",_Version);
 			textViewContent.Text = _Description;
 
-			// Cancel has two handlers: this one closes the dialog and the one below reports true
-			// to the handler.
+			// Cancel has two handlers: this one closes the dialog and the one below reports false
+			// (go on without updating) to the handler.
 			buttonCancel.Click += (sender, e) =>
 			{
 				_Dialog.Cancel();
 			};
-			// The optional update button reports false and closes the dialog.
+			// The optional update button reports true (open the update) and closes the dialog.
 			buttonUpdate.Click += (sender, e) =>
 			{
-				_Handler?.Invoke(false);
+				_Handler?.Invoke(true);
 				_Dialog.Cancel();
 			};
 			buttonCancel.Click += (sender, e) =>
 			{
-				_Handler?.Invoke(true);
+				_Handler?.Invoke(false);
 			};
 			// The forced button reports true but does not close the dialog, so it stays up after
 			// the click.

@@ -11,6 +11,7 @@ using MvvmCross.Binding.BindingContext;
 using SeldeDor.Droid;
 using MvvmCross.Binding.Droid.Views;
 using GarreRia.Droid.Dialogs;
+using GarreRia.Droid.Controls;
 
 namespace GarreRia.Droid.Fragments
 {
@@ -38,11 +39,16 @@ namespace GarreRia.Droid.Fragments
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
-            var MessageListview = view.FindViewById<MvxListView>(Resource.Id.MessageListview);
+            var MessageListview = view.FindViewById<ExtendListView>(Resource.Id.MessageListview);
+            MessageListview.BeginLoadingCallback = HeaderRereshing;
+            MessageListview.BeginLoadingMoreCallback = FooterRefreshing;
 
             var set = this.CreateBindingSet<MessageOutboxFragment, MessageOutboxViewModel>();
             set.Bind(MessageListview).For(x => x.ItemsSource).To(vm => vm.Items);
             set.Bind(MessageListview).For(x => x.ItemClick).To(vm => vm.ViewItemCommand);
+            set.Bind(MessageListview).For(x => x.IsLoadingData).To(vm => vm.IsBusy);
+            set.Bind(MessageListview).For(x => x.IsLoadingMoreData).To(vm => vm.IsLoadMore);
+            set.Bind(MessageListview).For(x => x.IsCanLoadingMore).To(vm => vm.IsCanLoadingMore);
             set.Bind(_BindableProgress).For(x => x.Visible).To(vm => vm.IsRunning);
 
             set.Apply();

@@ -1014,6 +1014,20 @@ namespace GarreRia.Droid
 			}
 		}
 		
+		public partial class String
+		{
+			public const int app_name = 2131034112;
+			
+			static String()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String()
+			{
+			}
+		}
+		
 		public partial class Style
 		{
 			public const int ActionSheetStyle = 2131427328;

@@ -25,12 +25,20 @@ namespace GarreRia.Example
         public void Show(MvxViewModelRequest request)
         {
             var viewModel = request.ViewModelInstance;
-            Shown.Add(viewModel);
+            lock (Shown)
+                Shown.Add(viewModel);
             var view = ViewFor(viewModel.GetType());
             Console.WriteLine($"screen: {viewModel.GetType().Name} in {view?.Name ?? "(no Android view)"}");
             if (view != null && typeof(Activity).IsAssignableFrom(view))
                 Activity = (Activity)Activator.CreateInstance(view);
             viewModel.ViewAppeared();
+        }
+
+        /// <summary>The view models shown so far (the app shows them from its own threads).</summary>
+        public IMvxViewModel[] Snapshot()
+        {
+            lock (Shown)
+                return Shown.ToArray();
         }
 
         public void Close(IMvxViewModel viewModel)

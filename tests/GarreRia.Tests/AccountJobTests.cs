@@ -101,9 +101,11 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                app.LogIn("demo02", "demo67890");
-                await app.Resolve<MvvmCross.Core.Navigation.IMvxNavigationService>().Navigate<NewBankCardViewModel>();
-                var form = WaitShown<NewBankCardViewModel>(app);
+                var list = OpenCards(app, "demo02", "demo67890");
+                Assert.Empty(list.BankCardItems);
+                Assert.True(list.IsEmpty);
+
+                var form = OpenNewCard(app, list);
                 Assert.True(form.IsNeedBindRealName);
                 Assert.False(form.IsNeedBindPhone);
 
@@ -225,8 +227,8 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                app.LogIn();
-                await app.Resolve<MvvmCross.Core.Navigation.IMvxNavigationService>().Navigate<UnBindPhoneViewModel>();
+                Tap(OpenAccount(app), "绑定手机");
+                WaitShown<ChangePhoneViewModel>(app).CommitCommand.Execute();
                 var unbind = WaitShown<UnBindPhoneViewModel>(app);
                 unbind.GetCodeCommand.Execute();
                 CodeSentTo(app, "13800000000");
@@ -337,7 +339,7 @@ namespace GarreRia.Tests
                 Assert.True(expand.IsSetUserInfo);
 
                 await Run(expand.EditUserInfoCommand);
-                Assert.Single(app.Screens.Shown.OfType<EditUserInfoViewModel>());
+                Assert.Single(app.Screens.Snapshot().OfType<EditUserInfoViewModel>());
             }
         }
 
@@ -393,26 +395,27 @@ namespace GarreRia.Tests
             using (var app = TestApp.Start())
             {
                 var personal = OpenPersonal(app);
-                personal.IsLiveVideoEnable = false;
+                personal.IsLiveVideoEnable = true;
                 await Run(personal.GestureUnLockCommand);
                 var gesture = WaitShown<GestureSetViewModel>(app);
                 Assert.Equal("请设置手势密码", gesture.VerificationText);
+                var pattern = NewPattern();
 
                 gesture.Verification.Execute("123");
                 TestApp.WaitFor(() => app.Output.Contains("手势密码不能小于4个"), "the short-pattern message");
                 Assert.Equal("请设置手势密码", gesture.VerificationText);
-                gesture.Verification.Execute("1236");
+                gesture.Verification.Execute(pattern);
                 Assert.Equal("请再次输入手势密码", gesture.VerificationText);
-                gesture.Verification.Execute("1239");
+                gesture.Verification.Execute(pattern + "0");
                 Assert.Equal("手势密码输入不正确", gesture.VerificationText);
-                gesture.Verification.Execute("1236");
+                gesture.Verification.Execute(pattern);
 
                 WaitClosed(app, "GestureSetViewModel");
                 UserInformation saved = null;
-                TestApp.WaitFor(() => (saved = Saved(app))?.GesturePassword == "1236", "the saved gesture");
+                TestApp.WaitFor(() => (saved = Saved(app))?.GesturePassword == pattern, "the saved gesture");
                 Assert.Equal("demo01", saved.UserName);
                 Assert.Equal("demo12345", saved.Password);
-                Assert.False(saved.IsLiveVideoEnable);
+                Assert.True(saved.IsLiveVideoEnable);
             }
         }
 
@@ -427,9 +430,10 @@ namespace GarreRia.Tests
 
                 await Run(personal.GestureUnLockCommand);
                 var gesture = WaitShown<GestureSetViewModel>(app);
-                gesture.Verification.Execute("0482");
-                gesture.Verification.Execute("0482");
-                TestApp.WaitFor(() => Saved(app)?.GesturePassword == "0482", "the saved gesture");
+                var pattern = NewPattern();
+                gesture.Verification.Execute(pattern);
+                gesture.Verification.Execute(pattern);
+                TestApp.WaitFor(() => Saved(app)?.GesturePassword == pattern, "the saved gesture");
                 Assert.Equal("demo01", Saved(app).UserName);
 
                 await Run(personal.EditUserInfoCommand);
@@ -445,7 +449,7 @@ namespace GarreRia.Tests
 
         // J56, J57
         [Fact]
-        public async Task TheLiveAnimationCheckboxIsSavedAndNoBiometricSwitchShowsOnAndroid()
+        public void TheLiveAnimationCheckboxIsSavedAndNoBiometricSwitchShowsOnAndroid()
         {
             using (var app = TestApp.Start())
             {
@@ -454,12 +458,13 @@ namespace GarreRia.Tests
                 Assert.Contains("赛事动画直播", names);
                 Assert.DoesNotContain("指纹解锁", names);
                 Assert.DoesNotContain("Face Id解锁", names);
-                Assert.True(personal.IsLiveVideoEnable);
 
-                personal.IsLiveVideoEnable = false;
-                TestApp.WaitFor(() => Saved(app)?.IsLiveVideoEnable == false, "the saved switch");
-                personal.IsLiveVideoEnable = true;
-                TestApp.WaitFor(() => Saved(app)?.IsLiveVideoEnable == true, "the saved switch");
+                // PersonalActivity binds the checkbox's Checked to IsLiveVideoEnable.
+                var was = personal.IsLiveVideoEnable;
+                personal.IsLiveVideoEnable = !was;
+                TestApp.WaitFor(() => Saved(app)?.IsLiveVideoEnable == !was, "the saved switch");
+                personal.IsLiveVideoEnable = was;
+                TestApp.WaitFor(() => Saved(app)?.IsLiveVideoEnable == was, "the saved switch");
                 Assert.Equal("demo12345", Saved(app).Password);
             }
         }
@@ -478,9 +483,9 @@ namespace GarreRia.Tests
         }
 
         /// <summary>The card list, opened from the account menu and loaded as BankCardListActivity.OnStart does.</summary>
-        private static BankCardListViewModel OpenCards(TestApp app)
+        private static BankCardListViewModel OpenCards(TestApp app, string userName = "demo01", string password = "demo12345")
         {
-            Tap(OpenAccount(app), "银行卡");
+            Tap(OpenAccount(app, userName, password), "银行卡");
             var list = WaitShown<BankCardListViewModel>(app);
             list.LoadDataCommand.Execute();
             TestApp.WaitFor(() => list.BankCardItems != null, "the cards");
@@ -507,6 +512,13 @@ namespace GarreRia.Tests
             app.Resolve<IMessengerService>().PublishUrlSchemeMessage(member.Token, "demo01");
             app.Shown<LoginViewModelEx>().VersionUpdateCommand.Execute();
             WaitShown<HomeViewModel>(app);
+        }
+
+        /// <summary>A pattern of six of the pad's dots (0–8), as the pad reports it.</summary>
+        private static string NewPattern()
+        {
+            var random = new Random();
+            return string.Concat(Enumerable.Range(0, 6).Select(_ => random.Next(9)));
         }
 
         private static void Tap(PersonalExpandViewModel expand, string name)

@@ -166,7 +166,7 @@ namespace GarreRia.Tests
                 var first = app.Resolve<IDataService>().QueryToken;
                 Load(app.Shown<PersonalViewModel>().LoginOutCommand);
                 app.LogIn("demo02", "demo67890");
-                TestApp.WaitFor(() => app.Screens.Shown.OfType<HomeViewModel>().Count() == 2, "Home of demo02");
+                TestApp.WaitFor(() => app.Screens.Snapshot().OfType<HomeViewModel>().Count() == 2, "Home of demo02");
 
                 var view = OpenBetOrders(app, unsettled: true).UnCompletedViewModel;
                 Load(view.LoadDataCommand);
@@ -222,12 +222,12 @@ namespace GarreRia.Tests
         /// <summary>Taps the single row (second, nothing opens), then the parlay row (first): its legs show.</summary>
         private static void AssertOpensLegs(TestApp app, IMvxCommand select, List<StatementViewModel> rows, Wager parlay)
         {
-            var shown = app.Screens.Shown.Count;
+            var shown = app.Screens.Snapshot().Length;
             select.Execute(rows[1]);
-            Assert.Equal(shown, app.Screens.Shown.Count);
+            Assert.Equal(shown, app.Screens.Snapshot().Length);
 
             select.Execute(rows[0]);
-            TestApp.WaitFor(() => app.Screens.Shown.Count > shown && app.Shown<ParlayStatementDetailViewModel>().Items != null, "the parlay legs");
+            TestApp.WaitFor(() => app.Screens.Snapshot().Length > shown && app.Shown<ParlayStatementDetailViewModel>().Items != null, "the parlay legs");
             var detail = app.Shown<ParlayStatementDetailViewModel>();
             Assert.Equal(typeof(ParlayStatementDetailActivity), ScreenPresenter.ViewFor(detail.GetType()));
             Assert.Equal(parlay.Legs.Select(x => (x.Selection.Market.Event.Home, x.Selection.Market.Event.Away, x.Selection.Market.Event.Competition.Name)),

@@ -27,8 +27,7 @@ namespace GarreRia.Tests
 
         private static PersonalViewModel OpenPersonal(TestApp app, string userName = "demo01", string password = "demo12345")
         {
-            HomeViewModel home;
-            try { home = app.LogIn(userName, password); } catch (TimeoutException e) { throw new Exception("DEBUG " + app.Output, e); }
+            var home = app.LogIn(userName, password);
             home.GoPersonalCommand.Execute();
             TestApp.WaitFor(() => app.Shown<PersonalViewModel>() != null, "the personal screen");
             return app.Shown<PersonalViewModel>();

@@ -324,8 +324,8 @@ namespace GarreRia.Tests
                 byPhone.Phone = "13800000000";
                 Assert.True(byPhone.IsGetCodeEnable);
                 byPhone.GetCodeCommand.Execute();
-                TestApp.WaitFor(() => Code(app) != null, "the code");
-                Assert.Equal("60s", byPhone.GetCodeButtonText);
+                TestApp.WaitFor(() => byPhone.GetCodeButtonText != "获取", "the countdown");
+                Assert.Matches("^[56][0-9]s$", byPhone.GetCodeButtonText);
                 byPhone.Code = Code(app);
                 Assert.True(byPhone.IsCommitEnable);
 
@@ -353,8 +353,9 @@ namespace GarreRia.Tests
                 Assert.False(byPhone.IsGetCodeEnable);
                 byPhone.Phone = "13800000000";
                 byPhone.GetCodeCommand.Execute();
-                TestApp.WaitFor(() => Code(app) != null, "the code");
+                TestApp.WaitFor(() => byPhone.GetCodeButtonText != "获取", "the countdown");
                 byPhone.Code = Code(app) == "000000" ? "111111" : "000000";
+                Assert.True(byPhone.IsCommitEnable);
 
                 var reset = Next<FindPasswordViewModel>(app, () => byPhone.GoNextCommand.Execute());
                 reset.NewPassword = reset.ConfirmPassword = "newpass123";
@@ -437,9 +438,9 @@ namespace GarreRia.Tests
                 var reset = app.Resolve<INetworkResetService>();
                 reset.ExecuteMain(new LoginMethod { UserName = "demo01", Password = "demo12345" }).Wait();
 
-                var before = app.Screens.Shown.Count;
+                var before = app.Screens.Snapshot().Length;
                 Assert.Null(reset.Execute(new GetUserWalletMethod()).Result);
-                TestApp.WaitFor(() => app.Screens.Shown.Skip(before).OfType<LoginViewModelEx>().Any(), "the login screen");
+                TestApp.WaitFor(() => app.Screens.Snapshot().Skip(before).OfType<LoginViewModelEx>().Any(), "the login screen");
                 Assert.Contains("您的登录已经失效～，请重新登录。", app.Output);
                 Assert.Equal(string.Empty, app.Resolve<IDataService>().Token);
                 Assert.True(home.CancellationTokenSource.IsCancellationRequested);
@@ -492,9 +493,9 @@ namespace GarreRia.Tests
         /// <summary>Runs an action and returns the next screen of type T that it leads to.</summary>
         private static T Next<T>(TestApp app, Action action) where T : class, IMvxViewModel
         {
-            var before = app.Screens.Shown.OfType<T>().Count();
+            var before = app.Screens.Snapshot().OfType<T>().Count();
             action();
-            TestApp.WaitFor(() => app.Screens.Shown.OfType<T>().Count() > before, typeof(T).Name);
+            TestApp.WaitFor(() => app.Screens.Snapshot().OfType<T>().Count() > before, typeof(T).Name);
             return app.Shown<T>();
         }
 

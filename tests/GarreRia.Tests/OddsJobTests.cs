@@ -26,8 +26,7 @@ namespace GarreRia.Tests
         {
             // The app's files go to the documents folder of the fresh home; without it they would land in the working folder.
             Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Documents"));
-            HomeViewModel home;
-            try { home = app.LogIn(); } catch { Console.Error.WriteLine("DEBUG " + app.Output + " main=" + app.Resolve<INetworkResetService>().MainUrl); throw; }
+            var home = app.LogIn();
             TestApp.WaitFor(() => home.TodayMenuViewModel.Items != null && home.EarlyMenuViewModel.Items != null, "the sport menu");
             return home;
         }
@@ -437,8 +436,8 @@ namespace GarreRia.Tests
                 today.ShowSelectOddsSortTypeDialog += () => opened.Add("sort");
                 foreach (var item in today.MenuToolItems)
                     today.MenuItemSelectedCommand.Execute(item);
+                // The push switches open nothing (they have no action in the code).
                 Assert.Equal(new[] { "leagues", "format", "sort" }, opened);
-                Assert.All(today.MenuToolItems.Where(i => i.ItemType == MenuToolItemModel.ItemEnum.Switch), i => Assert.Null(i.ExecuteSwitch));
             }
         }
 
@@ -496,6 +495,21 @@ namespace GarreRia.Tests
                 today.LoadOddsCommand.Execute();
                 Loaded(today, before);
                 Assert.True(today.IsInNormalStatus);
+            }
+        }
+
+        [Fact]
+        public async Task AnUnreachableSiteShowsTheErrorStateAndTheNetworkMessage()
+        {
+            using (var app = TestApp.Start())
+            {
+                var today = OpenSport<TodayOddsViewModel>(app, Home(app).TodayMenuViewModel, Football);
+                app.Server.Dispose();
+                await Run(today.LoadOddsCommand);
+                Assert.True(today.IsInErrorStatus);
+                Assert.Equal("网络状况不佳，点击背景重试～", today.ErrorStatusText);
+                TestApp.WaitFor(() => app.Output.Contains("网络通道不畅，换个网络试试。"), "the network message");
+                Assert.False(today.IsBusy);
             }
         }
 

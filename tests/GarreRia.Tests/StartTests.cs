@@ -12,7 +12,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = Assert.IsType<LoginViewModelEx>(Assert.Single(app.Screens.Shown));
+                var login = Assert.IsType<LoginViewModelEx>(Assert.Single(app.Screens.Snapshot()));
                 Assert.Equal(typeof(LoginActivity), ScreenPresenter.ViewFor(login.GetType()));
                 Assert.Contains("screen: LoginViewModelEx in LoginActivity", app.Output);
             }

@@ -36,7 +36,7 @@ namespace GarreRia.Tests
             Server.Start($"http://127.0.0.1:{port}/");
             Environment.SetEnvironmentVariable(HostSetting.Variable, $"http://127.0.0.1:{port}");
             var home = Path.Combine(Path.GetTempPath(), "garreria-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", home);
             Console.SetOut(TextWriter.Synchronized(_Output));
             Screens = Host.Start();
@@ -50,7 +50,7 @@ namespace GarreRia.Tests
         public T Resolve<T>() where T : class => Mvx.Resolve<T>();
 
         /// <summary>The last view model of that type shown.</summary>
-        public T Shown<T>() where T : class, IMvxViewModel => Screens.Shown.OfType<T>().LastOrDefault();
+        public T Shown<T>() where T : class, IMvxViewModel => Screens.Snapshot().OfType<T>().LastOrDefault();
 
         /// <summary>
         /// Does what LoginActivity does on start (the version check, which finds the main URL), then logs in with a user name and
@@ -60,7 +60,7 @@ namespace GarreRia.Tests
         {
             var login = Shown<LoginViewModelEx>();
             login.VersionUpdateCommand.Execute();
-            WaitFor(() => !string.IsNullOrEmpty(Resolve<INetworkResetService>().MainUrl) && !login.IsBusy, "the version check");
+            WaitFor(() => Resolve<IDataService>().VersionData != null && !login.IsBusy, "the version check");
             login.UserName = userName;
             login.Password = password;
             login.LoginCommand.Execute();

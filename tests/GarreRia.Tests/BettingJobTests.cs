@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using GarreRia.Models;
 using GarreRia.ViewModels;
 using MvvmCross.Core.ViewModels;
 using Sportsbook;
@@ -175,7 +177,7 @@ namespace GarreRia.Tests
                 first.ShowParlayBettingDialog += () => opened++;
                 TapHome1x2(first);
                 Assert.Equal(1, opened);
-                TestApp.WaitFor(() => slip.Sports?.Count == 1, "the first pick");
+                WaitForSlip(slip, s => s.Count == 1, "the first pick");
                 // One pick makes no parlay yet: no bet kinds, and nothing to complain about.
                 Assert.Empty(slip.Details);
                 Assert.DoesNotContain("请删除无效选项", app.Output);
@@ -184,7 +186,7 @@ namespace GarreRia.Tests
                 second.ShowParlayBettingDialog += () => opened++;
                 TapHome1x2(second);
                 Assert.Equal(2, opened);
-                TestApp.WaitFor(() => slip.Sports?.Count == 2, "the second pick");
+                WaitForSlip(slip, s => s.Count == 2, "the second pick");
                 var kind = Assert.Single(slip.Details);
                 Assert.Equal("2串1", kind.Name);
                 Assert.Equal("2串1", slip.KindName);
@@ -192,11 +194,11 @@ namespace GarreRia.Tests
                 // A second price of the same match takes the place of its first.
                 var away = second.AllMarketViewModel.ViewModels.OfType<Odds1x2ViewModel>().First();
                 away.ClickOddsCommand.Execute(2);
-                TestApp.WaitFor(() => slip.Sports.Any(s => s.OddsId == away.AwayOddsId), "the replaced pick");
+                WaitForSlip(slip, s => s.Any(x => x.OddsId == away.AwayOddsId), "the replaced pick");
                 Assert.Equal(2, slip.Sports.Count);
 
                 slip.Sports.First(s => s.OddsId == away.AwayOddsId).DeleteCommand.Execute();
-                TestApp.WaitFor(() => slip.Sports.Count == 1, "the removed pick");
+                WaitForSlip(slip, s => s.Count == 1, "the removed pick");
                 Assert.Empty(slip.Details);
                 Leave(first);
                 Leave(second);
@@ -328,6 +330,12 @@ namespace GarreRia.Tests
             return ParlayBettingViewModel.CurrentParlayBetting();
         }
 
+        /// <summary>Waits until the slip's picks are as expected and its last request has finished.</summary>
+        private static void WaitForSlip(ParlayBettingViewModel slip, Func<List<ParlayBettingSportModel>, bool> condition, string what)
+        {
+            TestApp.WaitFor(() => slip.Sports != null && condition(slip.Sports) && slip.AddBetCommand.CanExecute(null), what);
+        }
+
         private static ParlayBettingViewModel SlipOfTwo(TestApp app)
         {
             var home = app.LogIn();
@@ -336,7 +344,7 @@ namespace GarreRia.Tests
             {
                 var match = OpenParlayMatch(app, home, n);
                 TapHome1x2(match);
-                TestApp.WaitFor(() => slip.Sports?.Count == n + 1 && !slip.IsLoading, "the pick");
+                WaitForSlip(slip, s => s.Count == n + 1, "the pick");
                 Leave(match);
             }
             return slip;

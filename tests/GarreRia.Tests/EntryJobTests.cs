@@ -36,7 +36,7 @@ namespace GarreRia.Tests
                 app.Shown<LoginViewModelEx>().ShowGuideCommand.Execute();
 
                 var guide = app.Shown<GuideViewModel>();
-                Assert.Contains("screen: GuideViewModel in GuideActivity", app.Output);
+                Assert.Equal(typeof(GuideActivity), ScreenPresenter.ViewFor(typeof(GuideViewModel)));
                 guide.CloseCommand.Execute();
                 Assert.Contains("closed: GuideViewModel", app.Output);
             }
@@ -107,7 +107,7 @@ namespace GarreRia.Tests
                 login.Password = "demo12345";
                 var home = Next<HomeViewModel>(app, () => login.LoginCommand.Execute());
 
-                Assert.Contains("screen: HomeViewModel in MainActivity", app.Output);
+                Assert.Equal(typeof(MainActivity), ScreenPresenter.ViewFor(typeof(HomeViewModel)));
                 var data = app.Resolve<IDataService>();
                 var member = app.Server.Store.Members["demo01"];
                 Assert.Equal(member.Token, data.Token);
@@ -306,8 +306,7 @@ namespace GarreRia.Tests
                 login.UserNameInRegister = "demo02";
                 login.PasswordInRegister = login.ConfirmPasswordInRegister = "abcd1234";
                 login.RegisterCommand.Execute();
-                TestApp.WaitFor(() => app.Output.Contains("注册失败，网络状况不佳～"), "the refusal");
-                Assert.Contains("用户名已存在", app.Output);
+                TestApp.WaitFor(() => app.Output.Contains("注册失败，网络状况不佳～") && app.Output.Contains("用户名已存在"), "the refusal");
                 Assert.Equal("demo67890", app.Server.Store.Members["demo02"].Password);
             }
         }
@@ -320,7 +319,7 @@ namespace GarreRia.Tests
                 var login = CheckVersion(app);
                 login.ForgotPasswordCommand.Execute();
                 var byPhone = app.Shown<FindPasswordByPhoneViewModel>();
-                Assert.Contains("screen: FindPasswordByPhoneViewModel in FindPasswordByPhoneActivity", app.Output);
+                Assert.Equal(typeof(FindPasswordByPhoneActivity), ScreenPresenter.ViewFor(typeof(FindPasswordByPhoneViewModel)));
                 byPhone.Phone = "13800000000";
                 Assert.True(byPhone.IsGetCodeEnable);
                 byPhone.GetCodeCommand.Execute();
@@ -330,7 +329,7 @@ namespace GarreRia.Tests
                 Assert.True(byPhone.IsCommitEnable);
 
                 var reset = Next<FindPasswordViewModel>(app, () => byPhone.GoNextCommand.Execute());
-                Assert.Contains("screen: FindPasswordViewModel in FindPasswordActivity", app.Output);
+                Assert.Equal(typeof(FindPasswordActivity), ScreenPresenter.ViewFor(typeof(FindPasswordViewModel)));
                 reset.NewPassword = "newpass123";
                 reset.ConfirmPassword = "newpass123";
                 reset.CommitCommand.Execute();

@@ -151,7 +151,7 @@ namespace GarreRia.Tests
                 var sent = Assert.Single(Demo01(app).Outbox);
                 Assert.Equal("[投诉]客服态度", sent.Subject);
                 Assert.Equal("昨晚的在线客服回复很慢。", sent.Message);
-                try { TestApp.WaitFor(() => messages.MessageOutBox.Items?.Count == 1, "the outbox to reload"); } catch { Console.Error.WriteLine("DIAG " + app.Output + " items=" + messages.MessageOutBox.Items?.Count + " busy=" + messages.MessageOutBox.IsBusy); throw; }
+                TestApp.WaitFor(() => messages.MessageOutBox.Items?.Count == 1, "the outbox to reload");
                 Assert.Equal("[投诉]客服态度", messages.MessageOutBox.Items[0].Title);
             }
         }

@@ -99,11 +99,6 @@ namespace Android.App
 
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
-        private View _ContentView;
-        private bool _Cancelable = true;
-        private bool _CanceledOnTouchOutside = true;
-        private IDialogInterfaceOnKeyListener _OnKeyListener;
-
         public Dialog(Context context, int themeResId)
         {
         }
@@ -119,22 +114,18 @@ namespace Android.App
 
         public void SetContentView(View view)
         {
-            _ContentView = view;
         }
 
         public void SetCancelable(bool flag)
         {
-            _Cancelable = flag;
         }
 
         public void SetCanceledOnTouchOutside(bool cancel)
         {
-            _CanceledOnTouchOutside = cancel;
         }
 
         public void SetOnKeyListener(IDialogInterfaceOnKeyListener listener)
         {
-            _OnKeyListener = listener;
         }
 
         public void Cancel()
@@ -167,10 +158,7 @@ namespace Android.App
     {
         public IntentFilterAttribute(string[] actions)
         {
-            Actions = actions;
         }
-
-        public string[] Actions { get; }
 
         public string[] Categories { get; set; }
 

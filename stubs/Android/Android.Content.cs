@@ -55,8 +55,8 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// Nothing is started off-device; the activity class (or the action and address) that
-        /// would be started is written to standard output.
+        /// Nothing is started off-device; the action and address that would be started are
+        /// written to standard output.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
@@ -152,8 +152,6 @@ namespace Android.Content
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         private readonly string _Action;
-        private readonly Type _ActivityType;
-        private ActivityFlags _Flags;
 
         public Intent()
         {
@@ -165,24 +163,18 @@ namespace Android.Content
             Data = uri;
         }
 
-        public Intent(Context packageContext, Type type)
-        {
-            _ActivityType = type;
-        }
-
         public Android.Net.Uri Data { get; }
 
         public string Scheme => Data?.Scheme;
 
         public Intent AddFlags(ActivityFlags flags)
         {
-            _Flags |= flags;
             return this;
         }
 
         public override string ToString()
         {
-            return _ActivityType != null ? _ActivityType.FullName : _Action + " " + Data;
+            return _Action + " " + Data;
         }
     }
 
@@ -248,7 +240,6 @@ namespace Android.Content.PM
 {
     public enum Permission
     {
-        Denied = -1,
         Granted = 0,
     }
 

@@ -48,8 +48,6 @@ namespace Android.Graphics
         public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
 
         public static int GetBlueComponent(int color) => color & 0xFF;
-
-        public static implicit operator int(Color color) => color._Argb;
     }
 
     /// <summary>
@@ -151,8 +149,6 @@ namespace Android.Graphics
 
     public class Paint : Java.Lang.Object
     {
-        private Style _Style;
-
         public bool AntiAlias { get; set; }
 
         public Color Color { get; set; }
@@ -161,7 +157,6 @@ namespace Android.Graphics
 
         public void SetStyle(Style style)
         {
-            _Style = style;
         }
 
         public sealed class Style : Java.Lang.Object

@@ -11,10 +11,6 @@ namespace Android.Webkit
     /// </summary>
     public class WebView : AbsoluteLayout
     {
-        public WebView(Context context) : base(context)
-        {
-        }
-
         public WebView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }

@@ -16,34 +16,24 @@ namespace Android.Runtime
 
     public struct JValue
     {
-        private readonly IntPtr _L;
-        private readonly int _I;
-        private readonly float _F;
-        private readonly bool _Z;
-
         public JValue(IntPtr value) : this()
         {
-            _L = value;
         }
 
         public JValue(IJavaObject value) : this()
         {
-            _L = value == null ? IntPtr.Zero : value.Handle;
         }
 
         public JValue(int value) : this()
         {
-            _I = value;
         }
 
         public JValue(bool value) : this()
         {
-            _Z = value;
         }
 
         public JValue(float value) : this()
         {
-            _F = value;
         }
     }
 
@@ -152,21 +142,11 @@ namespace Android.Runtime
     {
         public RegisterAttribute(string name)
         {
-            Name = name;
         }
 
         public RegisterAttribute(string name, string signature, string connector)
         {
-            Name = name;
-            Signature = signature;
-            Connector = connector;
         }
-
-        public string Name { get; }
-
-        public string Signature { get; }
-
-        public string Connector { get; }
 
         public bool DoNotGenerateAcw { get; set; }
     }

@@ -8,7 +8,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Util;
-using Android.Views.Animations;
 
 namespace Android.Views
 {
@@ -29,7 +28,6 @@ namespace Android.Views
         private int _Right;
         private int _Bottom;
         private readonly List<IOnLayoutChangeListener> _LayoutChangeListeners = new List<IOnLayoutChangeListener>();
-        private IOnTouchListener _OnTouchListener;
         private ViewTreeObserver _ViewTreeObserver;
 
         public View(Context context)
@@ -219,7 +217,6 @@ namespace Android.Views
 
         public void SetOnTouchListener(IOnTouchListener listener)
         {
-            _OnTouchListener = listener;
         }
 
         public interface IOnTouchListener
@@ -248,9 +245,6 @@ namespace Android.Views
 
     public enum MeasureSpecMode
     {
-        Unspecified = 0,
-        Exactly = 1073741824,
-        AtMost = -2147483648,
     }
 
     public abstract class ViewGroup : View
@@ -458,8 +452,6 @@ namespace Android.Views
         {
         }
 
-        private Color _StatusBarColor;
-
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 
         public void AddFlags(WindowManagerFlags flags)
@@ -474,7 +466,6 @@ namespace Android.Views
 
         public void SetStatusBarColor(Color color)
         {
-            _StatusBarColor = color;
         }
     }
 
@@ -528,15 +519,15 @@ namespace Android.Views
 
     public class ViewTreeObserver : Java.Lang.Object
     {
-        private readonly List<IOnScrollChangedListener> _ScrollChangedListeners = new List<IOnScrollChangedListener>();
-
         internal ViewTreeObserver()
         {
         }
 
+        /// <summary>
+        /// Nothing scrolls off-device, so no listener is ever called.
+        /// </summary>
         public void AddOnScrollChangedListener(IOnScrollChangedListener listener)
         {
-            _ScrollChangedListeners.Add(listener);
         }
 
         public interface IOnScrollChangedListener

@@ -53,10 +53,6 @@ namespace Android.Widget
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -68,10 +64,6 @@ namespace Android.Widget
 
     public class AbsoluteLayout : ViewGroup
     {
-        public AbsoluteLayout(Context context) : base(context)
-        {
-        }
-
         public AbsoluteLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -112,10 +104,6 @@ namespace Android.Widget
 
     public class DatePicker : FrameLayout
     {
-        public DatePicker(Context context) : base(context)
-        {
-        }
-
         public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -143,7 +131,6 @@ namespace Android.Widget
     public class TextView : View
     {
         private string _Text;
-        private Color _TextColor;
 
         public TextView(Context context) : base(context)
         {
@@ -182,16 +169,11 @@ namespace Android.Widget
 
         public void SetTextColor(Color color)
         {
-            _TextColor = color;
         }
     }
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context)
-        {
-        }
-
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -199,10 +181,6 @@ namespace Android.Widget
 
     public class CheckedTextView : TextView
     {
-        public CheckedTextView(Context context) : base(context)
-        {
-        }
-
         public CheckedTextView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -210,10 +188,6 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context context) : base(context)
-        {
-        }
-
         public Button(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -222,10 +196,6 @@ namespace Android.Widget
     public class CompoundButton : Button
     {
         private bool _Checked;
-
-        public CompoundButton(Context context) : base(context)
-        {
-        }
 
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -263,10 +233,6 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context)
-        {
-        }
-
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -274,10 +240,6 @@ namespace Android.Widget
 
     public class RadioButton : CompoundButton
     {
-        public RadioButton(Context context) : base(context)
-        {
-        }
-
         public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -285,10 +247,6 @@ namespace Android.Widget
 
     public class Switch : CompoundButton
     {
-        public Switch(Context context) : base(context)
-        {
-        }
-
         public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -327,9 +285,6 @@ namespace Android.Widget
 
     public class ImageView : View
     {
-        private int _ImageResource;
-        private Bitmap _ImageBitmap;
-
         public ImageView(Context context) : base(context)
         {
         }
@@ -348,14 +303,10 @@ namespace Android.Widget
 
         public void SetImageResource(int resId)
         {
-            _ImageResource = resId;
-            _ImageBitmap = null;
         }
 
         public void SetImageBitmap(Bitmap bm)
         {
-            _ImageBitmap = bm;
-            _ImageResource = 0;
         }
 
         public void SetScaleType(ScaleType scaleType)
@@ -374,10 +325,6 @@ namespace Android.Widget
 
     public class ProgressBar : View
     {
-        public ProgressBar(Context context) : base(context)
-        {
-        }
-
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -385,10 +332,6 @@ namespace Android.Widget
 
     public abstract class AbsSeekBar : ProgressBar
     {
-        protected AbsSeekBar(Context context) : base(context)
-        {
-        }
-
         protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -397,10 +340,6 @@ namespace Android.Widget
     public class SeekBar : AbsSeekBar
     {
         private int _Progress;
-
-        public SeekBar(Context context) : base(context)
-        {
-        }
 
         public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -430,10 +369,6 @@ namespace Android.Widget
     public class RatingBar : AbsSeekBar
     {
         private float _Rating;
-
-        public RatingBar(Context context) : base(context)
-        {
-        }
 
         public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -466,11 +401,6 @@ namespace Android.Widget
     public class VideoView : View
     {
         private string _Path;
-        private Android.Media.MediaPlayer.IOnCompletionListener _CompletionListener;
-
-        public VideoView(Context context) : base(context)
-        {
-        }
 
         public VideoView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -483,7 +413,6 @@ namespace Android.Widget
 
         public void SetOnCompletionListener(Android.Media.MediaPlayer.IOnCompletionListener l)
         {
-            _CompletionListener = l;
         }
 
         public void Start()
@@ -543,10 +472,6 @@ namespace Android.Widget
     {
         int Count { get; }
 
-        Java.Lang.Object GetItem(int position);
-
-        long GetItemId(int position);
-
         View GetView(int position, View convertView, ViewGroup parent);
     }
 
@@ -561,10 +486,6 @@ namespace Android.Widget
 
     public abstract class AdapterView : ViewGroup
     {
-        protected AdapterView(Context context) : base(context)
-        {
-        }
-
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -592,12 +513,6 @@ namespace Android.Widget
 
     public abstract class AbsListView : AdapterView
     {
-        private IOnScrollListener _OnScrollListener;
-
-        protected AbsListView(Context context) : base(context)
-        {
-        }
-
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -612,7 +527,6 @@ namespace Android.Widget
 
         public void SetOnScrollListener(IOnScrollListener l)
         {
-            _OnScrollListener = l;
         }
 
         public interface IOnScrollListener
@@ -637,31 +551,20 @@ namespace Android.Widget
 
     public class ListView : AbsListView
     {
-        private readonly List<View> _HeaderViews = new List<View>();
-        private readonly List<View> _FooterViews = new List<View>();
-        private int _Selection;
-
-        public ListView(Context context) : base(context)
-        {
-        }
-
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         public void SetSelection(int position)
         {
-            _Selection = position;
         }
 
         public void AddHeaderView(View v)
         {
-            _HeaderViews.Add(v);
         }
 
         public void AddFooterView(View v)
         {
-            _FooterViews.Add(v);
         }
 
         public class FixedViewInfo : Java.Lang.Object
@@ -680,19 +583,12 @@ namespace Android.Widget
 
     public class ExpandableListView : ListView
     {
-        private IExpandableListAdapter _ExpandableAdapter;
-
-        public ExpandableListView(Context context) : base(context)
-        {
-        }
-
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         public void SetAdapter(IExpandableListAdapter adapter)
         {
-            _ExpandableAdapter = adapter;
         }
 
         public bool ExpandGroup(int groupPos)
@@ -703,41 +599,24 @@ namespace Android.Widget
 
     public class GridView : AbsListView
     {
-        private int _NumColumns;
-
-        public GridView(Context context) : base(context)
-        {
-        }
-
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         public void SetNumColumns(int numColumns)
         {
-            _NumColumns = numColumns;
         }
     }
 
     public abstract class AbsSpinner : AdapterView
     {
-        protected AbsSpinner(Context context) : base(context)
-        {
-        }
-
         protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public virtual ISpinnerAdapter Adapter { get; set; }
     }
 
     public class Spinner : AbsSpinner
     {
-        public Spinner(Context context) : base(context)
-        {
-        }
-
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -851,26 +730,6 @@ namespace Android.Widget
         private int WrappedCount => WrappedAdapter?.Count ?? 0;
 
         public virtual int Count => _Headers.Count + WrappedCount + _Footers.Count;
-
-        public virtual Java.Lang.Object GetItem(int position)
-        {
-            if (position < _Headers.Count)
-            {
-                return _Headers[position].Data;
-            }
-            position -= _Headers.Count;
-            if (position < WrappedCount)
-            {
-                return WrappedAdapter.GetItem(position);
-            }
-            return _Footers[position - WrappedCount].Data;
-        }
-
-        public virtual long GetItemId(int position)
-        {
-            position -= _Headers.Count;
-            return position >= 0 && position < WrappedCount ? WrappedAdapter.GetItemId(position) : -1;
-        }
 
         public virtual View GetView(int position, View convertView, ViewGroup parent)
         {

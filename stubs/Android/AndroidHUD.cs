@@ -7,8 +7,6 @@ namespace AndroidHUD
 {
     public enum MaskType
     {
-        None = 1,
-        Clear = 2,
         Black = 3,
     }
 

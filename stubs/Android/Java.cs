@@ -59,13 +59,6 @@ namespace Java.Lang
 
     public class Exception : System.Exception
     {
-        public Exception()
-        {
-        }
-
-        public Exception(string message) : base(message)
-        {
-        }
     }
 
     public sealed class String : Object, ICharSequence

@@ -186,10 +186,6 @@ namespace Android.Support.V4.View
         private readonly List<IOnPageChangeListener> _PageChangeListeners = new List<IOnPageChangeListener>();
         private int _CurrentItem;
 
-        public ViewPager(Context context) : base(context)
-        {
-        }
-
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -291,19 +287,12 @@ namespace Android.Support.V7.Widget
 {
     public class RecyclerView : ViewGroup
     {
-        private LayoutManager _LayoutManager;
-
-        public RecyclerView(Context context) : base(context)
-        {
-        }
-
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         public virtual void SetLayoutManager(LayoutManager layout)
         {
-            _LayoutManager = layout;
         }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
@@ -326,10 +315,6 @@ namespace Android.Support.V7.Widget
 
     public class Toolbar : ViewGroup
     {
-        public Toolbar(Context context) : base(context)
-        {
-        }
-
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -354,10 +339,6 @@ namespace Android.Support.Design.Widget
     public class TabLayout : HorizontalScrollView
     {
         private readonly List<Tab> _Tabs = new List<Tab>();
-
-        public TabLayout(Context context) : base(context)
-        {
-        }
 
         public TabLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -394,15 +375,12 @@ namespace Android.Support.Design.Widget
 
         public class Tab : Java.Lang.Object
         {
-            private View _CustomView;
-
             internal Tab()
             {
             }
 
             public Tab SetCustomView(View view)
             {
-                _CustomView = view;
                 return this;
             }
         }

@@ -1,5 +1,4 @@
 // Working replacement of MvvmCross 5.1's Mvx statics (IoC and trace) for building and running GarreRia off-device.
-using System;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Platform.Platform;
 
@@ -25,28 +24,11 @@ namespace MvvmCross.Platform
             MvxIoCContainer.Instance.RegisterSingleton(typeof(TInterface), theObject);
         }
 
-        public static void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class
-        {
-            MvxIoCContainer.Instance.RegisterLazySingleton(typeof(TInterface), () => theConstructor());
-        }
-
         public static void LazyConstructAndRegisterSingleton<TInterface, TType>()
             where TInterface : class
             where TType : class, TInterface
         {
             MvxIoCContainer.Instance.RegisterLazySingleton(typeof(TInterface), () => MvxIoCContainer.Instance.IocConstruct(typeof(TType)));
-        }
-
-        public static void RegisterType<TFrom, TTo>()
-            where TFrom : class
-            where TTo : class, TFrom
-        {
-            MvxIoCContainer.Instance.RegisterType(typeof(TFrom), () => MvxIoCContainer.Instance.IocConstruct(typeof(TTo)));
-        }
-
-        public static void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class
-        {
-            MvxIoCContainer.Instance.RegisterType(typeof(TInterface), () => constructor());
         }
 
         public static TType IocConstruct<TType>() where TType : class

@@ -1,6 +1,5 @@
-// Stand-in of MvvmCross 5.1's MvvmCross.Binding.BindingContext for building GarreRia off-device: plain, members that the project calls only; binding sets are recorded and never run.
+// Stand-in of MvvmCross 5.1's MvvmCross.Binding.BindingContext for building GarreRia off-device: plain, members that the project calls only; binding sets are described and never run.
 using System;
-using System.Collections.Generic;
 using System.Linq.Expressions;
 using MvvmCross.Platform.Core;
 
@@ -42,13 +41,12 @@ namespace MvvmCross.Binding.BindingContext
 
     /// <summary>
     /// The bindings of one view, described fluently. There is no binding engine off-device: the
-    /// descriptions are kept and Apply does nothing.
+    /// descriptions are not kept and Apply does nothing.
     /// </summary>
     public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource>
         where TOwningTarget : class, IMvxBindingContextOwner
     {
         private readonly TOwningTarget _Owner;
-        private readonly List<object> _Descriptions = new List<object>();
 
         internal MvxFluentBindingDescriptionSet(TOwningTarget owner)
         {
@@ -66,9 +64,7 @@ namespace MvvmCross.Binding.BindingContext
         public MvxFluentBindingDescription<TChildTarget, TSource> Bind<TChildTarget>(TChildTarget childTarget)
             where TChildTarget : class
         {
-            var description = new MvxFluentBindingDescription<TChildTarget, TSource>(childTarget);
-            _Descriptions.Add(description);
-            return description;
+            return new MvxFluentBindingDescription<TChildTarget, TSource>(childTarget);
         }
 
         public void Apply()
@@ -77,38 +73,28 @@ namespace MvvmCross.Binding.BindingContext
     }
 
     /// <summary>
-    /// One binding: target view, its property, the source path and the converter, as written.
+    /// One binding: target view, its property, the source path and the converter; each call
+    /// returns the description for the next.
     /// </summary>
     public class MvxFluentBindingDescription<TTarget, TSource>
         where TTarget : class
     {
-        private readonly TTarget _Target;
-        private Expression<Func<TTarget, object>> _TargetPropertyPath;
-        private Expression<Func<TSource, object>> _SourcePropertyPath;
-        private string _ConverterName;
-        private object _ConverterParameter;
-
         internal MvxFluentBindingDescription(TTarget target)
         {
-            _Target = target;
         }
 
         public MvxFluentBindingDescription<TTarget, TSource> For(Expression<Func<TTarget, object>> targetPropertyPath)
         {
-            _TargetPropertyPath = targetPropertyPath;
             return this;
         }
 
         public MvxFluentBindingDescription<TTarget, TSource> To(Expression<Func<TSource, object>> sourcePropertyPath)
         {
-            _SourcePropertyPath = sourcePropertyPath;
             return this;
         }
 
         public MvxFluentBindingDescription<TTarget, TSource> WithConversion(string converterName, object converterParameter = null)
         {
-            _ConverterName = converterName;
-            _ConverterParameter = converterParameter;
             return this;
         }
     }

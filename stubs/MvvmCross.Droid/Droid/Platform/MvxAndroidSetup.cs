@@ -19,10 +19,7 @@ namespace MvvmCross.Droid.Platform
     {
         protected MvxAndroidSetup(Context applicationContext)
         {
-            ApplicationContext = applicationContext;
         }
-
-        protected Context ApplicationContext { get; }
 
         protected override void InitializePlatformServices()
         {

@@ -20,12 +20,6 @@ namespace MvvmCross.Droid.Views
 
         public IMvxBindingContext BindingContext { get; set; }
 
-        public object DataContext
-        {
-            get { return BindingContext.DataContext; }
-            set { BindingContext.DataContext = value; }
-        }
-
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -42,13 +36,5 @@ namespace MvvmCross.Droid.Views
     public abstract class MvxActivity<TViewModel> : MvxActivity
         where TViewModel : class, IMvxViewModel
     {
-        /// <summary>
-        /// Stored as the data context.
-        /// </summary>
-        public TViewModel ViewModel
-        {
-            get { return DataContext as TViewModel; }
-            set { DataContext = value; }
-        }
     }
 }

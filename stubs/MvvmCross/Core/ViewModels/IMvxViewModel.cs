@@ -5,15 +5,13 @@ namespace MvvmCross.Core.ViewModels
 {
     /// <summary>
     /// A view model: navigation runs Initialize before the view is shown; the view reports
-    /// when it appears and disappears.
+    /// when it appears.
     /// </summary>
     public interface IMvxViewModel
     {
         Task Initialize();
 
         void ViewAppeared();
-
-        void ViewDisappeared();
     }
 
     /// <summary>

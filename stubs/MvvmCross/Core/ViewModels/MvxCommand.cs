@@ -1,6 +1,5 @@
 // Working replacement of MvvmCross 5.1's synchronous commands for building and running GarreRia off-device.
 using System;
-using MvvmCross.Platform.Core;
 
 namespace MvvmCross.Core.ViewModels
 {
@@ -39,11 +38,6 @@ namespace MvvmCross.Core.ViewModels
         public void Execute(object parameter)
         {
             Execute();
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            MvxMainThread.Run(() => CanExecuteChanged?.Invoke(this, EventArgs.Empty));
         }
     }
 
@@ -93,11 +87,6 @@ namespace MvvmCross.Core.ViewModels
         public void Execute(object parameter)
         {
             Execute(parameter == null ? default(T) : (T)parameter);
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            MvxMainThread.Run(() => CanExecuteChanged?.Invoke(this, EventArgs.Empty));
         }
     }
 }

@@ -43,12 +43,4 @@ namespace MvvmCross.Core.ViewModels
             return true;
         }
     }
-
-    public abstract class MvxViewModel<TParameter> : MvxViewModel, IMvxViewModel<TParameter> where TParameter : class
-    {
-        public virtual Task Initialize(TParameter parameter)
-        {
-            return Task.CompletedTask;
-        }
-    }
 }

@@ -9,10 +9,6 @@ namespace MvvmCross.Core.ViewModels
     /// </summary>
     public class MvxViewModelRequest
     {
-        public MvxViewModelRequest()
-        {
-        }
-
         public MvxViewModelRequest(Type viewModelType)
         {
             ViewModelType = viewModelType;

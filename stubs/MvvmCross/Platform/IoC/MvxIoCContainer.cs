@@ -51,11 +51,6 @@ namespace MvvmCross.Platform.IoC
             Set(type, () => lazy.Value);
         }
 
-        public void RegisterType(Type type, Func<object> constructor)
-        {
-            Set(type, constructor);
-        }
-
         public bool CanResolve(Type type)
         {
             lock (_Lock)

@@ -6,7 +6,6 @@ namespace MvvmCross.Platform.Platform
     public enum MvxTraceLevel
     {
         Diagnostic,
-        Warning,
         Error
     }
 

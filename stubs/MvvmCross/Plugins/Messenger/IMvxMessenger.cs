@@ -15,8 +15,6 @@ namespace MvvmCross.Plugins.Messenger
         /// <summary>Delivers through the main-thread dispatcher.</summary>
         MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage;
 
-        void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionToken) where TMessage : MvxMessage;
-
         void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
     }
 }

@@ -5,9 +5,6 @@ namespace MvvmCross.Plugins.Messenger
     {
         protected MvxMessage(object sender)
         {
-            Sender = sender;
         }
-
-        public object Sender { get; private set; }
     }
 }

@@ -24,11 +24,6 @@ namespace MvvmCross.Plugins.Messenger
             return Add(typeof(TMessage), message => MvxMainThread.Run(() => deliveryAction((TMessage)message)));
         }
 
-        public void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionToken) where TMessage : MvxMessage
-        {
-            Remove(typeof(TMessage), subscriptionToken);
-        }
-
         public void Publish<TMessage>(TMessage message) where TMessage : MvxMessage
         {
             List<MvxSubscriptionToken> live;

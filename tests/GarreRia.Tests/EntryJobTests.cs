@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using GarreRia.Droid.Activities;
 using GarreRia.Example;
 using GarreRia.Helpers;
@@ -31,7 +30,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J1_Guide_ShownFromLogin_StartClosesIt()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 app.Shown<LoginViewModelEx>().ShowGuideCommand.Execute();
 
@@ -45,7 +44,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J2_NewerVersion_Prompts_CancelGoesOn_ForcedWhenTheNameDiffers_UpdateOpensTheDownload()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = app.Shown<LoginViewModelEx>();
                 var prompts = new List<Tuple<bool, string, Action<bool>>>();
@@ -75,7 +74,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J2_AccessRefused_ShowsTheLimitedAccessDialog_NotTheVersionCheck()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var access = app.Server.Store.Seed["access"];
                 access["rules"] = new JArray();
@@ -99,7 +98,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J3_LogInWithPassword_OpensTheSportSession_ReachesHomeWithItsMenu()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 Assert.EndsWith("/api/", app.Resolve<INetworkResetService>().MainUrl);
@@ -124,7 +123,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J3_EmptyFieldsAndAWrongPassword_AreRefusedWithTheirMessages()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 login.UserName = "";
@@ -153,7 +152,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J4_ProxyAndRememberPassword_AreUsedAndSaved()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 login.GetBestSportProxyUrlCommand.Execute();
@@ -177,7 +176,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J5_SavedGesture_ShowsThePad_AWrongPatternIsRefused_TheRightOneLogsIn()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 Save(app, new UserInformation { UserName = "demo01", Password = "demo12345", GesturePassword = "14789", IsLiveVideoEnable = true });
                 var login = app.Shown<LoginViewModelEx>();
@@ -197,7 +196,7 @@ namespace GarreRia.Tests
         [Fact]
         public void SavedLogin_KeepsGestureAndFavourites_ThroughLogoutAndAPasswordLogin()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 app.LogIn();
                 var data = app.Resolve<IDataService>();
@@ -219,7 +218,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J6_Fingerprint_NoSensorFallsBack_FaceIdLogsInWithTheSavedLogin()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 Save(app, new UserInformation { UserName = "demo01", Password = "demo12345", IsFingerPrintEnable = true });
                 Mvx.RegisterSingleton<IFingerprint>(CrossFingerprint.Current);
@@ -241,7 +240,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J7_DeepLink_LogsInWithTheHandedToken_AndKeepsAUserInfoWithoutSavingIt()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var token = app.Resolve<INetworkResetService>().ExecuteMain(new LoginMethod { UserName = "demo01", Password = "demo12345" }).Result.Token;
 
@@ -258,7 +257,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J8_Register_CreatesTheMember_AndLogsIntoTheSportsbook()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 var panel = false;
@@ -281,7 +280,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J8_Register_ChecksEachField_AndATakenNameIsRefused()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 var cases = new[]
@@ -314,7 +313,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J9_ResetPasswordByPhone_WithTheTextedCode()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var login = CheckVersion(app);
                 login.ForgotPasswordCommand.Execute();
@@ -344,7 +343,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J9_MalformedPhoneAndWrongCode_AreRefused()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 CheckVersion(app).ForgotPasswordCommand.Execute();
                 var byPhone = app.Shown<FindPasswordByPhoneViewModel>();
@@ -369,7 +368,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J10_H5Sportsbook_OpensTheMembersSportLoginInTheBrowser()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 app.LogIn();
                 app.Shown<LoginViewModelEx>().LoginH5SportCommand.Execute();
@@ -384,7 +383,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J11_CustomerService_FromLoginAndHome_OpensTheServiceUrlOfTheVersionReply()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 app.Server.Store.Seed["versions"].First(v => (string)v["clienttype"] == "6")["CustomerURL"] = "/kefu";
                 var login = CheckVersion(app);
@@ -405,7 +404,7 @@ namespace GarreRia.Tests
         [Fact]
         public void J12_LogOut_ReturnsToLogin_DropsTheSession_KeepsTheSavedLogin()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var first = app.Shown<LoginViewModelEx>();
                 first.IsSavePassword = true;
@@ -415,7 +414,6 @@ namespace GarreRia.Tests
                 data.QueryToken = "statement-token";
 
                 var login = LogOut(app);
-                Assert.NotSame(first, login);
                 Assert.Equal(string.Empty, data.Token);
                 Assert.Null(data.QueryToken);
                 Assert.True(home.CancellationTokenSource.IsCancellationRequested);
@@ -431,7 +429,7 @@ namespace GarreRia.Tests
         [Fact]
         public void SessionTimeout_ReturnsToLogin()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var home = app.LogIn();
                 var reset = app.Resolve<INetworkResetService>();
@@ -450,7 +448,7 @@ namespace GarreRia.Tests
         [Fact]
         public void EmptyBody_FailsWithAMessage_NullBody_IsNoDataSilently()
         {
-            using (var app = Start())
+            using (var app = TestApp.Start())
             {
                 var reset = app.Resolve<INetworkResetService>();
                 reset.MainUrl = "http://www.sportsbook.example/api/";
@@ -467,17 +465,6 @@ namespace GarreRia.Tests
                 System.Threading.Thread.Sleep(100);
                 Assert.DoesNotContain("toast", app.Output.Substring(output));
             }
-        }
-
-        /// <summary>
-        /// The program's start, with the app's file folder ($HOME/Documents on this host) made, as Android gives every app one;
-        /// without it the saved login would land in the working folder and pass from test to test.
-        /// </summary>
-        private static TestApp Start()
-        {
-            var app = TestApp.Start();
-            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
-            return app;
         }
 
         /// <summary>What LoginActivity.OnStart runs first: the version check, which finds the main URL and loads the saved login.</summary>

@@ -878,12 +878,14 @@ namespace GarreRia.ViewModels
 
 		void GetBestUrlCallback(bool isResult, string url)
 		{
+			//各线路的测速同时返回时只取第一个；测速可能在 VersionUpdateCommand 结束前返回，命令那时不再执行，故直接调用
+			lock (GetBestUrlCommand)
 			if (isResult && !String.IsNullOrEmpty(url) && string.IsNullOrEmpty(_ResetService.MainUrl))
 			{
 				IsBusy = false;
                 _ResetService.MainUrl = $"{url}/api/";
                 _DataService.SaveBestUrlCacheData(_ResetService.MainUrl);
-				VersionUpdateCommand.Execute();
+				ExecuteVersionUpdateCommand();
 			}
 		}
     }

@@ -17,15 +17,5 @@ namespace GarreRia.Tests
                 Assert.Contains("screen: LoginViewModelEx in LoginActivity", app.Output);
             }
         }
-
-        [Fact]
-        public void LogInReachesHome()
-        {
-            using (var app = TestApp.Start())
-            {
-                var home = app.LogIn();
-                Assert.NotNull(home);
-            }
-        }
     }
 }

@@ -97,11 +97,11 @@ namespace GarreRia.Droid.ViewCells
 			bindingSet.Bind(this._AwayOverUnderOdds).For(x => x.Visibility).To(vm => vm.AwayOverUnderOdds).WithConversion("OddsToVisibility");
             bindingSet.Bind(this).For(x => x.AwayOverUnderOddsState).To(vm => vm.AwayOverUnderOddsState);
 
-            // Checked shows the favourite flag, while the plain binding makes a click run
-            // ClickItemCollectCommand.
+            // Checked shows the favourite flag and, two-way, flips IsCollect on a tap; the click
+            // then runs the row's ItemCollectCommand, which saves the follow.
             this._CollectionCheckBox = Content.FindViewById<CheckBox>(Resource.Id.chkCollect);
 			bindingSet.Bind(this._CollectionCheckBox).For(x => x.Checked).To(vm => vm.IsCollect);
-			bindingSet.Bind(this._CollectionCheckBox).To(vm => vm.ClickItemCollectCommand);
+			this._CollectionCheckBox.Click += (sender, e) => (DataContext as GenericEventViewModel)?.ItemCollectCommand?.Execute((GenericEventViewModel)DataContext);
 			// Nothing binds until Apply runs, so every Bind call must come before it.
 			bindingSet.Apply();
 		}

@@ -95,7 +95,7 @@ namespace Sportsbook
             }
         }
 
-        /// <summary>A sport's events on a page in their order: by competition (sort 1), or by kick-off (sort 2).</summary>
+        /// <summary>A sport's events on a page in their order: by competition (sort 1, or none sent), or by kick-off (any other sort, as the app reads it).</summary>
         private List<SportEvent> Ordered(IEnumerable<SportEvent> events, bool byTime)
         {
             return byTime
@@ -110,7 +110,7 @@ namespace Sportsbook
             var oddsType = Store.OddsTypeFor(member, IntOf(body?["ot"], 0));
             var competitions = IntsOf(body?["cid"]);
             var filter = PageFilter(pageType, IntOf(body?["dc"], -1));
-            var byTime = IntOf(body?["sb"], 1) == 2;
+            var byTime = IntOf(body?["sb"], 1) != 1;
             var pageNo = IntOf(body?["pn"], 0);
             var size = (int)Store.Sports["pageSize"];
             var sports = IntsOf(body?["sid"]).Select(id => Store.SportInfos.FirstOrDefault(s => s.Id == id)).Where(s => s != null).ToList();

@@ -190,6 +190,7 @@ namespace GarreRia.Tests
                 early.LoadNextPage();
                 Loaded(early, before);
                 Assert.Equal(all.Count - size, Rows(early).Count);
+                Assert.False(early.HasNextPage);
                 Assert.Empty(first.Intersect(Rows(early).Select(r => r.EventModel.Id)));
                 Assert.True(early.HasPreviousPage);
 
@@ -231,7 +232,11 @@ namespace GarreRia.Tests
                 Assert.True(parlay.MenuItems[0].IsSelected);
                 Assert.Equal(ParlayPage(app, Football), Rows(parlay).Select(r => r.EventModel.Id));
 
+                // A league filter chosen for football is dropped when the sport changes.
                 var before = parlay.CompetitionViewModels;
+                parlay.HandleSelectCompletition(new List<int> { (int)parlay.CompetitionViewModels[0].CompetitionModel.Id });
+                Loaded(parlay, before);
+                before = parlay.CompetitionViewModels;
                 parlay.SportMenuItemSelectedCommand.Execute(parlay.MenuItems.Single(i => (int)i.SportId == Basketball));
                 Loaded(parlay, before);
                 Assert.False(parlay.MenuItems[0].IsSelected);
@@ -368,17 +373,24 @@ namespace GarreRia.Tests
                 var saved = device.GetDefaultsInteger(SportPreference.LastOddsSortType);
                 try
                 {
-                    device.SetDefaultsInteger(SportPreference.LastOddsSortType, (int)OddsSortType.OddsByCompetition);
+                    // A fresh install has no stored choice: the list comes by kick-off, as its label says.
+                    device.SetDefaultsInteger(SportPreference.LastOddsSortType, 0);
                     var early = OpenSport<EarlyOddsViewModel>(app, Home(app).EarlyMenuViewModel, Football);
                     var size = (int)app.Server.Store.Sports["pageSize"];
                     var expected = Events(app, Football, e => !e.Live && e.Day >= 1);
                     var byCompetition = expected.OrderBy(e => app.Server.Store.Competitions.IndexOf(e.Competition)).ThenBy(e => e.Day).Take(size).Select(e => e.Id).ToList();
                     var byTime = expected.OrderBy(e => e.Day).ThenBy(e => e.Time, StringComparer.Ordinal).Take(size).Select(e => e.Id).ToList();
                     Assert.NotEqual(byCompetition, byTime);
+                    Assert.Equal(byTime, Rows(early).Select(r => r.EventModel.Id));
+                    Assert.Equal("时间排序", MenuItem(early, "排序规则").Description);
+
+                    var before = early.CompetitionViewModels;
+                    early.SelectOddsSortTypeViewModel.SelectByCompetitionCommand.Execute();
+                    Loaded(early, before);
                     Assert.Equal(byCompetition, Rows(early).Select(r => r.EventModel.Id));
                     Assert.Equal("赛事排序", MenuItem(early, "排序规则").Description);
 
-                    var before = early.CompetitionViewModels;
+                    before = early.CompetitionViewModels;
                     early.SelectOddsSortTypeViewModel.SelectByTimeCommand.Execute();
                     Loaded(early, before);
                     Assert.Equal(byTime, Rows(early).Select(r => r.EventModel.Id));

@@ -76,8 +76,9 @@ namespace GarreRia.ViewModels
                     if(OddsModel.TotalPages > 1)
                     {
                         // PageNo of -1 is treated as page 0 here. Paging is offered only when
-                        // TotalPages is above 1, so a single page never shows a next link.
-                        return (OddsModel.PageNo==-1?0:OddsModel.PageNo) < OddsModel.TotalPages;
+                        // TotalPages is above 1, so a single page never shows a next link, and
+                        // the last page (index TotalPages - 1) shows none either.
+                        return (OddsModel.PageNo==-1?0:OddsModel.PageNo) < OddsModel.TotalPages - 1;
                     }
                 }
                 return false;

@@ -201,6 +201,12 @@ namespace GarreRia.ViewModels
 
             _SelectedMenuItem = model;
             _SelectedMenuItem.IsSelected = true;
+            // A league filter belongs to the sport it was chosen for, so the new sport loads
+            // unfiltered.
+            if (_OddsModel != null)
+            {
+                _OddsModel.CompetitionIds = null;
+            }
             LoadOddsCommand.Execute();
         }
 

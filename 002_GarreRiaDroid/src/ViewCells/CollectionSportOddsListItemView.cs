@@ -101,7 +101,11 @@ namespace GarreRia.Droid.ViewCells
             // then runs the row's ItemCollectCommand, which saves the follow.
             this._CollectionCheckBox = Content.FindViewById<CheckBox>(Resource.Id.chkCollect);
 			bindingSet.Bind(this._CollectionCheckBox).For(x => x.Checked).To(vm => vm.IsCollect);
-			this._CollectionCheckBox.Click += (sender, e) => (DataContext as GenericEventViewModel)?.ItemCollectCommand?.Execute((GenericEventViewModel)DataContext);
+			this._CollectionCheckBox.Click += (sender, e) =>
+			{
+				if (DataContext is GenericEventViewModel row)
+					row.ItemCollectCommand?.Execute(row);
+			};
 			// Nothing binds until Apply runs, so every Bind call must come before it.
 			bindingSet.Apply();
 		}

@@ -47,9 +47,9 @@ namespace GarreRia.Tests
 
                 form.SelectedBankItem = form.BankItems.Single(b => b.Value == "招商银行");
                 form.SelectedProvinceItem = form.ProvinceItems.Single(p => p.Value == "北京市");
-                TestApp.WaitFor(() => form.CityItems != null, "the cities");
+                TestApp.WaitFor(() => form.CityItems != null && form.GetCitysCommand.CanExecute(null), "the cities");
                 form.SelectedCityItem = Assert.Single(form.CityItems);
-                TestApp.WaitFor(() => form.AreaItems != null, "the areas");
+                TestApp.WaitFor(() => form.AreaItems != null && form.GetAreasCommand.CanExecute(null), "the areas");
                 form.SelectedAreaItem = form.AreaItems.Single(a => a.Value == "海淀区");
                 form.BankCardNumber = "6225880012345678";
                 Assert.True(form.IsGetCodeEnable);
@@ -81,10 +81,10 @@ namespace GarreRia.Tests
                 form.SelectedBankItem = form.BankItems.First();
                 await ExpectToast(app, form.CommitCommand, "亲，省份要选择哦!");
                 form.SelectedProvinceItem = form.ProvinceItems.First();
-                TestApp.WaitFor(() => form.CityItems != null, "the cities");
+                TestApp.WaitFor(() => form.CityItems != null && form.GetCitysCommand.CanExecute(null), "the cities");
                 await ExpectToast(app, form.CommitCommand, "亲，城市要选择哦!");
                 form.SelectedCityItem = form.CityItems.First();
-                TestApp.WaitFor(() => form.AreaItems != null, "the areas");
+                TestApp.WaitFor(() => form.AreaItems != null && form.GetAreasCommand.CanExecute(null), "the areas");
                 await ExpectToast(app, form.CommitCommand, "亲，验证码要填写哦!");
 
                 // No area picked: sent as "0". The server checks the number's form, then the code.
@@ -482,13 +482,13 @@ namespace GarreRia.Tests
             return WaitShown<PersonalExpandViewModel>(app);
         }
 
-        /// <summary>The card list, opened from the account menu and loaded as BankCardListActivity.OnStart does.</summary>
+        /// <summary>The card list, opened from the account menu and loaded as BankCardListActivity.OnStart does, until the load has ended.</summary>
         private static BankCardListViewModel OpenCards(TestApp app, string userName = "demo01", string password = "demo12345")
         {
             Tap(OpenAccount(app, userName, password), "银行卡");
             var list = WaitShown<BankCardListViewModel>(app);
             list.LoadDataCommand.Execute();
-            TestApp.WaitFor(() => list.BankCardItems != null, "the cards");
+            TestApp.WaitFor(() => list.BankCardItems != null && list.LoadDataCommand.CanExecute(), "the cards");
             return list;
         }
 

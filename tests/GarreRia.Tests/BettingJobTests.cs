@@ -69,7 +69,7 @@ namespace GarreRia.Tests
             {
                 var inplay = app.LogIn().InplayOddsViewModel;
                 inplay.LoadOddsCommand.Execute();
-                TestApp.WaitFor(() => inplay.CompetitionViewModels?.Count > 0, "the in-play odds");
+                TestApp.WaitFor(() => inplay.CompetitionViewModels?.Count > 0 && inplay.LoadOddsCommand.CanExecute(), "the in-play odds");
                 inplay.CompetitionViewModels.SelectMany(c => c.EventViewModels).OfType<InplayFootBallEventViewModel>().First()
                     .ClickOddsCommand.Execute((int)AllMarketOddsButton.HomeHandicap);
                 var bet = await OpenBet(inplay.BettingViewModel);
@@ -278,12 +278,13 @@ namespace GarreRia.Tests
             return LoadMatch(app, before + 1);
         }
 
+        /// <summary>Waits for the match page and loads its markets, until the load (which starts the page's timers) has ended.</summary>
         private static MoreBetViewModel LoadMatch(TestApp app, int count)
         {
             TestApp.WaitFor(() => app.Screens.Shown.OfType<MoreBetViewModel>().Count() == count, "the match page");
             var match = app.Shown<MoreBetViewModel>();
             match.LoadOddsCommand.Execute();
-            TestApp.WaitFor(() => match.AllMarketViewModel.ViewModels?.Count > 0, "the markets");
+            TestApp.WaitFor(() => match.AllMarketViewModel.ViewModels?.Count > 0 && match.LoadOddsCommand.CanExecute(), "the markets");
             return match;
         }
 

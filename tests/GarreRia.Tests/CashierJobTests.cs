@@ -74,7 +74,7 @@ namespace GarreRia.Tests
             // What WithdrawalActivity.OnStart does.
             withdrawal.RefreshBalanceCommand.Execute();
             await ((MvxAsyncCommand)withdrawal.LoadDataCommand).ExecuteAsync();
-            TestApp.WaitFor(() => !withdrawal.IsLoadingMainBalance && !withdrawal.IsLoadingHoldBalance && !withdrawal.IsLoadingSportBalance, "the balances");
+            TestApp.WaitFor(() => BalancesLoaded(withdrawal), "the balances");
             return withdrawal;
         }
 
@@ -85,8 +85,17 @@ namespace GarreRia.Tests
             var transfer = app.Shown<TransferViewModel>();
             // What TransferActivity.OnStart does.
             transfer.RefreshBalanceCommand.Execute();
-            TestApp.WaitFor(() => !transfer.IsLoadingMainBalance && !transfer.IsLoadingHoldBalance && !transfer.IsLoadingSportBalance && transfer.SportBalance != "对接中", "the balances");
+            TestApp.WaitFor(() => BalancesLoaded(transfer), "the balances");
             return transfer;
+        }
+
+        /// <summary>
+        /// Whether the three balance loads that RefreshBalanceCommand starts have ended: each command can execute again (until then
+        /// it would drop the reload that a commit starts).
+        /// </summary>
+        private static bool BalancesLoaded(BalanceViewModel page)
+        {
+            return page.LoadMainBalanceCommand.CanExecute() && page.LoadHoldBalanceCommand.CanExecute() && page.LoadSportBalanceCommand.CanExecute();
         }
 
         private static async Task<TransRecordSearchViewModel> OpenRecordSearch(TestApp app)
@@ -103,7 +112,7 @@ namespace GarreRia.Tests
             search.SelectedTimeItem = search.TimeItems.First(t => t.Value == period);
             await ((MvxAsyncCommand)search.SearchCommand).ExecuteAsync();
             var records = app.Shown<TransRecordViewModel>();
-            TestApp.WaitFor(() => !records.IsBusy && (records.Items != null || records.IsInErrorStatus), "the records");
+            TestApp.WaitFor(() => !records.IsBusy && (records.Items != null || records.IsInErrorStatus) && records.InitializeDataCommand.CanExecute(), "the records");
             return records;
         }
 

@@ -57,7 +57,7 @@ namespace GarreRia.Tests
                 Assert.False(prompts[0].Item1);
                 Assert.Equal("1.0(2)", prompts[0].Item2);
                 prompts[0].Item3(false);
-                TestApp.WaitFor(() => !login.IsBusy, "the saved login loaded");
+                TestApp.WaitFor(() => !login.IsBusy && login.VersionUpdateCommand.CanExecute() && login.LoadDataCommand.CanExecute(), "the saved login loaded");
                 Assert.DoesNotContain("/download", app.Output);
 
                 android["VersionName"] = "1.1";
@@ -100,7 +100,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 Assert.EndsWith("/api/", app.Resolve<INetworkResetService>().MainUrl);
                 login.UserName = "demo01";
                 login.Password = "demo12345";
@@ -125,7 +125,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 login.UserName = "";
                 login.Password = "demo12345";
                 login.LoginCommand.Execute();
@@ -154,7 +154,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 login.GetBestSportProxyUrlCommand.Execute();
                 TestApp.WaitFor(() => login.SportProxyUrl != null, "the proxy ping");
                 login.IsSportProxyEnable = true;
@@ -182,7 +182,7 @@ namespace GarreRia.Tests
                 var login = app.Shown<LoginViewModelEx>();
                 var pad = false;
                 login.ShowGestureUnLockView = () => pad = true;
-                CheckVersion(app);
+                app.CheckVersion();
                 TestApp.WaitFor(() => pad, "the gesture pad");
 
                 login.LoginWithGestureCommand.Execute("1478");
@@ -204,7 +204,7 @@ namespace GarreRia.Tests
                 data.AddIntoCollection("1001").Wait();
 
                 LogOut(app);
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 login.Password = "demo12345";
                 Next<HomeViewModel>(app, () => login.LoginCommand.Execute());
 
@@ -223,7 +223,7 @@ namespace GarreRia.Tests
                 Save(app, new UserInformation { UserName = "demo01", Password = "demo12345", IsFingerPrintEnable = true });
                 Mvx.RegisterSingleton<IFingerprint>(CrossFingerprint.Current);
                 var login = Mvx.IocConstruct<LoginViewModel>();
-                CheckVersion(app);
+                app.CheckVersion();
                 login.LoadDataCommand.Execute();
                 TestApp.WaitFor(() => app.Resolve<IDataService>().UserInfo != null, "the saved login");
 
@@ -259,7 +259,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 var panel = false;
                 login.ShowLoginView = () => panel = true;
                 login.UserNameInRegister = "newuser1";
@@ -282,7 +282,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 var cases = new[]
                 {
                     new[] { "", "abcd1234", "abcd1234", "亲，要填写用户名哦！(5-15位的数字或字母组合)" },
@@ -315,7 +315,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 login.ForgotPasswordCommand.Execute();
                 var byPhone = app.Shown<FindPasswordByPhoneViewModel>();
                 Assert.Equal(typeof(FindPasswordByPhoneActivity), ScreenPresenter.ViewFor(typeof(FindPasswordByPhoneViewModel)));
@@ -345,7 +345,7 @@ namespace GarreRia.Tests
         {
             using (var app = TestApp.Start())
             {
-                CheckVersion(app).ForgotPasswordCommand.Execute();
+                app.CheckVersion().ForgotPasswordCommand.Execute();
                 var byPhone = app.Shown<FindPasswordByPhoneViewModel>();
                 byPhone.Phone = "2380000000";
                 Assert.False(byPhone.IsGetCodeEnable);
@@ -386,7 +386,7 @@ namespace GarreRia.Tests
             using (var app = TestApp.Start())
             {
                 app.Server.Store.Seed["versions"].First(v => (string)v["clienttype"] == "6")["CustomerURL"] = "/kefu";
-                var login = CheckVersion(app);
+                var login = app.CheckVersion();
                 var url = "StartActivity: android.intent.action.VIEW " + Server() + "/kefu";
                 login.GoCustomerServiceCommand.Execute();
                 Assert.Contains(url, app.Output);
@@ -418,7 +418,7 @@ namespace GarreRia.Tests
                 Assert.Null(data.QueryToken);
                 Assert.True(home.CancellationTokenSource.IsCancellationRequested);
 
-                CheckVersion(app);
+                app.CheckVersion();
                 TestApp.WaitFor(() => login.Password == "demo12345", "the saved login");
                 Assert.Equal("demo01", login.UserName);
                 Assert.True(login.IsSavePassword);
@@ -462,15 +462,6 @@ namespace GarreRia.Tests
                 Assert.Null(Answered(reset, none, "null"));
                 Assert.Equal(ErrorEnum.Success, none.ErrorType);
             }
-        }
-
-        /// <summary>What LoginActivity.OnStart runs first: the version check, which finds the main URL and loads the saved login.</summary>
-        private static LoginViewModelEx CheckVersion(TestApp app)
-        {
-            var login = app.Shown<LoginViewModelEx>();
-            login.VersionUpdateCommand.Execute();
-            TestApp.WaitFor(() => app.Resolve<IDataService>().VersionData != null && !login.IsBusy, "the version check");
-            return login;
         }
 
         /// <summary>Runs an action and returns the next screen of type T that it leads to.</summary>

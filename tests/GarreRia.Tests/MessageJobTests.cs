@@ -169,7 +169,7 @@ namespace GarreRia.Tests
                 await Run(outbox.InitializeDataCommand);
 
                 inbox.Items[0].AndroidDeleteItemCommand.Execute(null);
-                TestApp.WaitFor(() => inbox.Items.Count == 1, "the inbox row to go");
+                TestApp.WaitFor(() => inbox.Items.Count == 1 && inbox.DeleteItemCommand.CanExecute(null), "the inbox row to go");
                 Assert.Equal("欢迎加入", inbox.Items[0].Title);
                 Assert.Equal(0, inbox.Items[0].Index);
                 Assert.Equal(new[] { "欢迎加入" }, Demo01(app).Inbox.Select(m => m.Subject));
@@ -322,14 +322,14 @@ namespace GarreRia.Tests
                 Assert.True(inbox.IsCanLoadingMore);
 
                 list.FooterRefreshing();
-                TestApp.WaitFor(() => inbox.Items.Count == 25 && !inbox.IsLoadMore, "page 2");
+                TestApp.WaitFor(() => inbox.Items.Count == 25 && !inbox.IsLoadMore && inbox.LoadMoreDataCommand.CanExecute(), "page 2");
                 Assert.Equal(25, inbox.Items.Select(m => m.Id).Distinct().Count());
                 Assert.Equal("通知22", inbox.Items[24].Title);
                 Assert.Equal(24, inbox.Items[24].Index);
                 Assert.False(inbox.IsCanLoadingMore);
 
                 list.HeaderRereshing();
-                TestApp.WaitFor(() => inbox.Items.Count == 20 && !inbox.IsBusy, "the refresh");
+                TestApp.WaitFor(() => inbox.Items.Count == 20 && !inbox.IsBusy && inbox.LoadDataCommand.CanExecute(), "the refresh");
                 Assert.Equal("存款优惠", inbox.Items[0].Title);
                 Assert.True(inbox.IsCanLoadingMore);
             }

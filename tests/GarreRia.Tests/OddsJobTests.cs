@@ -21,13 +21,13 @@ namespace GarreRia.Tests
     {
         private const int Football = 1, Basketball = 2;
 
-        /// <summary>Logs in and waits for the sport menu of Home.</summary>
+        /// <summary>Logs in and waits for the sport menu of Home, until its load has ended (the parlay tab and the counts come last).</summary>
         private static HomeViewModel Home(TestApp app)
         {
             // The app's files go to the documents folder of the fresh home; without it they would land in the working folder.
             Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Documents"));
             var home = app.LogIn();
-            TestApp.WaitFor(() => home.TodayMenuViewModel.Items != null && home.EarlyMenuViewModel.Items != null, "the sport menu");
+            TestApp.WaitFor(() => home.TodayMenuViewModel.Items != null && home.EarlyMenuViewModel.Items != null && home.LoadSportMenuCommand.CanExecute(), "the sport menu");
             return home;
         }
 
@@ -39,10 +39,13 @@ namespace GarreRia.Tests
             return Loaded(app.Shown<T>(), null);
         }
 
-        /// <summary>Waits until a page has (re)loaded: a list other than the one it showed before, and no request running.</summary>
+        /// <summary>
+        /// Waits until a page has (re)loaded: a list other than the one it showed before, no request running, and its load command
+        /// ended (it can execute again; until then it would drop the next load).
+        /// </summary>
         private static T Loaded<T>(T page, object before) where T : PageOddsViewModel
         {
-            TestApp.WaitFor(() => page.CompetitionViewModels != null && page.CompetitionViewModels != before && !page.IsBusy, "the odds of " + typeof(T).Name);
+            TestApp.WaitFor(() => page.CompetitionViewModels != null && page.CompetitionViewModels != before && !page.IsBusy && page.LoadOddsCommand.CanExecute(), "the odds of " + typeof(T).Name);
             return page;
         }
 
@@ -137,9 +140,9 @@ namespace GarreRia.Tests
 
                 var shown = false;
                 more.ShowBettingOddsDialog += () => shown = true;
-                TestApp.WaitFor(() => !more.IsBusy, "a first load");
+                TestApp.WaitFor(() => !more.IsBusy && more.LoadOddsCommand.CanExecute(), "a first load");
                 more.LoadOddsCommand.Execute();
-                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != null && more.HalfFirstViewModel.ViewModels != null, "the markets");
+                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != null && more.HalfFirstViewModel.ViewModels != null && more.LoadOddsCommand.CanExecute(), "the markets");
                 var all = more.AllMarketViewModel.ViewModels;
                 Assert.Equal(match.AllMarkets.Count(m => !m.FirstHalf), all.Count);
                 Assert.Equal(match.AllMarkets.Count(m => m.FirstHalf), more.HalfFirstViewModel.ViewModels.Count);
@@ -264,7 +267,7 @@ namespace GarreRia.Tests
                 other.ShowBettingOddsDialog += () => shown = true;
 
                 await Run(other.LoadOddsCommand);
-                TestApp.WaitFor(() => other.ViewModels != null, "the markets");
+                TestApp.WaitFor(() => other.ViewModels != null && other.LoadOddsCommand.CanExecute(), "the markets");
                 Assert.Equal(match.AllMarkets.Select(m => m.Name), other.ViewModels.Select(v => v.Title));
 
                 var overUnder = other.ViewModels.OfType<OverUnderOddsViewModel>().Single();
@@ -534,12 +537,12 @@ namespace GarreRia.Tests
                 Rows(inplay).First(r => r.EventModel.Id == "5002").ClickMoreBetOddsCommand.Execute();
                 var more = app.Shown<MoreBetViewModel>();
                 more.LoadOddsCommand.Execute();
-                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != null && !more.IsBusy, "the markets");
+                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != null && !more.IsBusy && more.LoadOddsCommand.CanExecute(), "the markets");
                 var before = more.AllMarketViewModel.ViewModels;
                 // What MoreBetActivity does on OnPause, then on OnRestart.
                 more.UpdateOddsTimer.Stop();
                 app.Resolve<IMvxMessenger>().Publish(new LocationMessage(this) { MessageType = MessageEnum.WILL_ENTER_FOREGROUND });
-                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != before && !more.IsBusy, "the markets again");
+                TestApp.WaitFor(() => more.AllMarketViewModel.ViewModels != before && !more.IsBusy && more.LoadOddsCommand.CanExecute(), "the markets again");
                 Assert.True(more.IsInNormalStatus);
             }
         }

@@ -53,14 +53,24 @@ namespace GarreRia.Tests
         public T Shown<T>() where T : class, IMvxViewModel => Screens.Snapshot().OfType<T>().LastOrDefault();
 
         /// <summary>
-        /// Does what LoginActivity does on start (the version check, which finds the main URL), then logs in with a user name and
-        /// password as a person types them; returns Home once it is shown.
+        /// Does what LoginActivity.OnStart runs first: the version check, which finds the main URL and ends by loading the saved
+        /// login (whose end may still set the user name and password); returns the login screen once both commands have ended.
         /// </summary>
-        public HomeViewModel LogIn(string userName = "demo01", string password = "demo12345")
+        public LoginViewModelEx CheckVersion()
         {
             var login = Shown<LoginViewModelEx>();
             login.VersionUpdateCommand.Execute();
-            WaitFor(() => Resolve<IDataService>().VersionData != null && !login.IsBusy, "the version check");
+            WaitFor(() => Resolve<IDataService>().VersionData != null && !login.IsBusy && login.VersionUpdateCommand.CanExecute() && login.LoadDataCommand.CanExecute(), "the version check");
+            return login;
+        }
+
+        /// <summary>
+        /// Checks the version as LoginActivity does on start, then logs in with a user name and password as a person types them;
+        /// returns Home once it is shown.
+        /// </summary>
+        public HomeViewModel LogIn(string userName = "demo01", string password = "demo12345")
+        {
+            var login = CheckVersion();
             login.UserName = userName;
             login.Password = password;
             login.LoginCommand.Execute();

@@ -57,7 +57,7 @@ namespace GarreRia.Tests
                 Assert.False(prompts[0].Item1);
                 Assert.Equal("1.0(2)", prompts[0].Item2);
                 prompts[0].Item3(false);
-                TestApp.WaitFor(() => !login.IsBusy && login.VersionUpdateCommand.CanExecute() && login.LoadDataCommand.CanExecute(), "the saved login loaded");
+                TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded");
                 Assert.DoesNotContain("/download", app.Output);
 
                 android["VersionName"] = "1.1";

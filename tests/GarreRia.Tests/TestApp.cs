@@ -60,8 +60,14 @@ namespace GarreRia.Tests
         {
             var login = Shown<LoginViewModelEx>();
             login.VersionUpdateCommand.Execute();
-            WaitFor(() => Resolve<IDataService>().VersionData != null && !login.IsBusy && login.VersionUpdateCommand.CanExecute() && login.LoadDataCommand.CanExecute(), "the version check");
+            WaitFor(() => Resolve<IDataService>().VersionData != null && VersionCheckEnded(login), "the version check");
             return login;
+        }
+
+        /// <summary>Whether the login screen is not busy and its version check and the saved-login load have both ended.</summary>
+        public static bool VersionCheckEnded(LoginViewModelEx login)
+        {
+            return !login.IsBusy && login.VersionUpdateCommand.CanExecute() && login.LoadDataCommand.CanExecute();
         }
 
         /// <summary>

@@ -39,7 +39,14 @@ namespace GarreRia.Helpers
             {
                 try
                 {
-                    await this.TimeExecute.Invoke();
+                    try
+                    {
+                        await this.TimeExecute.Invoke();
+                    }
+                    catch (Exception ex)
+                    {
+                        Mvx.Trace(ex.Message);
+                    }
                     await Task.Delay(_Time, CancellationTokenSource.Token);
                 }
 

@@ -46,6 +46,7 @@ namespace GarreRia.Helpers
                 catch (Exception e)
                 {
                     Mvx.Trace(e.Message);
+                    await Task.Delay(_Time, CancellationTokenSource.Token).ContinueWith(t => { });
                 }
             } while (!this._Stop);
         }

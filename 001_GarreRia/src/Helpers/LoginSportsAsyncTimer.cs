@@ -61,6 +61,7 @@ namespace GarreRia.Helpers
 					{
 						return false;
 					}
+					await Task.Delay(_Time, CancellationTokenSource.Token).ContinueWith(t => { });
 				}
 			} while (!this._Stop);
 

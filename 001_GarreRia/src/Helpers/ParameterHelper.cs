@@ -90,7 +90,7 @@ namespace GarreRia.Helpers
         public static StringContent GetStringContent(this Methods.NetMethodBase method)
         {
             var paramDic = method.GetUrlParams();
-            return new StringContent(string.Join("&", paramDic.Select(s => string.Format("{0}={1}", s.Key, s.Value))));
+            return new StringContent(string.Join("&", paramDic.Select(s => string.Format("{0}={1}", s.Key, WebUtility.UrlEncode(Convert.ToString(s.Value))))));
         }
 
         /// <summary>

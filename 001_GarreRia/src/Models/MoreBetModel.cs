@@ -76,8 +76,8 @@ namespace GarreRia.Models
 		   UpdatedIds = upIds;
 		   var new_eventModels = new List<GenericEventModel>();
 		   var eg = data["eg"]?.ToObject<JObject>();
-		   // Throws when "eg" is missing, because eg is dereferenced without a null check.
-		   var es = eg["es"]?.ToObject<JArray>();
+		   // A missing "eg" leaves the event list empty.
+		   var es = eg?["es"]?.ToObject<JArray>();
 		   JObject eventdata = null;
 
 		   if (es != null && es.Count > 0)

@@ -31,7 +31,7 @@ namespace GarreRia.Models
             var s = data["s"]?.ToObject<int>() ?? -1;
             var sid = data["k"] == null ? "-1" : data["k"].ToObject<string>();
             var rule = data["n"]?.ToObject<string>() ?? String.Empty;
-            // A missing "v" passes null to the array overload, which throws on data.Count.
+            // A missing "v" passes null to the array overload, which then returns null.
             var odds = data["v"]?.ToObject<JArray>();
             var oddsModel = OddsWithName (name, odds);
             if (null != oddsModel) {
@@ -47,7 +47,7 @@ namespace GarreRia.Models
         /// other names must match exactly. An unknown name returns null.
         /// </summary>
         public static OddsModel OddsWithName(string name, JArray data) {
-            if (String.IsNullOrEmpty(name) || data.Count <= 0) {
+            if (String.IsNullOrEmpty(name) || null == data || data.Count <= 0) {
                 return null;
             }
             OddsModel result = null;

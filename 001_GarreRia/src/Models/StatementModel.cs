@@ -94,8 +94,8 @@ namespace GarreRia.Models
 			// Date and time come as separate strings joined with a space before parsing, using the
 			// device culture.
 			var fullDate = DateTime.Parse(string.Format("{0} {1}", date, time));
-			// "hh" is the 12-hour clock with no AM/PM marker, so 14:05 and 02:05 print the same.
-			BetDateTime = fullDate.ToString("yyyy年MM月dd日 hh:mm:ss");
+			// "HH" is the 24-hour clock, so 14:05 and 02:05 print differently.
+			BetDateTime = fullDate.ToString("yyyy年MM月dd日 HH:mm:ss");
 			Stake = data["sa"]?.ToObject<string>();
 			Currency = data["cc"]?.ToObject<string>();
 			EarnPrice = data["ep"]?.ToObject<string>();

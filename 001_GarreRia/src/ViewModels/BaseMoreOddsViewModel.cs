@@ -92,6 +92,10 @@ namespace GarreRia.ViewModels
                 ViewModels = new MvxObservableCollection<MoreOddsViewModel>();
                 return;
             }
+            if (ViewModels == null)
+            {
+                return;
+            }
             foreach (OddsModel updateModel in oddsItems)
             {
                 foreach (MoreOddsViewModel viewModel in ViewModels)

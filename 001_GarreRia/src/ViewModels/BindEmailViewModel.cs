@@ -78,6 +78,8 @@ namespace GarreRia.ViewModels
 
         bool _IsGotCode = false;
 
+        bool _IsCountingDown = false;
+
         string _Email = null;
         public string Email
         {
@@ -89,9 +91,8 @@ namespace GarreRia.ViewModels
                 this.UpdateCommitState();
 
                 bool isValidEmail = VerificationHelper.IsValidateMail(this._Email);
-                // Get-code is enabled by any valid address, even during a countdown. Nothing shown
-                // disables it while the countdown runs.
-                this.IsGetCodeEnable = !string.IsNullOrEmpty(this._Email) & isValidEmail;
+                // Get-code is enabled by any valid address, except while a countdown runs.
+                this.IsGetCodeEnable = !string.IsNullOrEmpty(this._Email) & isValidEmail & !this._IsCountingDown;
             }
         }
 
@@ -149,7 +150,7 @@ namespace GarreRia.ViewModels
         /// </summary>
         private async Task ExecuteGetCodeCommand()
         {
-            if (this.IsBusy)
+            if (this.IsBusy || this._IsCountingDown)
             {
                 return;
             }
@@ -168,6 +169,8 @@ namespace GarreRia.ViewModels
 
                 int countDown = 60;
 
+                this._IsCountingDown = true;
+                this.IsGetCodeEnable = false;
                 this.GetCodeButtonText = string.Format("{0}s", countDown);
                 await this.StartCountDownAsync(60, (t) =>
                 {
@@ -175,6 +178,7 @@ namespace GarreRia.ViewModels
                     {
                         // At zero the button is re-enabled and its label restored, so the user can
                         // request a new code.
+                        this._IsCountingDown = false;
                         this.IsGetCodeEnable = true;
                         this.GetCodeButtonText = "获取";
                     }

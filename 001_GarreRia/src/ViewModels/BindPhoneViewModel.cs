@@ -137,8 +137,9 @@ namespace GarreRia.ViewModels
                 // The first tick is shown right away so the label reads "60s" before the countdown
                 // reports.
                 GetCodeButtonText = $"{60}s";
-                // Nothing here disables the get-code button during the countdown; it is only
+                // The get-code button is disabled during the countdown; it is only
                 // re-enabled when t reaches zero.
+                IsGetCodeEnable = false;
                 await StartCountDownAsync(60, (t) =>
                 {
                     if (t <= 0)

@@ -104,9 +104,8 @@ namespace GarreRia.ViewModels
 
 		public void UpdateItems (List<SportMenuInfoModel> items)
 		{
-			// Returns whenever a menu already exists, so the rest only runs while MenuItems is
-			// null.
-			if (MenuItems != null)
+			// Returns when no items are given, so the current menu stays as it is.
+			if (items == null)
 			{
 				return;	
 			}
@@ -119,9 +118,8 @@ namespace GarreRia.ViewModels
 
                 foreach (SportMenuInfoModel item in MenuItems)
                 {
-                    // Throws if no item was selected before, since _SelectedMenuItem is read
-                    // before the null check below.
-                    if (_SelectedMenuItem.SportId == item.SportId)
+                    // With no item selected before, the first item stays the choice.
+                    if (_SelectedMenuItem?.SportId == item.SportId)
                     {
                         selectedItem = item;
                         break;

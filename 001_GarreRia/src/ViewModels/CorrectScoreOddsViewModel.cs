@@ -61,6 +61,10 @@ namespace GarreRia.ViewModels
             if (this.Items == null)
             {
                 int correctScoreFiled = this._CorrectScoreOddsModel.Groups.Count;
+                if (correctScoreFiled == 0)
+                {
+                    return;
+                }
                 if (correctScoreFiled > 0)
                 {
                     // Set 其他赔率
@@ -126,6 +130,15 @@ namespace GarreRia.ViewModels
                 // whose odds id matches one of its own.
                 foreach (var model in this._CorrectScoreOddsModel.Groups)
                 {
+                    if (_OtherOddsModel != null && _OtherOddsModel.OddsId == model.OddsId)
+                    {
+                        _OtherOddsModel = model;
+                        this.OtherOdds = MoreOddsViewModel.FormatOdds(this._OtherOddsModel.Odds);
+                        if (_OtherOddsModel.Odds > 0)
+                        {
+                            this.OtherOddsState = OddsUpdater.StateForOddsId(this._OtherOddsModel.OddsId);
+                        }
+                    }
                     foreach (var itemVM in this.Items)
                     {
                         itemVM.UpdateOddsModel(model);

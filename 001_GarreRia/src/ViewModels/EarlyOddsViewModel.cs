@@ -261,7 +261,11 @@ namespace GarreRia.ViewModels
             {
                 var cpmViewModels = new List<GenericCompetitionViewModel>();
                 var sport = oddsmodel.Sport;
-                if (sport == null || sport.AllCompetitions == null) return;
+                if (sport == null || sport.AllCompetitions == null)
+                {
+                    CompetitionViewModels = new MvxObservableCollection<GenericCompetitionViewModel>(cpmViewModels);
+                    return;
+                }
 
                 foreach (var cpm in sport.AllCompetitions)
                 {

@@ -211,15 +211,16 @@ namespace GarreRia.ViewModels
 
 
         /// <summary>
-        /// Returns the whole seconds since the last call or clock reading and moves Timestamp to
-        /// now, so each interval is counted once. For example, a 1.9 s gap returns 1.
+        /// Returns the whole seconds since the last call or clock reading and moves Timestamp on by
+        /// that many seconds, so each interval is counted once. For example, a 1.9 s gap returns 1.
         /// </summary>
         public int SecondsOffset()
         {
             DateTime now = DateTime.Now;
             double offset = (now - Timestamp).TotalSeconds;
-            Timestamp = now;
-            return (int)offset;
+            int wholeSeconds = (int)offset;
+            Timestamp = Timestamp.AddSeconds(wholeSeconds);
+            return wholeSeconds;
         }
 
         public static string FormatOdds(float odds)

@@ -463,9 +463,9 @@ namespace GarreRia.ViewModels
         {
             var now = DateTime.Now;
             var diff = (now - Timestamp).TotalSeconds;
-            Timestamp = now;
-            // The fraction of a second is cut off, and that lost time is not carried over, because
-            // Timestamp has already moved to now.
+            // Timestamp moves on by the whole seconds only, so the cut-off fraction is carried
+            // over to the next call.
+            Timestamp = Timestamp.AddSeconds((int)diff);
             return (int)diff;
         }
 

@@ -387,14 +387,14 @@ namespace GarreRia.ViewModels
 		}
 
 		/// <summary>
-		/// Returns the whole seconds since the previous call and resets the mark, so each call
-		/// measures only its own interval. Example: calls 12.8 s apart return 12.
+		/// Returns the whole seconds since the previous call and moves the mark on by that many
+		/// seconds, so each interval is counted once. Example: calls 12.8 s apart return 12.
 		/// </summary>
 		public int SecondsOffset()
 		{
 			var now = DateTime.Now;
 			var offset = now - Timestamp;
-			Timestamp = now;
+			Timestamp = Timestamp.AddSeconds((int)offset.TotalSeconds);
 			return (int)offset.TotalSeconds;
 		}
 

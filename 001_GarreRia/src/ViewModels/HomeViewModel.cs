@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GarreRia.Helpers;
 using GarreRia.Methods;
 using GarreRia.Messages;
@@ -114,7 +115,7 @@ namespace GarreRia.ViewModels
         {
             var method = new FIFAActivityInfoMethod();
             var response = await _ResetService.Execute<ArrayResponse<FIFAActivityInfoModel>>(method);
-            if (response != null)
+            if (response != null && response.Items != null && response.Items.Any())
             {
                 FIFAActivityViewModel = new FIFAActivityViewModel(response.Items[0], _DialogService, _NavigationService, _ResetService);
                 ShowFIFAActivityInfoDialog?.Invoke();

@@ -51,10 +51,17 @@ namespace GarreRia.ViewModels
         /// Set from the away side's parameter rather than the home one, so the single handicap
         /// label follows the away line.
         /// </summary>
+        private string _HandicapParameter;
         public string HandicapParameter
         {
-            get;
-            set;
+            get
+            {
+                return _HandicapParameter;
+            }
+            set
+            {
+                SetProperty(ref _HandicapParameter, value);
+            }
         }
 
         private string _HomeHandicapOdds;

@@ -25,6 +25,8 @@ namespace GarreRia.ViewModels
         private OddsFloatState _HomeHandicapOddsState;
         private string _AwayHandicapOdds;
         private OddsFloatState _AwayHandicapOddsState;
+        private string _HomeHandicapParameter;
+        private string _AwayHandicapParameter;
 
 
         private string _HomeOverUnderOdds;
@@ -138,7 +140,11 @@ namespace GarreRia.ViewModels
             }
         }
 
-        public string HomeHandicapParameter { get; set; }
+        public string HomeHandicapParameter
+        {
+            get { return _HomeHandicapParameter; }
+            set { SetProperty(ref _HomeHandicapParameter, value); }
+        }
         public string HomeHandicapOdds
         {
             get { return _HomeHandicapOdds;}
@@ -157,7 +163,11 @@ namespace GarreRia.ViewModels
                 return _HandicapOddsModel.AwayOddsId;
             }
         }
-        public string AwayHandicapParameter { get; set; }
+        public string AwayHandicapParameter
+        {
+            get { return _AwayHandicapParameter; }
+            set { SetProperty(ref _AwayHandicapParameter, value); }
+        }
         public string AwayHandicapOdds
         {
             get { return _AwayHandicapOdds;}

@@ -344,6 +344,7 @@ namespace GarreRia.ViewModels
         {
             var sports = (List<GenericSportModel>)dataDict["Sports"];
             foreach (var sport in sports) {
+                if (sport.AllCompetitions == null) continue;
 
                 foreach (var competition in sport.AllCompetitions) {
                     if (sport.Id == SportId.Football && competition.AllEvents != null) {

@@ -145,10 +145,17 @@ namespace GarreRia.ViewModels
             }
         }
 
+        private string _HomeHandicapParameter;
         public string HomeHandicapParameter
         {
-            get;
-            set;
+            get
+            {
+                return _HomeHandicapParameter;
+            }
+            set
+            {
+                SetProperty(ref _HomeHandicapParameter, value);
+            }
         }
 
         private string _HomeHandicapOdds;
@@ -186,10 +193,17 @@ namespace GarreRia.ViewModels
             }
         }
 
+        private string _AwayHandicapParameter;
         public string AwayHandicapParameter
         {
-            get;
-            set;
+            get
+            {
+                return _AwayHandicapParameter;
+            }
+            set
+            {
+                SetProperty(ref _AwayHandicapParameter, value);
+            }
         }
 
         private string _AwayHandicapOdds;

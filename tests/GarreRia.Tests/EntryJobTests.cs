@@ -192,15 +192,16 @@ namespace GarreRia.Tests
             }
         }
 
-        // X.3.1: a password login and a logout keep the gesture lock and the favourites that were saved.
+        // X.3.1: a password login and a logout keep the gesture lock, the favourites and the fingerprint switch that were saved.
         [Fact]
-        public void SavedLogin_KeepsGestureAndFavourites_ThroughLogoutAndAPasswordLogin()
+        public void SavedLogin_KeepsGestureFavouritesAndFingerprint_ThroughLogoutAndAPasswordLogin()
         {
             using (var app = TestApp.Start())
             {
                 app.LogIn();
                 var data = app.Resolve<IDataService>();
                 data.UserInfo.GesturePassword = "14789";
+                data.UserInfo.IsFingerPrintEnable = true;
                 data.AddIntoCollection("1001").Wait();
 
                 LogOut(app);
@@ -211,6 +212,7 @@ namespace GarreRia.Tests
                 var saved = Saved(app);
                 Assert.Equal("14789", saved.GesturePassword);
                 Assert.Equal(new[] { "1001" }, saved.CollectionList);
+                Assert.True(saved.IsFingerPrintEnable);
             }
         }
 

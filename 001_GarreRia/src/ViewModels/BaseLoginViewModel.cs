@@ -800,7 +800,7 @@ namespace GarreRia.ViewModels
                             Password = Password,
                             IsLiveVideoEnable = _DataService.UserInfo == null ? true : _DataService.UserInfo.IsLiveVideoEnable,
                             IsSportProxyEnable = IsSportProxyEnable,
-                            IsFingerPrintEnable = false,
+                            IsFingerPrintEnable = _DataService.UserInfo != null && _DataService.UserInfo.UserName == UserName && _DataService.UserInfo.IsFingerPrintEnable,
                             IsSavePassword = IsSavePassword,
                             GesturePassword = _DataService.UserInfo?.GesturePassword,
                             CollectionList = _DataService.UserInfo?.CollectionList

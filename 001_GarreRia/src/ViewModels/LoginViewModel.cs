@@ -173,7 +173,7 @@ namespace GarreRia.ViewModels
                         {
                             UserName = UserName,
                             Password = Password,
-                            IsFingerPrintEnable = false,
+                            IsFingerPrintEnable = userInfo != null && userInfo.UserName == UserName && userInfo.IsFingerPrintEnable,
                             IsLiveVideoEnable = userInfo != null ? userInfo.IsLiveVideoEnable : true,
                             IsSportProxyEnable = IsSportProxyEnable,
                             IsSavePassword = IsSavePassword,

@@ -141,8 +141,8 @@ namespace GarreRia.ViewModels
 			IsLoadMore = true;
 			var resp = await _ResetService.Execute (mtd);
 			IsLoadMore = false;
-			if (resp != null) {
-				// Unlike the reloads, resp.Items is not checked for null here.
+			if (resp != null && resp.Items != null) {
+				// As in the reloads, resp.Items is checked for null here.
 				IsCanLoadingMore = resp.Items.Count >= mtd.PageSize;
 
 				for (var index = 0; index < resp.Items.Count; index++) {

@@ -151,9 +151,9 @@ namespace GarreRia.ViewModels
 			IsLoadMore = true;
 			var resp = await _ResetService.Execute (mtd);
 			IsLoadMore = false;
-			if (resp != null) {
-				// resp.Items is used without a null check, and Items must already be loaded for
-				// the append below.
+			if (resp != null && resp.Items != null) {
+				// As in the reloads, resp.Items is checked for null here. Items must already be
+				// loaded for the append below.
 				IsCanLoadingMore = resp.Items.Count >= mtd.PageSize;
 
 				for (var index = 0; index < resp.Items.Count; index++) {

@@ -185,9 +185,12 @@ namespace GarreRia.ViewModels
 			var resp = await _ResetService.Execute (mtd);
 			IsRunning = false;
 			if (resp != null) {
-				// This path removes the item without renumbering Index, unlike the delete by
+				// This path removes the item and renumbers Index, like the delete by
 				// model.
 				Items.Remove (item);
+				for (var index2 = 0; index2 < Items.Count; index2++) {
+					Items [index2].Index = index2;
+				}
 			}
 		}
 

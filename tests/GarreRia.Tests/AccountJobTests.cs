@@ -56,6 +56,7 @@ namespace GarreRia.Tests
                 form.GetCodeCommand.Execute();
                 form.Code = CodeSentTo(app, "13800000000");
                 TestApp.WaitFor(() => form.GetCodeButtonText.EndsWith("s"), "the resend countdown");
+                Assert.False(form.IsGetCodeEnable);
                 await Run(form.CommitCommand);
 
                 Assert.Contains("添加成功！", app.Output);

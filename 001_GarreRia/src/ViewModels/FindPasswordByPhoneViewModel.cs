@@ -163,6 +163,7 @@ namespace GarreRia.ViewModels
                 _IsGotCode = true;
                 UpdateCommitState();
                 /** 显示验证码倒计时 60s 后可再次发送验证码 **/
+                IsGetCodeEnable = false;
                 GetCodeButtonText = string.Format("{0}s", 60);
                 // The callback receives the remaining seconds, for example 59, 58 and so on. At 0
                 // or below it re-enables the button and restores "获取"; otherwise it shows the

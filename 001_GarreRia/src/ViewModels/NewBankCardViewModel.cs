@@ -511,6 +511,7 @@ namespace GarreRia.ViewModels
             if (response != null)
             {
                 // Text is set to 60s at once so the label changes before the first tick.
+                IsGetCodeEnable = false;
                 GetCodeButtonText = string.Format("{0}s", 60);
                 await StartCountDownAsync(60, (t) =>
                 {

@@ -15,7 +15,16 @@ namespace GarreRia.ViewModels
             get { return _ParameterVersusOdds; }
             // Assigning the model refreshes the displayed prices immediately, so the model must be
             // non-null here; the id and parameter getters read it directly.
-            set { _ParameterVersusOdds = value; this.SetParameterVersusOdds(); }
+            set
+            {
+                _ParameterVersusOdds = value;
+                this.SetParameterVersusOdds();
+                this.RaisePropertyChanged(() => this.ParameterVersusOdds);
+                this.RaisePropertyChanged(() => this.HomeOddsId);
+                this.RaisePropertyChanged(() => this.HomeParameter);
+                this.RaisePropertyChanged(() => this.AwayOddsId);
+                this.RaisePropertyChanged(() => this.AwayParameter);
+            }
         }
 
         private bool _IsFirst;

@@ -699,12 +699,13 @@ namespace GarreRia.ViewModels
         /// </summary>
         private async Task ExecuteUpdateBetCommand()
         {
-            var betOdds = this.BettingModel.ConvertParameters();
+            var bettingModel = this.BettingModel;
+            var betOdds = bettingModel.ConvertParameters();
 
             var method = new AddBetMethod
             {
                 Bets = betOdds,
-                Single = this.BettingModel.Single
+                Single = bettingModel.Single
             };
 
             var result = await this._ResetService.Execute(method);
@@ -713,8 +714,12 @@ namespace GarreRia.ViewModels
             {
                 this.InvokeOnMainThread(() =>
                 {
-                    this.BettingModel.Initialize(result);
-                    this.DidChangeModel(false);
+                    // Applies the reply only if the slip still holds the model it was built from.
+                    if (this.BettingModel == bettingModel)
+                    {
+                        bettingModel.Initialize(result);
+                        this.DidChangeModel(false);
+                    }
                     this.StartScheduleTimer();
                 });
             }

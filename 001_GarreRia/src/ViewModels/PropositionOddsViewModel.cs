@@ -70,11 +70,15 @@ namespace GarreRia.ViewModels
 					var firstOdds = _PropositionOddsModel.Groups[i];
 					var secondOdds = i + 1 < count ? _PropositionOddsModel.Groups[i + 1] : null;
 
-					// Rows are never added or removed after the first build, so extra groups from
+					// Rows are never added after the first build, so extra groups from
 					// later updates are dropped.
 					if (index < Items.Count)
 					{ Items[index++].SetParameterVersusOdds(firstOdds, secondOdds); }
 				}
+
+				// Rows left without data by a smaller update are removed.
+				if (index < Items.Count)
+				{ Items = Items.GetRange(0, index); }
 			}
 		}
 	}

@@ -74,13 +74,18 @@ namespace GarreRia.ViewModels
 			{ FirstOddsState = OddsUpdater.StateForOddsId(FirstVersusOdds.OddsId); }
 
 			// The second price can be null for the last row of an odd count; its text and state
-			// then keep whatever was set before.
+			// are then cleared.
 			if (SecondVersusOdds != null)
 			{
 				SecondOdds = FormatOdds(SecondVersusOdds.Odds);
 				// The rise/fall state is looked up only for a positive price.
 				if (SecondVersusOdds.Odds > 0)
 				{ SecondOddsState = OddsUpdater.StateForOddsId(SecondVersusOdds.OddsId); }
+			}
+			else
+			{
+				SecondOdds = null;
+				SecondOddsState = OddsFloatState.OddsStateNone;
 			}
 		}
 
@@ -91,7 +96,7 @@ namespace GarreRia.ViewModels
 		{
 			if (oddsIndex == 0)
 			{ MarketDelegate.DidClickOdds(FirstOddsId); }
-			else if (oddsIndex == 1)
+			else if (oddsIndex == 1 && SecondVersusOdds != null)
 			{ MarketDelegate.DidClickOdds(SecondOddsId); }
 		}
 	}

@@ -120,9 +120,8 @@ namespace GarreRia.ViewModels
 				SportMenuTitle = $"{jobject["s"]}•菜单";
 
 				var newCompletitions = new List<CompletitionSectionViewModel>();
-				// A missing "gs" field makes the foreach throw, because the null-conditional
-				// yields null.
-				foreach (JObject gameItem in jobject["gs"]?.ToObject<JArray>())
+				// A missing "gs" field is treated as an empty list of groups.
+				foreach (JObject gameItem in jobject["gs"]?.ToObject<JArray>() ?? new JArray())
 				{
 					var groupName = gameItem["gn"]?.ToObject<String>();
 					// A fixed A-to-Z heading with no items is inserted just before this one

@@ -258,7 +258,7 @@ namespace GarreRia.ViewModels
 
 			// Settled orders are read from the "sl" array. A null data object returns null instead
 			// of an empty result.
-			var settledBetOrderList = data["sl"]?.ToObject<JArray>();
+			var settledBetOrderList = data["sl"]?.ToObject<JArray>() ?? new JArray();
 
 			var betOrders = new List<LastBetOrderViewModel>(settledBetOrderList.Count);
 			
@@ -290,7 +290,7 @@ namespace GarreRia.ViewModels
 			
 			// Unsettled orders are read from the "aul" array. Every element is cast to JObject, so
 			// a non-object element throws an invalid-cast exception.
-			var unSettledBetOrderList = data["aul"]?.ToObject<JArray>();
+			var unSettledBetOrderList = data["aul"]?.ToObject<JArray>() ?? new JArray();
 
 			var betOrders = new List<LastBetOrderViewModel>(unSettledBetOrderList.Count);
 			

@@ -269,6 +269,7 @@ namespace GarreRia.ViewModels
 
 				GenericSportModel sport = oddsmodel.NonInplaySport;
 				if (sport == null || sport.AllCompetitions == null) {
+					CompetitionViewModels = new MvxObservableCollection<GenericCompetitionViewModel>(competitions);
 					IsInEmptyStatus = true;
 					return;
 				}

@@ -149,6 +149,7 @@ namespace GarreRia.ViewModels
                 _IsGotCode = true;
                 UpdateCommitState();
 
+                IsGetCodeEnable = false;
                 GetCodeButtonText = $"{60}s";
                 await StartCountDownAsync(60, (t) =>
                 {

@@ -51,6 +51,10 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnStop()
+        {
+        }
+
         public virtual void OnBackPressed()
         {
             Console.WriteLine("[Android] Back: " + GetType().FullName + " closes");

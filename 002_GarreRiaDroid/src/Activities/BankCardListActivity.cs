@@ -41,22 +41,29 @@ namespace GarreRia.Droid.Activities
 		{
 			base.OnStart();
 
-			// Guards the first load and handler subscription so they run once, not on every
-			// OnStart.
-			if (ViewModel.IsInitialized)
-				return;
+			// Guards the first load so it runs once, not on every OnStart.
+			if (!ViewModel.IsInitialized)
+			{
+				ViewModel.IsInitialized = true;
 
-			ViewModel.IsInitialized = true;
-
-			ViewModel.LoadDataCommand.Execute();
+				ViewModel.LoadDataCommand.Execute();
+			}
 
 			// Subscribed after LoadDataCommand starts, so a dialog raised synchronously during the
 			// load is not shown.
-			ViewModel.ShowDialog += () => 
-			{
-                var dialog = new Dialogs.AlertDialog { DataContext = ViewModel.DialogViewModel };
-                dialog.Show(SupportFragmentManager.BeginTransaction(), "AlertDialog");
-            };
+			ViewModel.ShowDialog += OnShowDialog;
+		}
+
+		protected override void OnStop()
+		{
+			ViewModel.ShowDialog -= OnShowDialog;
+			base.OnStop();
+		}
+
+		private void OnShowDialog()
+		{
+			var dialog = new Dialogs.AlertDialog { DataContext = ViewModel.DialogViewModel };
+			dialog.Show(SupportFragmentManager.BeginTransaction(), "AlertDialog");
 		}
     }
 }

@@ -16,11 +16,6 @@ namespace GarreRia.Droid.Activities
     [Activity(Theme = "@style/MyTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class DepositActivity : BaseActivity<DepositViewModel>
     {
-        /// <summary>
-        /// Static, so it holds the pay item count of the most recently created DepositActivity and
-        /// is shared by all adapter instances.
-        /// </summary>
-        private static int ITEM_NUM;
         private ViewPagerAdapter _Adapter;
         private TabLayout _TabLayout;
         private ViewPager _ViewPager;
@@ -29,11 +24,6 @@ namespace GarreRia.Droid.Activities
         protected override void OnCreate(Android.OS.Bundle bundle)
         {
             base.OnCreate(bundle);
-
-
-            // Set before the adapter is built, because the adapter reads it for Count as soon as
-            // the ViewPager is attached.
-            ITEM_NUM = ViewModel.PayItemList.Count;
 
             _Adapter = new ViewPagerAdapter(ViewModel, this.SupportFragmentManager);
             _ViewPager = FindViewById(Resource.Id.viewPager) as ViewPager;
@@ -59,7 +49,7 @@ namespace GarreRia.Droid.Activities
             private readonly List<MvxFragment> _Items;
             private List<string> _ItemTitles;
 
-            public override int Count => ITEM_NUM;
+            public override int Count => _Items.Count;
 
 
             public ViewPagerAdapter(DepositViewModel viewModel, Android.Support.V4.App.FragmentManager fm) : base(fm)

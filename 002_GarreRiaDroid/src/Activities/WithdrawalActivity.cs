@@ -32,23 +32,31 @@ namespace GarreRia.Droid.Activities
         protected override void OnStart()
         {
             base.OnStart();
+            // The handler is attached on each start and detached on each stop, so only the
+            // visible screen opens a single bank-card dialog for a request.
+            ViewModel.ShowDialog += OnShowDialog;
             // OnStart runs again each time the screen returns to the foreground, so this flag
-            // keeps the data load, the balance refresh and the dialog handler to a single run.
+            // keeps the data load and the balance refresh to a single run.
             if (ViewModel.IsInitialized)
                 return;
             ViewModel.LoadDataCommand.Execute();
             ViewModel.RefreshBalanceCommand.Execute();
             ViewModel.IsInitialized = true;
-            // The handler is attached only once, because of the flag above; attaching it on each
-            // start would open several bank-card dialogs for a single request.
-            ViewModel.ShowDialog += () =>
+        }
+
+        protected override void OnStop()
+        {
+            ViewModel.ShowDialog -= OnShowDialog;
+            base.OnStop();
+        }
+
+        private void OnShowDialog()
+        {
+            var dialog = new SelectBankCardDialog()
             {
-                var dialog = new SelectBankCardDialog()
-                {
-                    DataContext = ViewModel.SelectBankCard,
-                };
-                dialog.Show(SupportFragmentManager.BeginTransaction(), "SelectBankCardDialog");
+                DataContext = ViewModel.SelectBankCard,
             };
+            dialog.Show(SupportFragmentManager.BeginTransaction(), "SelectBankCardDialog");
         }
     }
 }

@@ -66,6 +66,7 @@ namespace GarreRia.Droid.Controls
                     if (overScrollWidth > _ScrollX)
                     {
                         BaseSmoothScrollTo(this.Width);
+                        _BaseScrollX += this.Width;
                     }
                     else if (overScrollWidth > 0)
                     {

@@ -20,7 +20,7 @@ namespace GarreRia.Droid.Controls
             Init();
         }
 
-        public BounceListView(Context context, IAttributeSet attrs, IMvxAdapter adapter) : base(context, attrs)
+        public BounceListView(Context context, IAttributeSet attrs, IMvxAdapter adapter) : base(context, attrs, adapter)
         {
             Init();
         }

@@ -185,7 +185,7 @@ namespace GarreRia.Droid.Controls
                 }
                 if (_IsCanLoadingMore)
                 {
-                    _FooterView.Visibility = ViewStates.Gone;
+                    _FooterView.Visibility = ViewStates.Visible;
                     _FooterProgressBar.Visibility = ViewStates.Visible;
                     _FooterStateText.Text = "加载更多中...";
                 }

@@ -119,14 +119,18 @@ namespace GarreRia.Droid.Services
             {
                 return listCookies;
             }
-            // The header separates cookies with "; ", so splitting on the space leaves a trailing
-            // semicolon on every value but the last, e.g. "a=1; b=2" gives values "1;" and "2".
-            var cookies = cookie.Split(' ');
+            // The header separates cookies with "; ", so items are split on the semicolon and
+            // trimmed, e.g. "a=1; b=2" gives values "1" and "2".
+            var cookies = cookie.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var item in cookies)
             {
                 // Only the first two parts are used; a value that itself contains '=' is cut at
-                // that sign, and an item without '=' makes the index 1 lookup throw.
-                var keyValuePairs = item.Split('=');
+                // that sign, and an item without '=' is skipped.
+                var keyValuePairs = item.Trim().Split('=');
+                if (keyValuePairs.Length < 2)
+                {
+                    continue;
+                }
                 listCookies.Add(new Cookie(keyValuePairs[0], keyValuePairs[1]));
                 Mvx.Trace("========NEW COOKIES======");
                 Mvx.Trace(keyValuePairs[0]);

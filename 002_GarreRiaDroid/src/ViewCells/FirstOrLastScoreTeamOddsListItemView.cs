@@ -46,7 +46,7 @@ namespace GarreRia.Droid.ViewCells
             set
             {
                 _Draw1x2OddsState = value;
-                UpdateOddsState((TextView)_Draw1x2Odds, _Draw1x2OddsState);
+                UpdateOddsState((TextView)_Draw1x2Odds, _ImgDraw1x2OddsState, _Draw1x2OddsState);
             }
         }
         public OddsFloatState Away1x2OddsState
@@ -112,6 +112,7 @@ namespace GarreRia.Droid.ViewCells
             // The draw hint's visibility comes from the OddsToBool converter on DrawOdds.
             set.Bind(_Draw1x2OddsTip).For(v => v.Visibility).To(vm => vm.DrawOdds).WithConversion("OddsToBool");
             set.Bind(_ImgDraw1x2OddsLock).For(v => v.Visibility).To(vm => vm.DrawOdds).WithConversion("OddsToVisibilityReverse");
+			set.Bind().For(v => v.Draw1x2OddsState).To(vm => vm.DrawOddsState);
 
 			set.Bind(_Away1x2Odds).To(vm => vm.AwayOdds);
 			set.Bind(_Away1x2Odds).For(v => v.Clicked).To(vm => vm.ClickOddsCommand);

@@ -90,7 +90,7 @@ namespace GarreRia.Droid.ViewCells
                 // The value is stored before the refresh call, the same as in the other state
                 // setters.
                 this._Draw1x2OddsState = value;
-                UpdateOddsState(this._Draw1x2Odds, this._Draw1x2OddsState);
+                UpdateOddsState(this._Draw1x2Odds, this._ImgDraw1x2OddsState, this._Draw1x2OddsState);
             }
         }
 
@@ -261,6 +261,8 @@ namespace GarreRia.Droid.ViewCells
             // The lock is the reverse of the draw odds visibility above.
             bindingSet.Bind(this._ImgDraw1x2OddsLock).For(x => x.Visibility).To(vm => vm.Draw1x2Odds)
                 .WithConversion("OddsToVisibilityReverse");
+            // The draw state goes through its property setter, the same way as for home.
+            bindingSet.Bind(this).For(x => x.Draw1x2OddsState).To(vm => vm.Draw1x2OddsState);
 
 
             //Away1x2

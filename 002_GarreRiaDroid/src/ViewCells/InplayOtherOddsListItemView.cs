@@ -199,6 +199,17 @@ namespace GarreRia.Droid.ViewCells
             set.Bind(_ImgAwayOverUnderOddsLock).For(x => x.Visibility).To(vm => vm.AwayOverUnderOdds).WithConversion("OddsToVisibilityReverse");
             set.Bind().For(x => x.AwayOverUnderOddsState).To(vm => vm.AwayOverUnderOddsState);
 
+            set.Bind(_HomeOddEvenOdds).To(vm => vm.HomeOddEvenOdds);
+            set.Bind(_HomeOddEvenOdds).For(x => x.Clicked).To(vm => vm.ClickOddsCommand);
+            set.Bind(_HomeOddEvenOdds).For(x => x.Visibility).To(vm => vm.HomeOddEvenOdds).WithConversion("OddsToVisibility");
+            set.Bind(_ImgHomeOddEvenOddsLock).For(x => x.Visibility).To(vm => vm.HomeOddEvenOdds).WithConversion("OddsToVisibilityReverse");
+            set.Bind().For(x => x.HomeOddEvenOddsState).To(vm => vm.HomeOddEvenOddsState);
+            set.Bind(_AwayOddEvenOdds).To(vm => vm.AwayOddEvenOdds);
+            set.Bind(_AwayOddEvenOdds).For(x => x.Clicked).To(vm => vm.ClickOddsCommand);
+            set.Bind(_AwayOddEvenOdds).For(x => x.Visibility).To(vm => vm.AwayOddEvenOdds).WithConversion("OddsToVisibility");
+            set.Bind(_ImgAwayOddEvenOddsLock).For(x => x.Visibility).To(vm => vm.AwayOddEvenOdds).WithConversion("OddsToVisibilityReverse");
+            set.Bind().For(x => x.AwayOddEvenOddsState).To(vm => vm.AwayOddEvenOddsState);
+
             set.Apply();
         }
     }

@@ -39,13 +39,13 @@ namespace GarreRia.Droid.ViewCells {
         }
         private OddsFloatState _Draw1x2OddsState;
         /// <summary>
-        /// The draw setter passes no arrow image, unlike home and away.
+        /// The draw setter passes its arrow image, like home and away.
         /// </summary>
         public OddsFloatState Draw1x2OddsState {
             get => _Draw1x2OddsState;
             set {
                 _Draw1x2OddsState = value;
-                UpdateOddsState(_Draw1x2Odds, _Draw1x2OddsState);
+                UpdateOddsState(_Draw1x2Odds, _ImgDraw1x2OddsState, _Draw1x2OddsState);
             }
         }
         private OddsFloatState _Away1x2OddsState;

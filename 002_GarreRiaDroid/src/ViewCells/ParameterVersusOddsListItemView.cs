@@ -109,6 +109,7 @@ namespace GarreRia.Droid.ViewCells
             // This binds to the row view itself rather than a child view. The AwayOddsState setter
             // therefore runs on every view-model change.
             set.Bind().For(x => x.AwayOddsState).To(vm => vm.AwayOddsState);
+            set.Bind().For(x => x.HomeOddsState).To(vm => vm.HomeOddsState);
 
             set.Apply();
         }

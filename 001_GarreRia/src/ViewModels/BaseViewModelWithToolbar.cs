@@ -18,15 +18,9 @@ namespace GarreRia.ViewModels
         IMvxCommand _ShowLastBetOrdersCommand;
 
         /// <summary>
-        /// The shared data service; hs is the same member under its other name.
+        /// The shared data service.
         /// </summary>
         public IDataService DataService { get; set; }
-
-        protected IDataService hs
-        {
-            get { return DataService; }
-            set { DataService = value; }
-        }
 
         public List<MenuToolItemModel> MenuToolItems { get; set; }
 
@@ -50,7 +44,7 @@ namespace GarreRia.ViewModels
 
         public LastBetOrdersViewModel LastBetOrdersViewModel
         {
-            get { return _LastBetOrdersViewModel ?? (_LastBetOrdersViewModel = new LastBetOrdersViewModel(hs, _ResetService)); }
+            get { return _LastBetOrdersViewModel ?? (_LastBetOrdersViewModel = new LastBetOrdersViewModel(DataService, _ResetService)); }
         }
 
         public ParlayBettingViewModel CurrentParlayBetting

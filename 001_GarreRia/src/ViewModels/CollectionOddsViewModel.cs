@@ -77,7 +77,7 @@ namespace GarreRia.ViewModels
 
 			// Copies the shared list so later changes to it do not alter this menu until
 			// UpdateItems runs.
-			MenuItems = new List<SportMenuInfoModel>(hs.TodayMenuItems);
+			MenuItems = new List<SportMenuInfoModel>(DataService.TodayMenuItems);
 
 			// With an empty menu no sport is selected and _SportIds stays as the base class left
 			// it.
@@ -98,7 +98,7 @@ namespace GarreRia.ViewModels
 		{			
 			if (message.MessageType == MessageEnum.UPDATE_TODAY_MENUITEMS)
 			{
-				UpdateItems (hs.TodayMenuItems);
+				UpdateItems (DataService.TodayMenuItems);
 			}
 		}
 
@@ -150,10 +150,10 @@ namespace GarreRia.ViewModels
 			{
 				// The detail page reads its match through these shared fields, so they must be set
 				// before navigating.
-				hs.MoreBetSportId = (int)eventModel.SportId;
-				hs.MoreBetIsInPlay = false;
-                hs.MoreBetIsInParlay = false;
-				hs.MoreBetEventModel = eventModel;
+				DataService.MoreBetSportId = (int)eventModel.SportId;
+				DataService.MoreBetIsInPlay = false;
+                DataService.MoreBetIsInParlay = false;
+				DataService.MoreBetEventModel = eventModel;
 				
 				// Football has its own more-bets page; every other sport shares one.
 				if (eventModel.SportId == SportId.Football)
@@ -445,14 +445,14 @@ namespace GarreRia.ViewModels
 		{
 			if (eventModel.IsCollect)
 			{
-				await hs.AddIntoCollection(eventModel.EventModel.Id);
+				await DataService.AddIntoCollection(eventModel.EventModel.Id);
 			}
 			
 			else
 			{
 				// Unfollowing reloads the page so the match leaves this list; following needs no
 				// reload.
-				await hs.RemoveFromCollection(eventModel.EventModel.Id);
+				await DataService.RemoveFromCollection(eventModel.EventModel.Id);
 				this.LoadOddsCommand.Execute();
 			}
 		}

@@ -68,7 +68,7 @@ namespace GarreRia.ViewModels
             IDeviceService deviceService,
             INetworkResetService resetService) : base (dataService, deviceService, resetService)
         {
-            hs = dataService;
+            DataService = dataService;
             _DialogService = dialogService;
 
             // The first command only restarts a timer that already exists; it is replaced once a
@@ -152,7 +152,7 @@ namespace GarreRia.ViewModels
 
             if (eventModel.OddsById(oddsId) == null) return;
 
-            BettingViewModel = new BettingViewModel(hs, _DialogService, _ResetService, eventModel, eventModel.OddsById(oddsId), oddsId, true);
+            BettingViewModel = new BettingViewModel(DataService, _DialogService, _ResetService, eventModel, eventModel.OddsById(oddsId), oddsId, true);
 
             ShowBettingOddsDialog?.Invoke();
         }
@@ -162,10 +162,10 @@ namespace GarreRia.ViewModels
             Mvx.Trace("DidClickMoreBetOdds");
             // Extra markets open only when the event reports some; football has its own screen.
             if (eventModel.MoreBetCount > 0) {
-                hs.MoreBetSportId = (int)eventModel.SportId;
-                hs.MoreBetIsInPlay = true;
-                hs.MoreBetIsInParlay = false;
-                hs.MoreBetEventModel = eventModel;
+                DataService.MoreBetSportId = (int)eventModel.SportId;
+                DataService.MoreBetIsInPlay = true;
+                DataService.MoreBetIsInParlay = false;
+                DataService.MoreBetEventModel = eventModel;
 
                 if (eventModel.SportId == SportId.Football) {
                     ShowViewModel<MoreBetViewModel>();
@@ -315,7 +315,7 @@ namespace GarreRia.ViewModels
                         // Only football events get a live-match id for the match tracker view.
                         if (sport.Id == SportId.Football && competition.AllEvents != null) {
                             foreach (var eventModel in competition.AllEvents) {
-                                eventModel.LiveMatchId = hs.GetSportraderMatchId(eventModel.Id);
+                                eventModel.LiveMatchId = DataService.GetSportraderMatchId(eventModel.Id);
                             }
                         }
 
@@ -349,7 +349,7 @@ namespace GarreRia.ViewModels
                 foreach (var competition in sport.AllCompetitions) {
                     if (sport.Id == SportId.Football && competition.AllEvents != null) {
                         foreach (var eventModel in competition.AllEvents) {
-                            eventModel.LiveMatchId = hs.GetSportraderMatchId(eventModel.Id);
+                            eventModel.LiveMatchId = DataService.GetSportraderMatchId(eventModel.Id);
                         }
                     }
 

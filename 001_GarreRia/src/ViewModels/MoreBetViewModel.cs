@@ -48,7 +48,7 @@ namespace GarreRia.ViewModels
         public Boolean HasScore { get; set; }
         public string Period { get; set; }
         public string LiveMatchId { get; set; }
-        public Boolean IsLiveVideoMatch { get { return !string.IsNullOrEmpty(LiveMatchId) && hs.UserInfo.IsLiveVideoEnable; } }
+        public Boolean IsLiveVideoMatch { get { return !string.IsNullOrEmpty(LiveMatchId) && DataService.UserInfo.IsLiveVideoEnable; } }
 
         public string LiveMatchUrl { get; set; }
 
@@ -95,7 +95,7 @@ namespace GarreRia.ViewModels
 
         public MoreBetViewModel(IMvxMessenger messenger, IDataService dataService, IDeviceService deviceService, IDialogService dialogService, INetworkResetService resetService) : base(dataService, resetService)
         {
-            this.hs = dataService;
+            this.DataService = dataService;
             _DialogService = dialogService;
             _ResetService = resetService;
             _DeviceService = deviceService;
@@ -126,12 +126,12 @@ namespace GarreRia.ViewModels
             SetWithEventModel(eventModel);
 
             LoadOddsCommand = new MvxAsyncCommand(ExecuteLoadOddsCommand);
-            this.AllMarketViewModel = new MoreOddsBetViewModel(this.hs, this._ResetService)
+            this.AllMarketViewModel = new MoreOddsBetViewModel(this.DataService, this._ResetService)
             {
                 OddsUpdater = this,
                 MarketDelegate = this
             };
-            this.HalfFirstViewModel = new MoreOddsBetViewModel(this.hs, this._ResetService)
+            this.HalfFirstViewModel = new MoreOddsBetViewModel(this.DataService, this._ResetService)
             {
                 OddsUpdater = this,
                 MarketDelegate = this
@@ -490,7 +490,7 @@ namespace GarreRia.ViewModels
             }
             else
             {
-                BettingViewModel = new BettingViewModel(this.hs, this._DialogService, this._ResetService, eventModel, oddsModel, oddsId, MoreBetModel.IsInPlay);
+                BettingViewModel = new BettingViewModel(this.DataService, this._DialogService, this._ResetService, eventModel, oddsModel, oddsId, MoreBetModel.IsInPlay);
                 ShowBettingOddsDialog?.Invoke();
             }
         }

@@ -87,7 +87,7 @@ namespace GarreRia.ViewModels
 
 		public bool IsLiveVideoMatch
 		{
-			get { return !String.IsNullOrEmpty(LiveMatchId) && hs.UserInfo.IsLiveVideoEnable; }
+			get { return !String.IsNullOrEmpty(LiveMatchId) && DataService.UserInfo.IsLiveVideoEnable; }
 		}
 
 		private readonly IDialogService _DialogService;
@@ -116,7 +116,7 @@ namespace GarreRia.ViewModels
 		IDeviceService deviceService, IDialogService dialogService, INetworkResetService resetService)
             : base(dataService, resetService)
 		{
-			this.hs = dataService;
+			this.DataService = dataService;
 			_DialogService = dialogService;
 			this._ResetService = resetService;
 			_DeviceService = deviceService;
@@ -419,7 +419,7 @@ namespace GarreRia.ViewModels
 					}
 					else
 					{
-                        BettingViewModel = new BettingViewModel(hs, _DialogService, _ResetService, eventModel, odds, oddsId, MoreBetModel.IsInPlay);
+                        BettingViewModel = new BettingViewModel(DataService, _DialogService, _ResetService, eventModel, odds, oddsId, MoreBetModel.IsInPlay);
 						ShowBettingOddsDialog?.Invoke();
 					}
 				}

@@ -218,11 +218,11 @@ namespace GarreRia.ViewModels
             // new state into the collection store.
             if(eventModel.IsCollect)
             {
-                await hs.AddIntoCollection(eventModel.EventModel.Id);
+                await DataService.AddIntoCollection(eventModel.EventModel.Id);
             }
             else
             {
-                await hs.RemoveFromCollection(eventModel.EventModel.Id);
+                await DataService.RemoveFromCollection(eventModel.EventModel.Id);
             }
         }
 
@@ -379,7 +379,7 @@ namespace GarreRia.ViewModels
             {
                 foreach (var eventModel in item.EventViewModels)
                 {
-                    eventModel.IsCollect = hs.IsExistInCollection(eventModel.EventModel.Id);
+                    eventModel.IsCollect = DataService.IsExistInCollection(eventModel.EventModel.Id);
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace GarreRia.ViewModels
                 var events = new List<GenericEventModel>();
                 foreach (var eventItem in item.AllEvents)
                 {
-                    if (hs.IsExistInCollection(eventItem.Id))
+                    if (DataService.IsExistInCollection(eventItem.Id))
                     {
                         events.Add(eventItem);
                     }

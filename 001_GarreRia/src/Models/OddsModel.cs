@@ -28,15 +28,15 @@ namespace GarreRia.Models
             if (String.IsNullOrEmpty(name) || data.Count <= 0) {
                 return null;
             }
-            var s = data["s"]?.ToObject<int>() ?? -1;
-            var sid = data["k"] == null ? "-1" : data["k"].ToObject<string>();
+            var sid = data["s"]?.ToObject<int>() ?? -1;
+            var key = data["k"] == null ? "-1" : data["k"].ToObject<string>();
             var rule = data["n"]?.ToObject<string>() ?? String.Empty;
             // A missing "v" passes null to the array overload, which then returns null.
             var odds = data["v"]?.ToObject<JArray>();
             var oddsModel = OddsWithName (name, odds);
             if (null != oddsModel) {
-                oddsModel.Sid = s;
-                oddsModel.Key = sid;
+                oddsModel.Sid = sid;
+                oddsModel.Key = key;
                 oddsModel.RuleName = rule;
 				oddsModel.Name = name;
             }

@@ -98,21 +98,21 @@ namespace GarreRia.Droid
         /// </summary>
         public override void OnGroupExpanded(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as GenericCompetitionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             item.IsCollapsed = true;
             
         }
 
         public override void OnGroupCollapsed(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as GenericCompetitionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             item.IsCollapsed = false;
             
         }
 
         public override int GetChildrenCount(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as GenericCompetitionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             return item.EventViewModels.Count;
         }
 
@@ -160,7 +160,7 @@ namespace GarreRia.Droid
 
         public virtual object GetRawItem(int groupPosition, int position)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as GenericCompetitionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             return item.EventViewModels[position];
         }
 

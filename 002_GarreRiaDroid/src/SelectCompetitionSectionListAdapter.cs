@@ -65,19 +65,19 @@ namespace GarreRia.Droid
         /// </summary>
         public override void OnGroupExpanded(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as CompletitionSectionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             item.IsCollapsed = true;
         }
 
         public override void OnGroupCollapsed(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as CompletitionSectionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             item.IsCollapsed = false;
         }
 
         public override int GetChildrenCount(int groupPosition)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as CompletitionSectionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
 
             return item.Items.Count;
         }
@@ -111,7 +111,7 @@ namespace GarreRia.Droid
 
         public override object GetRawItem(int groupPosition, int position)
         {
-            var item = this.ItemsSource.ElementAt(groupPosition) as CompletitionSectionViewModel;
+            var item = this.ItemsSource.ElementAt(groupPosition);
             return item.Items[position];
         }
         

@@ -43,7 +43,7 @@ namespace GarreRia.Models
 				if (sport != null)
 				{
 					sport.Initialize(i);
-					InplaySport = sport as GenericSportModel;
+					InplaySport = sport;
 				}
 			}
 			var n = data["n-ot"]?.ToObject<JObject>();
@@ -53,7 +53,7 @@ namespace GarreRia.Models
 				if (sport != null)
 				{
 					sport.Initialize(n);
-					NonInplaySport = sport as GenericSportModel;
+					NonInplaySport = sport;
 				}
 			}
 		}

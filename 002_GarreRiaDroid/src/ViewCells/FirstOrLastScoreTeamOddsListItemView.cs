@@ -37,7 +37,7 @@ namespace GarreRia.Droid.ViewCells
                 _Home1x2OddsState = value;
                 // The setter stores the state before redrawing, so the getter already returns the
                 // new value while UpdateOddsState runs.
-                UpdateOddsState((TextView)_Home1x2Odds, _ImgHome1x2OddsState, _Home1x2OddsState);
+                UpdateOddsState(_Home1x2Odds, _ImgHome1x2OddsState, _Home1x2OddsState);
             }
         }
         public OddsFloatState Draw1x2OddsState
@@ -46,7 +46,7 @@ namespace GarreRia.Droid.ViewCells
             set
             {
                 _Draw1x2OddsState = value;
-                UpdateOddsState((TextView)_Draw1x2Odds, _ImgDraw1x2OddsState, _Draw1x2OddsState);
+                UpdateOddsState(_Draw1x2Odds, _ImgDraw1x2OddsState, _Draw1x2OddsState);
             }
         }
         public OddsFloatState Away1x2OddsState
@@ -55,7 +55,7 @@ namespace GarreRia.Droid.ViewCells
             set
             {
                 _Away1x2OddsState = value;
-                UpdateOddsState((TextView)_Away1x2Odds, _ImgAway1x2OddsState, _Away1x2OddsState);
+                UpdateOddsState(_Away1x2Odds, _ImgAway1x2OddsState, _Away1x2OddsState);
             }
         }
 		public FirstOrLastScoreTeamOddsListItemView(

@@ -316,8 +316,7 @@ namespace GarreRia.ViewModels
         {			
             if (string.IsNullOrEmpty(_ResetService.MainUrl))
             {
-                var data = await _DataService.LoadBestUrlCacheData();
-                _ResetService.MainUrl = data;
+                _ResetService.MainUrl = await _DataService.LoadBestUrlCacheData();
                 //A.获取最新主域名地址
                 if (string.IsNullOrEmpty(_ResetService.MainUrl))
                 {

@@ -364,7 +364,7 @@ namespace GarreRia.ViewModels
                 content = content.Trim();
 
 
-                var statementMode = new StatementViewModel
+                return new StatementViewModel
                 {
                     BetDateTime = betDateTime,
                     OddsName = oddsName,
@@ -379,7 +379,6 @@ namespace GarreRia.ViewModels
                     Competition = string.Format("[{0}]{1}", sport, league), //联赛
                     Sport = sport, //运动名
                 };
-                return statementMode;
             }
             catch (System.Exception e)
             {
@@ -493,7 +492,7 @@ namespace GarreRia.ViewModels
                 statusString = statusString.Trim();
 
 
-                var statementModel = new StatementViewModel
+                return new StatementViewModel
                 {
                     IsParlay = true,
                     BetDateTime = betDateTime,
@@ -505,7 +504,6 @@ namespace GarreRia.ViewModels
                     WinLoss = winLoss,
                     Bets = statementBetViewModels
                 };
-                return statementModel;
             }
             catch (System.Exception e)
             {

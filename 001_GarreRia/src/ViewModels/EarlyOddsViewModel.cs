@@ -389,14 +389,13 @@ namespace GarreRia.ViewModels
         /// </summary>
         GenericEventViewModel IGenericSportViewModelDelegate.SportViewModel(GenericSportModel sport, GenericEventModel eventModel)
         {
-            var vm = new GenericFootBallEventViewModel()
+            return new GenericFootBallEventViewModel()
             {
                 IsInPlay = false,
                 HasScore = (sport.Id == SportId.Football),
                 OddsUpdater = this,
                 EventModel = eventModel
             };
-            return vm;
         }
         #endregion
     }

@@ -425,14 +425,13 @@ namespace GarreRia.ViewModels
         {
             // Every event row uses the football layout; only football shows a score, and parlay
             // events are never in play.
-            var viewModel = new GenericFootBallEventViewModel
+            return new GenericFootBallEventViewModel
             {
                 IsInPlay = false,
                 HasScore = sport.Id == SportId.Football,
                 OddsUpdater = this,
                 EventModel = eventModel
             };
-            return viewModel;
         }
     }
 }

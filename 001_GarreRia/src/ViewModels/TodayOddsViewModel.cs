@@ -401,8 +401,7 @@ namespace GarreRia.ViewModels
 
 		public override OddsFloatState StateForOddsId(string id)
 		{
-			OddsFloatState ret = _OddsModel.StateForOddsId(id);
-			return ret;
+			return _OddsModel.StateForOddsId(id);
 		}
 
         /// <summary>

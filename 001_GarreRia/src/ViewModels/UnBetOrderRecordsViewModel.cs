@@ -381,7 +381,7 @@ namespace GarreRia.ViewModels
                 var deal = Regex.Matches(datas[6].Value, @">.*?<", RegexOptions.Multiline | RegexOptions.IgnoreCase);
                 var status = deal[0].Value.Substring(1, deal[0].Value.Length - 2);
                 status=status.Trim();
-                StatementViewModel statement = new StatementViewModel
+                return new StatementViewModel
                 {
                     IsParlay=true,
                     BetDateTime = betDateTime,
@@ -392,8 +392,6 @@ namespace GarreRia.ViewModels
                     Stake = stakevar,
                     Bets = bets
                 };
-
-                return statement;
             }
             catch (Exception ex)
             {

@@ -57,8 +57,7 @@ namespace GarreRia.Droid.Adapters
             {
                 var sourceObject = GetRawItem(position);
                 // convertView is passed on so a recycled row can be bound again to the new item.
-                var bindableView = GetBindableView(convertView, sourceObject, parent, templateId);
-                getView = bindableView;
+                getView = GetBindableView(convertView, sourceObject, parent, templateId);
             }
             return getView;
         }

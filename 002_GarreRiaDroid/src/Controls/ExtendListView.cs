@@ -294,8 +294,7 @@ namespace GarreRia.Droid.Controls
 
             // Inflates through the current binding context, so bindings inside the layout attach
             // to its data context.
-            var view = bindingContext.BindingInflate(id, null);
-            return view;
+            return bindingContext.BindingInflate(id, null);
         }
 
         /**

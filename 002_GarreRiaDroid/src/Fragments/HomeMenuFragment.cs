@@ -110,9 +110,7 @@ namespace GarreRia.Droid.Fragments
 
             protected override View GetView(int position, View convertView, ViewGroup parent, int templateId)
             {
-                var view = base.GetView(position, convertView, parent, templateId);
-
-                return view;
+                return base.GetView(position, convertView, parent, templateId);
             }
         }
     }

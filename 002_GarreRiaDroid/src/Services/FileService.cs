@@ -47,8 +47,7 @@ namespace GarreRia.Droid.Services
             // first.
             using (var reader = File.OpenText(filePath))
             {
-                var content = await reader.ReadToEndAsync();
-                return content;
+                return await reader.ReadToEndAsync();
             }
         }
 

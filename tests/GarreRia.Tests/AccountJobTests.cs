@@ -20,7 +20,6 @@ namespace GarreRia.Tests
     /// </summary>
     public class AccountJobTests
     {
-        // J46
         [Fact]
         public void TheCardListShowsTheMembersCards()
         {
@@ -36,7 +35,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J47
         [Fact]
         public async Task AddingACardWithPickedPlacesAndTheTextedCodeShowsItInTheList()
         {
@@ -123,7 +121,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J48
         [Fact]
         public void DeletingACardTakesTheConfirmOfTheAlert()
         {
@@ -143,7 +140,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J49
         [Fact]
         public async Task BindingAPhoneWithTheTextedCodeSetsIt()
         {
@@ -190,7 +186,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J50
         [Fact]
         public async Task ChangingThePhoneUnbindsTheOldOneByCodeThenBindsTheNew()
         {
@@ -242,7 +237,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J51
         [Fact]
         public async Task BindingAnEmailWithTheMailedCodeSetsIt()
         {
@@ -289,7 +283,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J52
         [Fact]
         public async Task ChangingTheEmailBindsANewOne()
         {
@@ -313,7 +306,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J53
         [Fact]
         public async Task SettingTheRealNameAndBirthdayStoresThemOnce()
         {
@@ -344,7 +336,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J54
         [Fact]
         public async Task ChangingThePasswordUpdatesTheServerAndTheSavedLogin()
         {
@@ -389,7 +380,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J55
         [Fact]
         public async Task AGestureDrawnTwiceIsSavedWithTheOtherSettings()
         {
@@ -448,7 +438,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J56, J57
         [Fact]
         public void TheLiveAnimationCheckboxIsSavedAndNoBiometricSwitchShowsOnAndroid()
         {

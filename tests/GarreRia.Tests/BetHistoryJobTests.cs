@@ -15,7 +15,7 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// Bet history (J43 unsettled bets, J44 settled bets by date range, J45 the legs of a parlay bet), from the
+    /// Bet history (unsettled bets, settled bets by date range, the legs of a parlay bet), from the
     /// personal menu through BetOrdersViewModel's two tabs, against the server's statement pages.
     /// </summary>
     public class BetHistoryJobTests
@@ -23,7 +23,7 @@ namespace GarreRia.Tests
         private const string StatementPath = "/zh-cn/my-account/statement/betting-history/sports/";
 
         [Fact]
-        public void J43_UnsettledBets_ListEachPlacedBet_SingleAndParlay()
+        public void UnsettledBets_ListEachPlacedBet_SingleAndParlay()
         {
             using (var app = TestApp.Start())
             {
@@ -50,11 +50,11 @@ namespace GarreRia.Tests
             }
         }
 
-        // The settled rows are matched one <tr> at a time (protocol.md §6.1), so every bet of the range shows,
+        // The settled rows are matched one <tr> at a time, so every bet of the range shows,
         // each with its own kind: a parlay elsewhere on the page does not turn a single into a parlay. The pager starts
         // both tabs; the server settles the bets that a listing of unsettled bets has shown.
         [Fact]
-        public void J44_SettledBets_ShowEveryBetOfTheRange_WithItsResult()
+        public void SettledBets_ShowEveryBetOfTheRange_WithItsResult()
         {
             using (var app = TestApp.Start())
             {
@@ -81,10 +81,10 @@ namespace GarreRia.Tests
             }
         }
 
-        // Hour24 and Hour48 reach back less than five days, a week reaches further (protocol.md #60); a range with no
+        // Hour24 and Hour48 reach back less than five days, a week reaches further; a range with no
         // bets is Empty with the message the screen shows.
         [Fact]
-        public void J44_DateRange_OnlyBetsPlacedInItShow_NoneIsEmpty()
+        public void DateRange_OnlyBetsPlacedInItShow_NoneIsEmpty()
         {
             using (var app = TestApp.Start())
             {
@@ -113,7 +113,7 @@ namespace GarreRia.Tests
 
         // Both tabs: an unsettled parlay and, once settled, the same parlay open its legs; a single opens nothing.
         [Fact]
-        public void J45_ParlayRow_OpensItsLegs_SingleRowOpensNothing()
+        public void ParlayRow_OpensItsLegs_SingleRowOpensNothing()
         {
             using (var app = TestApp.Start())
             {
@@ -129,8 +129,8 @@ namespace GarreRia.Tests
             }
         }
 
-        // The query page's first src carries q; the whole token goes back, wherever q stands in that URL
-        // (protocol.md §1.6). This page puts it last, as the server does not.
+        // The query page's first src carries q; the whole token goes back, wherever q stands in that URL.
+        // This page puts it last, as the server does not.
         [Fact]
         public void QueryToken_LastInTheUrl_GoesBackWhole()
         {
@@ -153,7 +153,7 @@ namespace GarreRia.Tests
             }
         }
 
-        // The statement token is the member's own: after a logout the next member fetches theirs (X.3.8), and sees their
+        // The statement token is the member's own: after a logout the next member fetches theirs, and sees their
         // own (here no) bets rather than the login message.
         [Fact]
         public void NextMember_GetsTheirOwnToken_AndTheirOwnBets()
@@ -176,7 +176,7 @@ namespace GarreRia.Tests
             }
         }
 
-        // A statement request that fails shows the Error state (tap to retry) and the network message, not Empty (X.4.11).
+        // A statement request that fails shows the Error state (tap to retry) and the network message, not Empty.
         [Fact]
         public void FailedStatementRequest_ShowsError_AndTheNetworkMessage()
         {

@@ -12,14 +12,13 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// Betting (J28–J30): a price tapped on a match page or the in-play tab opens the single bet (BettingViewModel, shown by
+    /// Betting: a price tapped on a match page or the in-play tab opens the single bet (BettingViewModel, shown by
     /// BettingDialog), or adds a pick to the parlay slip (ParlayBettingViewModel, shown by ParlayBettingDialog).
     /// </summary>
     public class BettingJobTests
     {
         private const string WrongAmount = "请输入正确的金额，亲。";
 
-        // J28
 
         [Fact]
         public async Task ASingleBetFromAMatchPriceIsPlacedAndDebited()
@@ -162,7 +161,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J29
 
         [Fact]
         public void EachPickOpensTheParlaySlipWhichPricesAddsReplacesAndRemovesPicks()
@@ -205,7 +203,6 @@ namespace GarreRia.Tests
             }
         }
 
-        // J30
 
         [Fact]
         public async Task AParlayBetIsPlacedDebitedAndTheSlipCleared()

@@ -16,7 +16,7 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// The cashier jobs (J31–J42): balances, deposit by every method, copying deposit details,
+    /// The cashier jobs: balances, deposit by every method, copying deposit details,
     /// withdrawal, transfer and transaction records.
     /// </summary>
     public class CashierJobTests
@@ -118,10 +118,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J31 wallet balances
+        #region wallet balances
 
         [Fact]
-        public async Task J31_PersonalScreenShowsTheWalletBalances()
+        public async Task PersonalScreenShowsTheWalletBalances()
         {
             using (var app = TestApp.Start())
             {
@@ -160,11 +160,11 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J32 deposit methods
+        #region deposit methods
 
         // Each method the site lists gets the tab of its kind, bound to its own pay view model.
         [Fact]
-        public async Task J32_DepositOpensOneTabPerListedMethod()
+        public async Task DepositOpensOneTabPerListedMethod()
         {
             using (var app = TestApp.Start())
             {
@@ -210,10 +210,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J33 fast bank transfer, J39 copying its details
+        #region fast bank transfer, copying its details
 
         [Fact]
-        public async Task J33_FastBankTransfer_RecordsAPendingDepositAndShowsWhereToPay()
+        public async Task FastBankTransfer_RecordsAPendingDepositAndShowsWhereToPay()
         {
             using (var app = TestApp.Start())
             {
@@ -258,7 +258,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public async Task J39_CopyDepositDetails_PutsEachOnTheClipboard()
+        public async Task CopyDepositDetails_PutsEachOnTheClipboard()
         {
             using (var app = TestApp.Start())
             {
@@ -285,11 +285,11 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J34–J36, J38 gateway pay
+        #region gateway pay
 
         // The browser opens the gateway, whose stand-in records the deposit; nothing is ever paid.
         [Fact]
-        public async Task J34_ThirdPartyPay_OpensTheGateway_WhichRecordsAnUnpaidDeposit()
+        public async Task ThirdPartyPay_OpensTheGateway_WhichRecordsAnUnpaidDeposit()
         {
             using (var app = TestApp.Start())
             {
@@ -326,7 +326,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public async Task J35_ThirdPayWithBank_SendsTheChosenBankToTheGateway()
+        public async Task ThirdPayWithBank_SendsTheChosenBankToTheGateway()
         {
             using (var app = TestApp.Start())
             {
@@ -343,7 +343,7 @@ namespace GarreRia.Tests
 
         // Fixed-amount pay only checks that the amount is a number; the gateway is told this is Android (6).
         [Fact]
-        public async Task J36_FixedAmountPay_OpensTheGatewayAsAndroid_WithNoLimitCheck()
+        public async Task FixedAmountPay_OpensTheGatewayAsAndroid_WithNoLimitCheck()
         {
             using (var app = TestApp.Start())
             {
@@ -360,7 +360,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public async Task J38_CardNumberPay_RefusesAMissingOrMalformedCard_ThenSendsTheCard()
+        public async Task CardNumberPay_RefusesAMissingOrMalformedCard_ThenSendsTheCard()
         {
             using (var app = TestApp.Start())
             {
@@ -380,10 +380,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J37 large-amount Alipay
+        #region large-amount Alipay
 
         [Fact]
-        public async Task J37_LargeAlipay_RecordsTheDepositAndShowsTheQrScreen()
+        public async Task LargeAlipay_RecordsTheDepositAndShowsTheQrScreen()
         {
             using (var app = TestApp.Start())
             {
@@ -427,10 +427,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J40 withdraw
+        #region withdraw
 
         [Fact]
-        public async Task J40_Withdraw_HoldsTheAmountAndOpensTheWithdrawalRecords()
+        public async Task Withdraw_HoldsTheAmountAndOpensTheWithdrawalRecords()
         {
             using (var app = TestApp.Start())
             {
@@ -512,10 +512,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J41 transfer
+        #region transfer
 
         [Fact]
-        public async Task J41_Transfer_MovesMoneyBetweenWallets()
+        public async Task Transfer_MovesMoneyBetweenWallets()
         {
             using (var app = TestApp.Start())
             {
@@ -554,10 +554,10 @@ namespace GarreRia.Tests
 
         #endregion
 
-        #region J42 transaction records
+        #region transaction records
 
         [Fact]
-        public async Task J42_TransactionRecords_BySearch()
+        public async Task TransactionRecords_BySearch()
         {
             using (var app = TestApp.Start())
             {

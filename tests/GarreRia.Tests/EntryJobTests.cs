@@ -23,12 +23,12 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// Entry and session (notes/jobs.md J1–J12) from the program's start, and the rules of NetworkResetService that every job rests on.
+    /// Entry and session from the program's start, and the rules of NetworkResetService that every job rests on.
     /// </summary>
     public class EntryJobTests
     {
         [Fact]
-        public void J1_Guide_ShownFromLogin_StartClosesIt()
+        public void Guide_ShownFromLogin_StartClosesIt()
         {
             using (var app = TestApp.Start())
             {
@@ -42,7 +42,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public void J2_NewerVersion_Prompts_CancelGoesOn_ForcedWhenTheNameDiffers_UpdateOpensTheDownload()
+        public void NewerVersion_Prompts_CancelGoesOn_ForcedWhenTheNameDiffers_UpdateOpensTheDownload()
         {
             using (var app = TestApp.Start())
             {
@@ -72,7 +72,7 @@ namespace GarreRia.Tests
 
         // Errcode 40050 of checkallowaccess shows the limited-access dialog instead of going on; its button opens the online service.
         [Fact]
-        public void J2_AccessRefused_ShowsTheLimitedAccessDialog_NotTheVersionCheck()
+        public void AccessRefused_ShowsTheLimitedAccessDialog_NotTheVersionCheck()
         {
             using (var app = TestApp.Start())
             {
@@ -96,7 +96,7 @@ namespace GarreRia.Tests
 
         // The whole start: version check (finds the main URL), login, the sport login (sni → session cookie), Home and its menu read with that cookie.
         [Fact]
-        public void J3_LogInWithPassword_OpensTheSportSession_ReachesHomeWithItsMenu()
+        public void LogInWithPassword_OpensTheSportSession_ReachesHomeWithItsMenu()
         {
             using (var app = TestApp.Start())
             {
@@ -121,7 +121,7 @@ namespace GarreRia.Tests
 
         // A harmless mistake: an empty field is caught before any request; a wrong password is refused by the server (errcode, errmsg shown, null result).
         [Fact]
-        public void J3_EmptyFieldsAndAWrongPassword_AreRefusedWithTheirMessages()
+        public void EmptyFieldsAndAWrongPassword_AreRefusedWithTheirMessages()
         {
             using (var app = TestApp.Start())
             {
@@ -150,7 +150,7 @@ namespace GarreRia.Tests
 
         // The proxy line: the sport login goes to the proxy found by the ping; remember-password keeps the password and both choices are saved.
         [Fact]
-        public void J4_ProxyAndRememberPassword_AreUsedAndSaved()
+        public void ProxyAndRememberPassword_AreUsedAndSaved()
         {
             using (var app = TestApp.Start())
             {
@@ -174,7 +174,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public void J5_SavedGesture_ShowsThePad_AWrongPatternIsRefused_TheRightOneLogsIn()
+        public void SavedGesture_ShowsThePad_AWrongPatternIsRefused_TheRightOneLogsIn()
         {
             using (var app = TestApp.Start())
             {
@@ -192,7 +192,7 @@ namespace GarreRia.Tests
             }
         }
 
-        // X.3.1: a password login and a logout keep the gesture lock, the favourites and the fingerprint switch that were saved.
+        // A password login and a logout keep the gesture lock, the favourites and the fingerprint switch that were saved.
         [Fact]
         public void SavedLogin_KeepsGestureFavouritesAndFingerprint_ThroughLogoutAndAPasswordLogin()
         {
@@ -216,9 +216,9 @@ namespace GarreRia.Tests
             }
         }
 
-        // J6 on the view-model level: the stand-in has no sensor, so the fingerprint does nothing; Face ID's answer logs in with the saved login.
+        // The fingerprint on the view-model level: the stand-in has no sensor, so the fingerprint does nothing; Face ID's answer logs in with the saved login.
         [Fact]
-        public void J6_Fingerprint_NoSensorFallsBack_FaceIdLogsInWithTheSavedLogin()
+        public void Fingerprint_NoSensorFallsBack_FaceIdLogsInWithTheSavedLogin()
         {
             using (var app = TestApp.Start())
             {
@@ -240,7 +240,7 @@ namespace GarreRia.Tests
 
         // The betting app hands over (garreria:?token=…&membername=…, as LoginActivity reads it) a token it got from the main site.
         [Fact]
-        public void J7_DeepLink_LogsInWithTheHandedToken_AndKeepsAUserInfoWithoutSavingIt()
+        public void DeepLink_LogsInWithTheHandedToken_AndKeepsAUserInfoWithoutSavingIt()
         {
             using (var app = TestApp.Start())
             {
@@ -257,7 +257,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public void J8_Register_CreatesTheMember_AndLogsIntoTheSportsbook()
+        public void Register_CreatesTheMember_AndLogsIntoTheSportsbook()
         {
             using (var app = TestApp.Start())
             {
@@ -280,7 +280,7 @@ namespace GarreRia.Tests
 
         // The client's checks in their order, then the server's refusal of a taken name.
         [Fact]
-        public void J8_Register_ChecksEachField_AndATakenNameIsRefused()
+        public void Register_ChecksEachField_AndATakenNameIsRefused()
         {
             using (var app = TestApp.Start())
             {
@@ -313,7 +313,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public void J9_ResetPasswordByPhone_WithTheTextedCode()
+        public void ResetPasswordByPhone_WithTheTextedCode()
         {
             using (var app = TestApp.Start())
             {
@@ -343,7 +343,7 @@ namespace GarreRia.Tests
 
         // Get-code waits for a well-formed phone; a wrong code is refused and the step stays open.
         [Fact]
-        public void J9_MalformedPhoneAndWrongCode_AreRefused()
+        public void MalformedPhoneAndWrongCode_AreRefused()
         {
             using (var app = TestApp.Start())
             {
@@ -368,7 +368,7 @@ namespace GarreRia.Tests
 
         // H5: the sportsbook opens in the browser at a sport login URL that the server issued for this member.
         [Fact]
-        public void J10_H5Sportsbook_OpensTheMembersSportLoginInTheBrowser()
+        public void H5Sportsbook_OpensTheMembersSportLoginInTheBrowser()
         {
             using (var app = TestApp.Start())
             {
@@ -383,7 +383,7 @@ namespace GarreRia.Tests
 
         // Customer service from the login screen, from Home (its own screen) and the floating URL of the version reply.
         [Fact]
-        public void J11_CustomerService_FromLoginAndHome_OpensTheServiceUrlOfTheVersionReply()
+        public void CustomerService_FromLoginAndHome_OpensTheServiceUrlOfTheVersionReply()
         {
             using (var app = TestApp.Start())
             {
@@ -404,7 +404,7 @@ namespace GarreRia.Tests
 
         // Logout: back to login, the session and the statement token dropped, Home's menu timer stopped, the saved login shown again.
         [Fact]
-        public void J12_LogOut_ReturnsToLogin_DropsTheSession_KeepsTheSavedLogin()
+        public void LogOut_ReturnsToLogin_DropsTheSession_KeepsTheSavedLogin()
         {
             using (var app = TestApp.Start())
             {

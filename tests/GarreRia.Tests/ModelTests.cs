@@ -5,7 +5,7 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// The odds and bet-slip layouts of protocol.md §3.3 and §3.5, read by the project's models.
+    /// The odds and bet-slip layouts, read by the project's models.
     /// </summary>
     public class ModelTests
     {

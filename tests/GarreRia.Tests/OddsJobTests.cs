@@ -16,7 +16,7 @@ using Xunit;
 
 namespace GarreRia.Tests
 {
-    /// <summary>Odds browsing (J13–J27): the home tabs, the odds pages, a match's markets, the toolbar choices, favourites and recent bets.</summary>
+    /// <summary>Odds browsing: the home tabs, the odds pages, a match's markets, the toolbar choices, favourites and recent bets.</summary>
     public class OddsJobTests
     {
         private const int Football = 1, Basketball = 2;

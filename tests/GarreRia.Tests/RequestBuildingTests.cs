@@ -17,7 +17,7 @@ using Xunit;
 namespace GarreRia.Tests
 {
     /// <summary>
-    /// How the project's request classes go on the wire (protocol.md §1.2).
+    /// How the project's request classes go on the wire.
     /// </summary>
     public class RequestBuildingTests
     {

@@ -1,9 +1,9 @@
-# Builds R with Debian's aapt from 002_GarreRiaDroid's resources and manifest, staged as Xamarin.Android stages
+# Builds R with Debian's aapt from GarreRia.Droid's resources and manifest, staged as Xamarin.Android stages
 # them, with the ids of Resource.Designer.cs pinned by a public.xml; prints where R.java and the designer disagree.
 import os, re, shutil, subprocess, sys, tempfile
 
 FRAMEWORK = sys.argv[1]
-APP = '002_GarreRiaDroid'
+APP = 'GarreRia.Droid'
 LIBRARIES = ['stubs/MvvmCross.Droid/Resources']
 FILE_TYPES = {'layout', 'drawable', 'mipmap', 'anim', 'raw'}
 REF = re.compile(r'@(layout|drawable|mipmap|anim|raw)/(\w+)')

@@ -39,20 +39,14 @@ namespace GarreRia.Helpers
             {
                 try
                 {
-                    try
-                    {
-                        await this.TimeExecute.Invoke();
-                    }
-                    catch (Exception ex)
-                    {
-                        Mvx.Trace(ex.Message);
-                    }
+                    await this.TimeExecute.Invoke();
                     await Task.Delay(_Time, CancellationTokenSource.Token);
                 }
 
                 catch (Exception e)
                 {
                     Mvx.Trace(e.Message);
+                    await Task.Delay(_Time, CancellationTokenSource.Token).ContinueWith(t => { });
                 }
             } while (!this._Stop);
         }

@@ -65,17 +65,14 @@ namespace GarreRia.ViewModels
                 {
                     return;
                 }
-                if (correctScoreFiled > 0)
+                // Set 其他赔率
+                _OtherOddsModel = this._CorrectScoreOddsModel.Groups[correctScoreFiled - 1];
+                if (_OtherOddsModel != null)
                 {
-                    // Set 其他赔率
-                    _OtherOddsModel = this._CorrectScoreOddsModel.Groups[correctScoreFiled - 1];
-                    if (_OtherOddsModel != null)
+                    this.OtherOdds = MoreOddsViewModel.FormatOdds(this._OtherOddsModel.Odds);
+                    if (_OtherOddsModel.Odds > 0)
                     {
-                        this.OtherOdds = MoreOddsViewModel.FormatOdds(this._OtherOddsModel.Odds);
-                        if (_OtherOddsModel.Odds > 0)
-                        {
-                            this.OtherOddsState = OddsUpdater.StateForOddsId(this._OtherOddsModel.OddsId);
-                        }
+                        this.OtherOddsState = OddsUpdater.StateForOddsId(this._OtherOddsModel.OddsId);
                     }
                 }
                 // From here the count excludes the trailing "other" group.

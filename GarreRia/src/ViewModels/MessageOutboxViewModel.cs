@@ -171,27 +171,14 @@ namespace GarreRia.ViewModels
 
 		/// <summary>
 		/// Takes a list position, not a message id; the position must be inside Items when the call
-		/// starts.
+		/// starts. The item there is deleted as the delete by model does it, Index renumbered.
 		/// </summary>
 		private async Task ExecuteDeleteItemByIdCommand (int index)
 		{
 			if (IsRunning) {
 				return;
 			}
-			var item = Items [index];
-			// Type 2 is the value used for outbox deletes.
-			var mtd = new DeleteMessageMethod { Type = 2, MessageId = item.Id };
-			IsRunning = true;
-			var resp = await _ResetService.Execute (mtd);
-			IsRunning = false;
-			if (resp != null) {
-				// This path removes the item and renumbers Index, like the delete by
-				// model.
-				Items.Remove (item);
-				for (var index2 = 0; index2 < Items.Count; index2++) {
-					Items [index2].Index = index2;
-				}
-			}
+			await ExecuteDeleteItemCommand (Items [index]);
 		}
 
 		private async Task ExecuteDeleteItemCommand (MessageModel model)
@@ -199,6 +186,7 @@ namespace GarreRia.ViewModels
 			if (IsRunning) {
 				return;
 			}
+			// Type 2 is the value used for outbox deletes.
 			var mtd = new DeleteMessageMethod { Type = 2, MessageId = model.Id };
 			IsRunning = true;
 			var resp = await _ResetService.Execute (mtd);

@@ -29,6 +29,12 @@ namespace GarreRia.Droid.Dialogs
 			_date = date;
 			_DateSelectedHandler = handler;
 		}
+		/// <summary>
+		/// Android recreates the fragment through this constructor; confirming then reports nowhere.
+		/// </summary>
+		public DatePickerDialog()
+		{
+		}
 		public override Dialog OnCreateDialog(Bundle savedInstanceState)
 		{
 			EnsureBindingContextSet(savedInstanceState);

@@ -31,6 +31,12 @@ namespace GarreRia.Droid.Dialogs
 			_Description = description;
 			_Handler = handler;
 		}
+		/// <summary>
+		/// Android recreates the fragment through this constructor; the prompt then has no handler.
+		/// </summary>
+		public UpdateVersionDialog()
+		{
+		}
 		public override Dialog OnCreateDialog(Bundle savedInstanceState)
 		{
 			EnsureBindingContextSet(savedInstanceState);

@@ -446,9 +446,9 @@ namespace GarreRia.Tests
             }
         }
 
-        // An empty body is a failed read (with its message); the body "null" is no data and no error.
+        // An empty or unreadable body is a failed read (with its message); the body "null" is no data and no error.
         [Fact]
-        public void EmptyBody_FailsWithAMessage_NullBody_IsNoDataSilently()
+        public void EmptyOrUnreadableBody_FailsWithAMessage_NullBody_IsNoDataSilently()
         {
             using (var app = TestApp.Start())
             {
@@ -459,6 +459,11 @@ namespace GarreRia.Tests
                 Assert.Null(Answered(reset, empty, ""));
                 Assert.Equal(ErrorEnum.JsonConvertError, empty.ErrorType);
                 TestApp.WaitFor(() => app.Output.Contains("您的登录可能已经失效～, 请重新登录试试。"), "the message");
+
+                var unreadable = new CheckAccessMethod();
+                Assert.Null(Answered(reset, unreadable, "<html><body>Service Unavailable</body></html>"));
+                Assert.Equal(ErrorEnum.JsonConvertError, unreadable.ErrorType);
+                TestApp.WaitFor(() => Regex.Matches(app.Output, "您的登录可能已经失效～, 请重新登录试试。").Count >= 2, "the message again");
 
                 var none = new CheckAccessMethod();
                 Assert.Null(Answered(reset, none, "null"));

@@ -322,7 +322,17 @@ namespace GarreRia.Services
                 {
                     return method.DefaultValue;
                 }
-                T r = ExecuteDeserializeObject<T>(result);
+                T r;
+                try
+                {
+                    r = ExecuteDeserializeObject<T>(result);
+                }
+                catch (JsonException)
+                {
+                    method.ErrorType = ErrorEnum.JsonConvertError;
+                    method.HasError = true;
+                    return method.DefaultValue;
+                }
                 if (r == null || r.Equals(default(T)))
                 {
                     method.ErrorType = ErrorEnum.LogicError;

@@ -108,6 +108,17 @@ namespace GarreRia.Tests
                 Load(view.LoadDataCommand);
                 Assert.True(view.IsInNormalStatus);
                 Assert.Equal(wager.No.ToString(), Assert.Single(view.Items).OrderNo);
+
+                // Last month is the previous calendar month: its 15th is in it, this month's 2nd is not.
+                var firstOfMonth = DateTime.Now.Date.AddDays(1 - DateTime.Now.Day);
+                view.DateType = BetOrderRecordsViewModel.SelectDateEnum.LastMonth;
+                foreach (var placed in new[] { firstOfMonth.AddDays(1), firstOfMonth.AddMonths(-1).AddDays(14) })
+                {
+                    lock (app.Server.Store.Gate)
+                        wager.Placed = placed;
+                    Load(view.LoadDataCommand);
+                    Assert.Equal(placed < firstOfMonth, view.IsInNormalStatus);
+                }
             }
         }
 

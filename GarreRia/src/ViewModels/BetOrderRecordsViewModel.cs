@@ -113,14 +113,14 @@ namespace GarreRia.ViewModels
             DateTime from = DateTime.Now;
             DateTime thedayAMonthAgo = DateTime.Now;
             // Each range sends dd/MM/yyyy bounds, and a "/" in a custom format is the current
-            // culture's date separator. For LastMonth on the 15th, FromDate is 29 days back and
-            // ToDate is the 1st of this month. CurrentMonth runs from the 1st to today. Hour24
+            // culture's date separator. LastMonth runs from the 1st to the last day of the previous
+            // month. CurrentMonth runs from the 1st to today. Hour24
             // sends today for both bounds, and Hour48 starts two days back.
             switch (DateType)
             {
                 case SelectDateEnum.LastMonth:
-                    from = now.AddDays(-29);
-                    thedayAMonthAgo = now.AddDays(1 - now.Day);
+                    from = now.AddDays(1 - now.Day).AddMonths(-1);
+                    thedayAMonthAgo = now.AddDays(-now.Day);
                     break;
                 case SelectDateEnum.CurrentMonth:
                     from = now.AddDays(1 - now.Day);

@@ -66,10 +66,10 @@ namespace GarreRia.Droid.ViewCells
 			if (oddsState == OddsFloatState.None)
 				return;
 
-			oddsButton.SetTextColor(oddsState == OddsFloatState.Up ? _OddsUpColor : _OddsDownColor);
-			// Clearing any running blink first keeps only the new animation's end handler in
-			// charge of restoring the normal colour.
+			// Clearing any running blink first (its end handler fires on clear) keeps only the new
+			// animation's end handler in charge of restoring the normal colour.
 			oddsButton.ClearAnimation();
+			oddsButton.SetTextColor(oddsState == OddsFloatState.Up ? _OddsUpColor : _OddsDownColor);
 			var animation = CreateOpacityAnimation(5);
 			animation.AnimationEnd += (sender, e) =>
 			{
@@ -83,10 +83,10 @@ namespace GarreRia.Droid.ViewCells
 			if (oddsState == OddsFloatState.None)
 				return;
 
+			imgOddsState.ClearAnimation();
 			imgOddsState.Visibility = ViewStates.Visible;
 			oddsButton.SetTextColor(oddsState == OddsFloatState.Up ? _OddsUpColor : _OddsDownColor);
 			imgOddsState.SetImageBitmap(oddsState == OddsFloatState.Up ? OddsUpImage : OddsDownImage);
-			imgOddsState.ClearAnimation();
 			var animation = CreateOpacityAnimation(5);
 			animation.AnimationEnd += (sender, e) =>
 			{

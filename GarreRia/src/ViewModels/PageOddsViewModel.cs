@@ -169,8 +169,9 @@ namespace GarreRia.ViewModels
 
         public virtual void ResetCurrentPage()
         {
-            // Sets -1 pages to 1 and every other page to 0, as written.
-            _OddsPage = OddsModel.PageNo == -1 ? 1 : 0;
+            // Back to the first page: -1 (no page chosen yet, asked as page 0) stays, any other
+            // page becomes 0.
+            _OddsPage = OddsModel.PageNo == -1 ? -1 : 0;
         }
 
         public virtual void LoadNextPage()

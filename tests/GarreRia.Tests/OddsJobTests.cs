@@ -169,7 +169,11 @@ namespace GarreRia.Tests
                 MenuItem(early, "选择日期").ExecuteIndicator.Execute();
                 Assert.True(dates);
                 var day = early.SelectEarlyDateViewModel.Items.Last();
+                // Chosen from the second page, the date's matches still show from their first page.
                 var before = early.CompetitionViewModels;
+                early.LoadNextPage();
+                Loaded(early, before);
+                before = early.CompetitionViewModels;
                 early.SelectEarlyDateViewModel.ItemSelectedCommand.Execute(day);
                 Loaded(early, before);
                 Assert.Equal(Events(app, Football, e => !e.Live && e.Day == day.Id).Select(e => e.Id), Rows(early).Select(r => r.EventModel.Id));
@@ -201,6 +205,16 @@ namespace GarreRia.Tests
                 early.LoadPreviousPage();
                 Loaded(early, before);
                 Assert.Equal(first, Rows(early).Select(r => r.EventModel.Id));
+
+                // A league chosen from the second page shows its matches from their first page.
+                before = early.CompetitionViewModels;
+                early.LoadNextPage();
+                Loaded(early, before);
+                var league = all.GroupBy(e => e.Competition.Id).OrderBy(g => g.Count()).First();
+                before = early.CompetitionViewModels;
+                early.HandleSelectCompletition(new List<int> { (int)league.Key });
+                Loaded(early, before);
+                Assert.Equal(league.Select(e => e.Id), Rows(early).Select(r => r.EventModel.Id));
             }
         }
 

@@ -296,6 +296,7 @@ namespace GarreRia.ViewModels
             // OddsModel is written without a null check, unlike HandleSelectOddsType, so this
             // needs a loaded model.
             OddsModel.DayCountFromToday = selectIndex;
+            ResetCurrentPage();
             LoadOddsCommand.Execute();
         }
 
@@ -353,6 +354,7 @@ namespace GarreRia.ViewModels
             // ids only when there is at least one.
             OddsModel.CompetitionIds = completitionIds;
             _SwitchAction = PageSwitchAction.ToReresh;
+            ResetCurrentPage();
             LoadOddsCommand.Execute();
         }
 

@@ -42,7 +42,7 @@ namespace GarreRia.Tests
         }
 
         [Fact]
-        public void NewerVersion_Prompts_CancelGoesOn_ForcedWhenTheNameDiffers_UpdateOpensTheDownload()
+        public void NewerVersion_Prompts_CancelOrAnOptionalUpdateGoesOn_ForcedWhenTheNameDiffers_UpdateOpensTheDownload()
         {
             using (var app = TestApp.Start())
             {
@@ -60,13 +60,20 @@ namespace GarreRia.Tests
                 TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded");
                 Assert.DoesNotContain("/download", app.Output);
 
+                var download = "StartActivity: android.intent.action.VIEW " + Server() + "/download";
+                login.VersionUpdateCommand.Execute();
+                TestApp.WaitFor(() => prompts.Count == 2, "the update prompt again");
+                prompts[1].Item3(true);
+                Assert.Contains(download, app.Output);
+                TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded after the download opened");
+
                 android["VersionName"] = "1.1";
                 login.VersionUpdateCommand.Execute();
-                TestApp.WaitFor(() => prompts.Count == 2, "the forced update prompt");
-                Assert.True(prompts[1].Item1);
-                Assert.Equal("1.1(2)", prompts[1].Item2);
-                prompts[1].Item3(true);
-                Assert.Contains("StartActivity: android.intent.action.VIEW " + Server() + "/download", app.Output);
+                TestApp.WaitFor(() => prompts.Count == 3, "the forced update prompt");
+                Assert.True(prompts[2].Item1);
+                Assert.Equal("1.1(2)", prompts[2].Item2);
+                prompts[2].Item3(true);
+                Assert.Equal(2, Regex.Matches(app.Output, Regex.Escape(download)).Count);
             }
         }
 

@@ -378,6 +378,9 @@ namespace GarreRia.ViewModels
                                 if (result)
                                 {
                                     _DeviceService.OpenUrl(_DataService.VersionData.UpdateURL);
+                                    //可选更新的对话框已关闭，登录照常进行
+                                    if (!isForced)
+                                        LoadDataCommand.Execute();
                                 }
                                 else
                                 {

@@ -478,6 +478,37 @@ namespace GarreRia.Tests
             }
         }
 
+        // No main host answers at the start (offline): the version check still ends with the saved login loaded, and once
+        // the network is back a login goes through the default main host.
+        [Fact]
+        public void NoHostAnswers_TheLoginIsNotLeftBusy_AndGoesThroughOnceOnline()
+        {
+            using (var app = TestApp.Start())
+            {
+                var login = app.Shown<LoginViewModelEx>();
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                var closed = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
+                probe.Stop();
+                var server = Server();
+                Environment.SetEnvironmentVariable(HostSetting.Variable, closed);
+                try
+                {
+                    login.VersionUpdateCommand.Execute();
+                    TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded");
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable(HostSetting.Variable, server);
+                }
+
+                login.UserName = "demo01";
+                login.Password = "demo12345";
+                login.LoginCommand.Execute();
+                TestApp.WaitFor(() => app.Shown<HomeViewModel>() != null, "Home");
+            }
+        }
+
         /// <summary>Runs an action and returns the next screen of type T that it leads to.</summary>
         private static T Next<T>(TestApp app, Action action) where T : class, IMvxViewModel
         {

@@ -433,7 +433,7 @@ namespace GarreRia.Services
                             callback?.Invoke(false, strUrl);
                         }
                     }
-                });
+                }).ContinueWith(t => callback?.Invoke(false, strUrl), TaskContinuationOptions.NotOnRanToCompletion);
             }
             catch (Exception e)
             {

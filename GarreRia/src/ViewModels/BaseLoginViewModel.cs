@@ -862,10 +862,13 @@ namespace GarreRia.ViewModels
             }
         }
 
+		int _PingsLeft;
+
 		void ExecuteGetBestUrlCommand(List<string> urls)
 		{
 			try
 			{
+				_PingsLeft = urls.Count;
 				for (int i = urls.Count - 1; i >= 0; i--)
 				{
 					_ResetService.PingUrl(urls[i], GetBestUrlCallback);
@@ -888,6 +891,11 @@ namespace GarreRia.ViewModels
                 _ResetService.MainUrl = $"{url}/api/";
                 _DataService.SaveBestUrlCacheData(_ResetService.MainUrl);
 				ExecuteVersionUpdateCommand();
+			}
+			//所有线路都不通时照常读取本地数据，登录使用默认域名
+			else if (--_PingsLeft == 0 && string.IsNullOrEmpty(_ResetService.MainUrl))
+			{
+				LoadDataCommand.Execute();
 			}
 		}
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using GarreRia.Droid.Activities;
@@ -50,29 +49,33 @@ namespace GarreRia.Tests
                 var prompts = new List<Tuple<bool, string, Action<bool>>>();
                 login.ShowVersionUpdateDialog = (forced, version, text, answer) => prompts.Add(Tuple.Create(forced, version, answer));
                 var android = (JObject)app.Server.Store.Seed["versions"].First(v => (string)v["clienttype"] == "6");
+                // Runs the version check and returns the prompt it shows.
+                Tuple<bool, string, Action<bool>> Prompted(string what)
+                {
+                    var shown = prompts.Count;
+                    login.VersionUpdateCommand.Execute();
+                    TestApp.WaitFor(() => prompts.Count == shown + 1, what);
+                    return prompts[shown];
+                }
 
                 android["VersionCode"] = "2";
-                login.VersionUpdateCommand.Execute();
-                TestApp.WaitFor(() => prompts.Count == 1, "the update prompt");
-                Assert.False(prompts[0].Item1);
-                Assert.Equal("1.0(2)", prompts[0].Item2);
-                prompts[0].Item3(false);
+                var optional = Prompted("the update prompt");
+                Assert.False(optional.Item1);
+                Assert.Equal("1.0(2)", optional.Item2);
+                optional.Item3(false);
                 TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded");
                 Assert.DoesNotContain("/download", app.Output);
 
                 var download = "StartActivity: android.intent.action.VIEW " + Server() + "/download";
-                login.VersionUpdateCommand.Execute();
-                TestApp.WaitFor(() => prompts.Count == 2, "the update prompt again");
-                prompts[1].Item3(true);
+                Prompted("the update prompt again").Item3(true);
                 Assert.Contains(download, app.Output);
                 TestApp.WaitFor(() => TestApp.VersionCheckEnded(login), "the saved login loaded after the download opened");
 
                 android["VersionName"] = "1.1";
-                login.VersionUpdateCommand.Execute();
-                TestApp.WaitFor(() => prompts.Count == 3, "the forced update prompt");
-                Assert.True(prompts[2].Item1);
-                Assert.Equal("1.1(2)", prompts[2].Item2);
-                prompts[2].Item3(true);
+                var forced = Prompted("the forced update prompt");
+                Assert.True(forced.Item1);
+                Assert.Equal("1.1(2)", forced.Item2);
+                forced.Item3(true);
                 Assert.Equal(2, Regex.Matches(app.Output, Regex.Escape(download)).Count);
             }
         }
@@ -486,12 +489,8 @@ namespace GarreRia.Tests
             using (var app = TestApp.Start())
             {
                 var login = app.Shown<LoginViewModelEx>();
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var closed = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
-                probe.Stop();
                 var server = Server();
-                Environment.SetEnvironmentVariable(HostSetting.Variable, closed);
+                Environment.SetEnvironmentVariable(HostSetting.Variable, $"http://127.0.0.1:{TestApp.FreePort()}");
                 try
                 {
                     login.VersionUpdateCommand.Execute();
@@ -548,10 +547,7 @@ namespace GarreRia.Tests
         /// <summary>Sends a request through the app's NetworkResetService to a listener on this machine that answers the body given.</summary>
         private static T Answered<T>(INetworkResetService reset, NetMethodBase<T> method, string body)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            var port = TestApp.FreePort();
             var server = Server();
             using (var listener = new HttpListener())
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using GarreRia.Helpers;
 using GarreRia.Methods;
@@ -97,10 +96,7 @@ namespace GarreRia.Tests
         /// </summary>
         static async Task<Request> Capture(Func<NetworkResetService, Task> send)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            var port = TestApp.FreePort();
             var previous = Environment.GetEnvironmentVariable(HostSetting.Variable);
             using (var listener = new HttpListener())
             {

@@ -28,10 +28,7 @@ namespace GarreRia.Tests
 
         private TestApp()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             Server = new SportsbookServer(Store.Load(AppContext.BaseDirectory));
             Server.Start($"http://127.0.0.1:{port}/");
             Environment.SetEnvironmentVariable(HostSetting.Variable, $"http://127.0.0.1:{port}");
@@ -43,6 +40,16 @@ namespace GarreRia.Tests
         }
 
         public static TestApp Start() => new TestApp();
+
+        /// <summary>A port on this machine that nothing listens on now.</summary>
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
 
         /// <summary>What the app and the server printed: screens shown, messages (toasts), codes sent.</summary>
         public string Output => _Output.ToString();
